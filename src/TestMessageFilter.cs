@@ -1,0 +1,53 @@
+using System;
+using Microsoft.Win32;
+using System.Security.Permissions;
+using System.Windows.Forms;
+
+// This class added for Issue#161322.
+// We are overriding the "Application message loop event handler"
+// to see which key events are sent to our application.
+namespace MainExe
+{
+	[SecurityPermissionAttribute(SecurityAction.LinkDemand, Flags=SecurityPermissionFlag.UnmanagedCode)]
+	public class TestMessageFilter : IMessageFilter
+	{
+		// Constants copied from spec
+		private const int WM_KEYDOWN = 0x100;
+		private const int WM_KEYUP = 0x101;
+		TeleAss_Form parentForm_;
+
+		public TestMessageFilter(ref TeleAss_Form parentForm)
+		{
+			parentForm_ = parentForm;
+		}
+
+		/// <summary>
+		/// Only observes keys: returning false lets every message continue to normal dispatch.
+		/// </summary>
+		public bool PreFilterMessage(ref Message m)
+		{
+			if ( m.Msg == WM_KEYDOWN )
+			{
+				IntPtr wParam = m.WParam;
+				// For WM_KEYDOWN and WM_KEYUP, wParam carries the virtual-key code.
+				int ASCII_Value = ( int ) wParam ;
+				IntPtr lParam = m.LParam;
+				int lValue = ( int ) lParam ;
+
+				// 1 marks a key press, -1 a release.
+				parentForm_.performKeyb ( ASCII_Value, 1);
+
+			}
+			else if ( m.Msg == WM_KEYUP )
+			{
+				IntPtr wParam = m.WParam;
+				int ASCII_Value = ( int ) wParam ;
+				IntPtr lParam = m.LParam;
+				int lValue = ( int ) lParam ;
+
+				parentForm_.performKeyb ( ASCII_Value, -1);
+			}
+			return false;
+		}
+	}
+}
