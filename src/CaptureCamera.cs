@@ -198,6 +198,7 @@ namespace MainExe
 		public bool isViro;
 		public bool isUSB;
 		public bool isNVE;
+		public bool isSellavex;
 
 		public Language.ErrorMessages ErrMessages_;
 
@@ -332,7 +333,7 @@ namespace MainExe
 			{
 				motionDetector_.Mot_Det_Thread_PERIOD = 1000000;
 			}
-			if((status == MotionDetector.DetectionTypes.OnTape) ||
+			if((status == MotionDetector.DetectionTypes.MotionDetection) ||
 				(status == MotionDetector.DetectionTypes.AreaDetection) ||
 				(status == MotionDetector.DetectionTypes.ObjectDetection))
 			{

@@ -235,7 +235,7 @@ namespace MainExe
                 Main_Parent.MyConsoleWriteLine("Email send exception: " + exc);
                 return false;
             }
-            Sent_Main.S_LogViewer.AddToLog(LogView_Form.LogStr[(int)LogView_Form.LogStrKey.SENDING_EMAIL].ToString());
+            Sent_Main.S_LogViewer.AddToLog(LogView_Form.LogStr[(int)LogView_Form.LogStrInd.Sending_Email].ToString());
 
             mailThread = new Thread(new ThreadStart(sendMail_Run));
             mailThread.Name = "SendMail_Thread";
@@ -318,9 +318,9 @@ namespace MainExe
                 removeAttachments();
             }
             if (result_ == ResultMessage.OK)
-                Sent_Main.S_LogViewer.AddToLog(LogView_Form.LogStr[(int)LogView_Form.LogStrKey.EMAIL_SENT].ToString());
+                Sent_Main.S_LogViewer.AddToLog(LogView_Form.LogStr[(int)LogView_Form.LogStrInd.Sending_Email_Successful].ToString());
             else
-                Sent_Main.S_LogViewer.AddToLog(LogView_Form.LogStr[(int)LogView_Form.LogStrKey.EMAIL_NOT_SENT].ToString());
+                Sent_Main.S_LogViewer.AddToLog(LogView_Form.LogStr[(int)LogView_Form.LogStrInd.Sending_Email_Failed].ToString());
         }
 
         public Exception getException()

@@ -814,8 +814,8 @@ namespace MainExe
             // Lets the loading form paint before the remaining steps run on this thread.
             Application.DoEvents();
 
-            Main_Parent.S_Loading.writeInLoading(LogView_Form.LogStr[(int)LogView_Form.Log_Strings.cleanup].ToString());
-            S_LogViewer.AddToLog(LogView_Form.LogStr[(int)LogView_Form.Log_Strings.cleanup].ToString());
+            Main_Parent.S_Loading.writeInLoading(LogView_Form.LogStr[(int)LogView_Form.LogStrInd.Cam_Thread_Stopping].ToString());
+            S_LogViewer.AddToLog(LogView_Form.LogStr[(int)LogView_Form.LogStrInd.Cam_Thread_Stopping].ToString());
 
             Main_Parent.stopCamService();
 

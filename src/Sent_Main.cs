@@ -97,15 +97,6 @@ namespace MainExe
         public Process digitalVideoPlayer;
         public Process onScreenKeyBoard;
 
-        public struct DIOinfo
-        {
-            public bool isValid;
-            public bool isDI;
-            public bool isDO;
-            public bool isOutEnabled;
-            public int boardIndex;
-            public int pinIndex;
-        }
         public static DIOinfo[] InstalledDIO;
         public static ArrayList Relation;
 
@@ -156,14 +147,6 @@ namespace MainExe
         private int X_Sectors = 2;
         private int Y_Sectors = 2;
 
-        public struct BG_Sector
-        {
-            public int x;
-            public int y;
-            public bool occupied;
-            public int camera;
-            public bool main;
-        }
         public BG_Sector[] Sector;
         private int X_SourcePos;
         private int Y_SourcePos;

@@ -378,9 +378,6 @@ public partial class Sent_Main : Form
 
 
 
-	int exTimeCreateAvi = 0;
-	const int MINIMUM_TIME_CREATE_AVI = 10000;
-	public System.Threading.Thread CreateAviFileThread = null;
 
 	public void CreateAviFileHandler()
 	{
@@ -408,8 +405,6 @@ public partial class Sent_Main : Form
 	}
 	
 
-	int exTimeLogTrash = 0;
-	const int MINIMUM_TIME_LOG_TRASK = 2000;
 
 	public void LogTrashHandler()
 	{
@@ -421,8 +416,6 @@ public partial class Sent_Main : Form
 		}
 	}
 
-	int exTimeCheckUpdate = 0;
-	const int CHECKUPDATES = 20000;
 
 	public void CheckUpdateHandler()
 	{
@@ -432,8 +425,6 @@ public partial class Sent_Main : Form
 		}
 	}
 
-	int exTimeDiskCheck = 0;
-	const int MINIMUM_TIME_DISK_CHECK = 60000;
 
 	public void DiskSpaceHandler()
 	{

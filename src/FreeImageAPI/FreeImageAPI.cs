@@ -8,6 +8,20 @@ namespace FreeImageAPI
 	#region Enumerations
 
 	/// <summary>
+	/// <para>The image formats; FIF_UNKNOWN when a format is not known.</para>
+	/// </summary>
+	public enum FREE_IMAGE_FORMAT
+	{
+		FIF_UNKNOWN = -1,
+		FIF_BMP = 0,
+		FIF_ICO = 1,
+		FIF_JPEG = 2,
+		FIF_PNG = 13,
+		FIF_TIFF = 18,
+		FIF_GIF = 25
+	}
+
+	/// <summary>
 	/// <para>Tone mapping operators.</para>
 	/// </summary>
 	public enum FREE_IMAGE_TMO // tone mapping operators

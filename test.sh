@@ -1,0 +1,15 @@
+#!/usr/bin/env bash
+# Builds MainExe and its tests and runs every test under Mono (in an Xvfb display when there is none).
+set -euo pipefail
+cd "$(dirname "$0")"
+dotnet build tests/MainExe.Tests.csproj -v q -nologo
+export MONO_IOMAP=all
+if [ -z "${DISPLAY:-}" ]; then
+	Xvfb :91 -screen 0 1280x1024x24 >/dev/null 2>&1 &
+	XVFB=$!
+	trap 'kill $XVFB' EXIT
+	export DISPLAY=:91
+	sleep 1
+fi
+cd tests/bin/Debug/net48
+mono "$HOME/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" MainExe.Tests.dll "$@"

@@ -1,0 +1,88 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using MainExe;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace MainExe.Tests
+{
+	/// <summary>
+	/// The program, started once as its start command starts it (Main_Parent.AppRun on a thread
+	/// of its own), on a new database and stand-in folder.
+	/// </summary>
+	public class ProgramFixture : IDisposable
+	{
+		public static string Folder;
+		Thread uiThread_;
+
+		public ProgramFixture()
+		{
+			Folder = Path.Combine(Path.GetTempPath(), "mainexe-tests-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(Folder);
+			DataBase.DB_PATH = Path.Combine(Folder, "MainExe.db");
+			CaptureCards.StubFolder = Path.Combine(Folder, "capture");
+			Environment.SetEnvironmentVariable("DIRECTX_STUB_DIR", Path.Combine(Folder, "sound"));
+			uiThread_ = new Thread(delegate () { Main_Parent.AppRun(); });
+			uiThread_.SetApartmentState(ApartmentState.STA);
+			uiThread_.IsBackground = true;
+			uiThread_.Start();
+			Wait(() => Main_Parent.Interface_Sent != null && Main_Parent.Interface_Sent.IsHandleCreated, 60000);
+		}
+
+		/// <summary>Runs the action on the program's UI thread.</summary>
+		public static void Ui(Action action)
+		{
+			Main_Parent.Interface_Sent.Invoke((MethodInvoker)delegate { action(); });
+		}
+
+		public static T Ui<T>(Func<T> func)
+		{
+			T result = default(T);
+			Ui(() => { result = func(); });
+			return result;
+		}
+
+		public static void Wait(Func<bool> condition, int milliseconds)
+		{
+			int until = Environment.TickCount + milliseconds;
+			while (!condition())
+			{
+				if (Environment.TickCount - until > 0)
+					throw new TimeoutException("condition not met in " + milliseconds + " ms");
+				Thread.Sleep(100);
+			}
+		}
+
+		/// <summary>A private member of an object of the program.</summary>
+		public static T Get<T>(object target, string name)
+		{
+			Type type = target as Type ?? target.GetType();
+			object instance = target is Type ? null : target;
+			const BindingFlags flags = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+			FieldInfo field = type.GetField(name, flags);
+			if (field != null)
+				return (T)field.GetValue(instance);
+			return (T)type.GetProperty(name, flags).GetValue(instance, null);
+		}
+
+		public static object Call(object target, string name, params object[] args)
+		{
+			Type type = target as Type ?? target.GetType();
+			object instance = target is Type ? null : target;
+			MethodInfo method = type.GetMethod(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
+			return method.Invoke(instance, args);
+		}
+
+		public void Dispose()
+		{
+			Ui(() => Main_Parent.Interface_Sent.StopSystem());
+		}
+	}
+
+	[CollectionDefinition("Program")]
+	public class ProgramCollection : ICollectionFixture<ProgramFixture> { }
+}
