@@ -182,7 +182,7 @@ namespace MainExe
                     ArrayList[] rec = DataBase.GetAllRecords("Log_File", "Order by date,time", true);
                     int NumRecToDisplay = rec[0].Count;
                     if (NumRecToDisplay > 2500) NumRecToDisplay = 2500;
-                    for (int i = rec[0].Count - NumRecToDisplay; i < rec[0].Count - 1; i++)
+                    for (int i = rec[0].Count - NumRecToDisplay; i < rec[0].Count; i++)
                     {
                         Line = rec[0][i] + " " + rec[1][i] + " > (" + rec[2][i] + ") " + rec[3][i];
                         InsertInListBox(Line);

@@ -119,7 +119,21 @@ namespace MainExe
 			S_Loading.writeInLoading(AppName);
 
 			Interface_Sent = new Sent_Main();
+			restack(Interface_Sent.camPicture);
 			Application.Run(Interface_Sent);
+		}
+
+		/// <summary>
+		/// Under Mono, children whose windows are made when the form is first shown stack in the
+		/// order they were made, not in the z-order set before: they are stacked again, so the
+		/// LEDs stay above the camera labels.
+		/// </summary>
+		static void restack(Control parent)
+		{
+			Control[] children = new Control[parent.Controls.Count];
+			parent.Controls.CopyTo(children, 0);
+			for (int i = children.Length - 1; i >= 0; i--)
+				children[i].BringToFront();
 		}
 
 		public static void MyConsoleWriteLine(string text)

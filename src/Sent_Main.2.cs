@@ -704,7 +704,7 @@ namespace MainExe
                 for(int i=0;i<recPicLabel.Length;i++)
                 {
                     if(recPicLabel[i] != null)
-                        recPicLabel[i].Left = -100;
+                        recPicLabel[i].Top = -100;
                 }
             }
         }

@@ -50,8 +50,8 @@ namespace MainExe
      			// drag.
      			updateListCameras(Main_Parent.MaxCamerasFun);
      			
-     			cameraList.Left = X_SourcePos;
-     			cameraList.Top = Y_SourcePos;
+     			cameraList.Left = camPicture.Left + X_SourcePos;
+     			cameraList.Top = camPicture.Top + Y_SourcePos;
      			cameraList.Visible = true;
      		}
         }

@@ -365,7 +365,9 @@ public partial class Sent_Main : Form
 		if (AskUpdateDisplayFlag == true)
 		{
 			AskUpdateDisplayFlag = false;
-			updateDisplayMode();
+			// The controls are moved on the thread that owns them: under Mono moves made from
+			// this thread are lost.
+			BeginInvoke((MethodInvoker)updateDisplayMode);
 		}
 	}
 

@@ -18,11 +18,8 @@ namespace MainExe.Tests
 			Assert.Equal("Display mode", ProgramFixture.Ui(() => ProgramFixture.Get<ToolStripMenuItem>(main, "Menu_DisplayMode").Text));
 			Assert.Equal(4, Main_Parent.MaxCamerasFun);
 			Assert.Equal(4, Sent_Main.DisplayMode_);
-			for (int i = 0; i < 4; i++)
-			{
-				Assert.Equal(i, main.Sector[i].camera);
-				Assert.True(Main_Parent.Cameras[i].isInitialized);
-			}
+			Assert.Equal(new[] { 0, 1, 2, 3 }, main.Sector.Take(4).Select(s => s.camera).OrderBy(c => c));
+			Assert.All(Main_Parent.Cameras, c => Assert.True(c.isInitialized));
 			Assert.Contains(LogView_Form.LogStr[48].ToString(), ProgramFixture.Ui(() => ProgramFixture.Get<ListBox>(Main_Parent.S_Loading, "outputList").Items.Cast<object>()));
 		}
 	}

@@ -463,7 +463,16 @@ namespace MainExe
 			return c.frame;
 		}
 
+		/// <summary>libgdiplus does not draw text on several threads at once.</summary>
+		static readonly object renderLock_ = new object();
+
 		static Bitmap renderFrame(int index, Camera c, long frameNo, int w, int h)
+		{
+			lock (renderLock_)
+				return renderFrameLocked(index, c, frameNo, w, h);
+		}
+
+		static Bitmap renderFrameLocked(int index, Camera c, long frameNo, int w, int h)
 		{
 			Bitmap bmp = new Bitmap(w, h, PixelFormat.Format24bppRgb);
 			using (Graphics g = Graphics.FromImage(bmp))
@@ -733,6 +742,10 @@ namespace MainExe
 		static void paintDisplay(object sender, PaintEventArgs e)
 		{
 			Graphics g = e.Graphics;
+			// The window's own labels stay on top of the pictures.
+			foreach (Control child in display_.Controls)
+				if (child.Visible)
+					g.ExcludeClip(child.Bounds);
 			List<KeyValuePair<int, Rectangle>> cells = new List<KeyValuePair<int, Rectangle>>();
 			lock (lock_)
 			{
