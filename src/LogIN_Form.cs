@@ -57,8 +57,8 @@ namespace MainExe
 
 			Strings = Language.loadFormStrings(this.Name, Main_Parent.Main_Language.CurrentLanguage );
 			this.Text 	= Strings[(int)StringIndices.Title].ToString();
-			this.User_Text.Text 	= Strings[(int)StringIndices.UserName].ToString();
-			this.PWD_Text.Text		= Strings[(int)StringIndices.Password].ToString();
+			this.User_Box.Text 	= Strings[(int)StringIndices.UserName].ToString();
+			this.PWD_Box.Text		= Strings[(int)StringIndices.Password].ToString();
 			this.LogIn_Button.Text = Strings[(int)StringIndices.LogIN_Submit].ToString();
 		
 			this.User_Text.Text = "";

@@ -614,7 +614,7 @@ public void setMenuPrivileges(){
 	ContMenu_Smart_Key.Visible = (Main_Parent.VersionLimit > 0);
 
 	ContMenu_Alarm.Enabled = isRegistered && S_Settings_Users.GetUserPermission(Main_Parent.LoggedUser, "#MN52#");
-	ContMenu_English.Enabled = isRegistered && S_Settings_Users.GetUserPermission(Main_Parent.LoggedUser, "#MN53#");
+	ContMenu_Language.Enabled = isRegistered && S_Settings_Users.GetUserPermission(Main_Parent.LoggedUser, "#MN53#");
 	ContMenu_Users_Conn.Enabled = isRegistered && S_Settings_Users.GetUserPermission(Main_Parent.LoggedUser, "#MN54#");
 	
 	setCamerasVisibility();
@@ -683,7 +683,7 @@ public void setMenuOff(){
 	ContMenu_LogIn.Enabled = false;
 	ContMenu_LogOut.Enabled = false;
 	ContMenu_Alarm.Enabled = false;
-	ContMenu_English.Enabled = false;
+	ContMenu_Language.Enabled = false;
 	ContMenu_Users_Conn.Enabled = false;
 }
 

@@ -74,7 +74,7 @@ namespace MainExe
 
             GroupsFrame.Text = formStr[(int)StringIndices.Groups].ToString().Trim();
 
-            groupListLabel.Text = formStr[(int)StringIndices.Groups].ToString().Trim();
+            groupListLabel.Text = formStr[(int)StringIndices.Group_List].ToString().Trim();
             Ext_Priv_Label.Text = formStr[(int)StringIndices.ExtPrivileges].ToString().Trim();
             Int_Priv_Label.Text = formStr[(int)StringIndices.IntPrivileges].ToString().Trim();
             DelGroup.Text = formStr[(int)StringIndices.Delete].ToString().Trim();
@@ -722,7 +722,6 @@ namespace MainExe
                 InstPrivilegesOn();
             }
 
-            if (nCol == 1)
             {
                 if (groupDataGrid[1, nRow].Value == null)
                     groupDataGrid[1, nRow].Value = "";
@@ -929,7 +928,7 @@ namespace MainExe
                     Privileges_Int_List.SetItemCheckState(i, CheckState.Unchecked);
                 }
 
-                currentPrivilegesIntString += ((Sent_Main.PrivilegeToken)Privileges_Int_List.Items[i]).ID + ";";                
+                if (state) currentPrivilegesIntString += ((Sent_Main.PrivilegeToken)Privileges_Int_List.Items[i]).ID + ";";
             }
 
             Privileges_Int_List.SelectedIndex = -1;
@@ -947,7 +946,7 @@ namespace MainExe
                 {
                     Privileges_Ext_List.SetItemCheckState(i, CheckState.Unchecked);
                 }
-                currentPrivilegesExtString += ((Sent_Main.PrivilegeToken)Privileges_Ext_List.Items[i]).ID + ";";
+                if (state) currentPrivilegesExtString += ((Sent_Main.PrivilegeToken)Privileges_Ext_List.Items[i]).ID + ";";
             }
 
             Privileges_Ext_List.SelectedIndex = -1;

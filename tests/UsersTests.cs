@@ -1,0 +1,148 @@
+using System;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using MainExe;
+using Xunit;
+
+namespace MainExe.Tests
+{
+	[Collection("Program")]
+	public class UsersTests
+	{
+		static Settings_Users_Form form { get { return Sent_Main.S_Settings_Users; } }
+		static DataGridView groups { get { return ProgramFixture.Get<DataGridView>(form, "groupDataGrid"); } }
+		static DataGridView users { get { return ProgramFixture.Get<DataGridView>(form, "userDataGrid"); } }
+
+		/// <summary>Types a value into a cell and ends the edit, as the user does.</summary>
+		static void edit(DataGridView grid, string endEdit, int col, int row, object value)
+		{
+			ProgramFixture.Ui(() =>
+			{
+				grid.CurrentCell = grid[col, row];
+				grid[col, row].Value = value;
+				ProgramFixture.Call(form, endEdit, grid, new DataGridViewCellEventArgs(col, row));
+			});
+		}
+
+		static int groupRow(string name)
+		{
+			return ProgramFixture.Ui(() => Main_Parent.ExistsInGrid(groups, name));
+		}
+
+		/// <summary>The admin and installer rows, then a group VIEWERS with one right of each list.</summary>
+		static void viewersGroup()
+		{
+			if (groupRow("VIEWERS") >= 0)
+				return;
+			for (int row = 0; row < 2; row++)
+				if (ProgramFixture.Ui(() => groups.RowCount) <= row + 1)
+					edit(groups, "groupDataGrid_CellEndEdit", 1, row, "X");
+			int r = ProgramFixture.Ui(() => groups.RowCount) - 1;
+			edit(groups, "groupDataGrid_CellEndEdit", 1, r, "viewers");
+			r = groupRow("VIEWERS");
+			ProgramFixture.Ui(() =>
+			{
+				ProgramFixture.Call(form, "groupDataGrid_CellClick", groups, new DataGridViewCellEventArgs(1, r));
+				groups.CurrentCell = groups[0, r];
+				CheckedListBox intList = ProgramFixture.Get<CheckedListBox>(form, "Privileges_Int_List");
+				CheckedListBox extList = ProgramFixture.Get<CheckedListBox>(form, "Privileges_Ext_List");
+				intList.SetItemChecked(Enumerable.Range(0, intList.Items.Count).First(i => ((Sent_Main.PrivilegeToken)intList.Items[i]).ID == "#MN1#"), true);
+				extList.SetItemChecked(Enumerable.Range(0, extList.Items.Count).First(i => ((Sent_Main.PrivilegeToken)extList.Items[i]).ID == "#C_0_V#"), true);
+				ProgramFixture.Call(form, "SaveDataStructures");
+			});
+		}
+
+		static void user(string name, string group)
+		{
+			while (ProgramFixture.Ui(() => users.RowCount) < 3)
+				edit(users, "userDataGrid_CellEndEdit", 1, ProgramFixture.Ui(() => users.RowCount) - 1, "X");
+			int row = ProgramFixture.Ui(() => Main_Parent.ExistsInGrid(users, name));
+			if (row < 0)
+			{
+				row = ProgramFixture.Ui(() => users.RowCount) - 1;
+				edit(users, "userDataGrid_CellEndEdit", 1, row, name);
+			}
+			edit(users, "userDataGrid_CellEndEdit", 3, row, group);
+		}
+
+		[Fact]
+		public void GroupsUsersAndRightsAreKeptAndComeBack()
+		{
+			viewersGroup();
+			user("BOB", "VIEWERS");
+			ProgramFixture.Ui(() => form.InitData());
+			Assert.Equal("Group list", ProgramFixture.Ui(() => ProgramFixture.Get<Label>(form, "groupListLabel").Text));
+			Assert.Equal("_ADMIN_GROUP", ProgramFixture.Ui(() => groups[1, 0].Value));
+			Assert.Equal("_INST_GROUP", ProgramFixture.Ui(() => groups[1, 1].Value));
+			Assert.Equal("VIEWERS", ProgramFixture.Ui(() => form.GetUserGroup("BOB")));
+			Assert.True(ProgramFixture.Ui(() => form.GetUserPermission("BOB", "#MN1#")));
+			Assert.True(ProgramFixture.Ui(() => form.GetUserPermission("BOB", "#C_0_V#")));
+			Assert.False(ProgramFixture.Ui(() => form.GetUserPermission("BOB", "#MN24#")));
+			Assert.False(ProgramFixture.Ui(() => form.GetUserPermission("BOB", "#C_1_V#")));
+		}
+
+		[Fact]
+		public void TheInstallerGroupIsStoredWithOnlyItsOwnRights()
+		{
+			viewersGroup();
+			edit(groups, "groupDataGrid_CellEndEdit", 1, 1, "X");
+			System.Collections.ArrayList[] stored = DataBase.GetAllRecords("UsersGroups", " Order By ID", false);
+			string intRights = stored[3][stored[1].IndexOf("_INST_GROUP")].ToString();
+			string extRights = stored[2][stored[1].IndexOf("_INST_GROUP")].ToString();
+			Assert.Equal("", extRights);
+			Assert.Contains("#MN211#;", intRights);
+			Assert.DoesNotContain("#MN231#;", intRights);
+			Assert.DoesNotContain("#MN24#;", intRights);
+		}
+
+		[Fact]
+		public void PermissionsFollowTheGroupAndAdminHasAll()
+		{
+			viewersGroup();
+			Assert.True(ProgramFixture.Ui(() => form.GetUserPermission("_ADMIN", "#MN231#")));
+			Assert.False(ProgramFixture.Ui(() => form.GetUserPermission("NOBODY", "#MN1#")));
+			Assert.True(ProgramFixture.Ui(() => form.TokenInPrivileges("#MN1#;", "#MN24#;#MN1#;")));
+			Assert.False(ProgramFixture.Ui(() => form.TokenInPrivileges("#MN1#;", "")));
+		}
+
+		[Fact]
+		public void LoginChecksThePasswordLogsAndLogsOutAfterTheExpiry()
+		{
+			viewersGroup();
+			user("CAROL", "VIEWERS");
+			LogIN_Form login = Sent_Main.S_LogIN;
+			string password = ProgramFixture.Ui(() => form.GetUserPassword("CAROL"));
+			Assert.Equal("User name", ProgramFixture.Ui(() => ProgramFixture.Get<GroupBox>(login, "User_Box").Text));
+
+			// A wrong password is refused with its message, which is closed here.
+			Thread closer = new Thread(delegate ()
+			{
+				ProgramFixture.Wait(() => ProgramFixture.Ui(() => Application.OpenForms.Cast<Form>().Any(f => f.GetType().Name == "MessageBoxForm")), 10000);
+				ProgramFixture.Ui(() => Application.OpenForms.Cast<Form>().First(f => f.GetType().Name == "MessageBoxForm").Close());
+			});
+			closer.Start();
+			Main_Parent.LoggedUser = "";
+			ProgramFixture.Ui(() => { login.User_Text.Text = "carol"; login.PWD_Text.Text = "wrong"; login.LogIn_Button_Click(null, EventArgs.Empty); });
+			closer.Join();
+			Assert.Equal("", Main_Parent.LoggedUser);
+
+			ProgramFixture.Ui(() => Main_Parent.Interface_Sent.AutoLogin("carol", password));
+			Assert.Equal("CAROL", Main_Parent.LoggedUser);
+			ListBox log = ProgramFixture.Get<ListBox>(Sent_Main.S_LogViewer, "LogList");
+			string[] lines = ProgramFixture.Ui(() => log.Items.Cast<object>().Select(o => o.ToString()).ToArray());
+			Assert.Contains(lines, l => l.EndsWith(LogView_Form.LogStr[37] + "CAROL"));
+			Assert.Contains(lines, l => l.EndsWith(LogView_Form.LogStr[36] + "CAROL"));
+
+			// The language button follows the right #MN53#, and only while registered.
+			Assert.False(ProgramFixture.Ui(() => ProgramFixture.Get<ToolStripDropDownButton>(Main_Parent.Interface_Sent, "ContMenu_Language").Enabled));
+
+			// No activity for the user's expiry minutes: logged out.
+			int period = ProgramFixture.Get<int>(typeof(LogIN_Form), "LogIN_Thread_PERIOD");
+			Assert.Equal(2 * 60000, period);
+			typeof(LogIN_Form).GetField("LastTime", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+				.SetValue(login, Environment.TickCount - period);
+			ProgramFixture.Wait(() => Main_Parent.LoggedUser == "", 5000);
+		}
+	}
+}
