@@ -529,7 +529,7 @@ namespace MainExe
 					if (motionResult < 1) motionResult = 1;
 					// A cell counts as moving at 10% or more.
 					if (motionResult >= 10) 
-						this.Motion[x + y * M] = 1;
+						this.Motion[x + y * (M + 1)] = 1;
 				}
 			}
 			byte rval = 0;
@@ -849,9 +849,9 @@ namespace MainExe
 			// Recursive 8-connected flood fill over moving, unmarked cells. result is shared
 			// across the whole recursion, so it is the running count of the region so far. The
 			// value left in Motion depends on that count when this cell finishes.
-			if ((this.Motion[(isectX) + (isectY) * sectX] == 1) && (this.Marked[(isectX) + (isectY) * sectX] == 0))
+			if ((this.Motion[(isectX) + (isectY) * (sectX + 1)] == 1) && (this.Marked[(isectX) + (isectY) * (sectX + 1)] == 0))
 			{
-				this.Marked[(isectX) + (isectY) * sectX] = 1;
+				this.Marked[(isectX) + (isectY) * (sectX + 1)] = 1;
 				result++;
 				if (isectX + 1 <= sectX) searchObjConv(sectX, sectY, isectX + 1, isectY, ref result, MinArea, MaxArea);
 				if (isectX - 1 >= 0) searchObjConv(sectX, sectY, isectX - 1, isectY, ref result, MinArea, MaxArea);
@@ -863,9 +863,9 @@ namespace MainExe
 				if ((isectX + 1 <= sectX) && (isectY - 1 >= 0)) searchObjConv(sectX, sectY, isectX + 1, isectY - 1, ref result, MinArea, MaxArea);
 				if ((isectX - 1 >= 0) && (isectY - 1 >= 0)) searchObjConv(sectX, sectY, isectX - 1, isectY - 1, ref result, MinArea, MaxArea);
 
-				this.Motion[(isectX) + (isectY) * sectX] = 0;
-				if (result > 1) this.Motion[(isectX) + (isectY) * sectX] = 1;
-				if ((result >= MinArea) && (result <= MaxArea) && (this.captureObject_.isObjectDet)) this.Motion[(isectX) + (isectY) * sectX] = 2;
+				this.Motion[(isectX) + (isectY) * (sectX + 1)] = 0;
+				if (result > 1) this.Motion[(isectX) + (isectY) * (sectX + 1)] = 1;
+				if ((result >= MinArea) && (result <= MaxArea) && (this.captureObject_.isObjectDet)) this.Motion[(isectX) + (isectY) * (sectX + 1)] = 2;
 				if (isectX < searchObj_minX) this.searchObj_minX = isectX;
 				if (isectX > searchObj_maxX) this.searchObj_maxX = isectX;
 				if (isectY < searchObj_minY) this.searchObj_minY = isectY;
@@ -916,7 +916,7 @@ namespace MainExe
 						this.motionBuffer_.Width, this.motionBuffer_.Height,
 						xx1, yy1, xx2, yy2, (persent * 255) / 100);
 						if (result > persent)
-						Motion[x + y * M] = 1;
+						Motion[x + y * (M + 1)] = 1;
 					}
 				}
 			}
@@ -939,7 +939,7 @@ namespace MainExe
 			{
 				for (int sx = 0; sx <= M; sx++)
 				{
-					if (this.Marked[sx + sy * M] > 0)
+					if (this.Marked[sx + sy * (M + 1)] > 0)
 					{
 						int xx1, yy1, xx2, yy2;
 						xx1 = sx * gX;
@@ -951,13 +951,13 @@ namespace MainExe
 						byte rval = 0;
 						byte gval = 0;
 						byte bval = 0;
-						if (this.Motion[sx + sy * M] > 0)
+						if (this.Motion[sx + sy * (M + 1)] > 0)
 						{
 							
 							// Per adds up the pixel area of the moving cells. detectObject
 							// compares it with the area limits.
 							this.Per += gridArea;
-							if (this.Motion[sx + sy * M] == 1)
+							if (this.Motion[sx + sy * (M + 1)] == 1)
 							{
 								rval = 255;
 								gval = 0;
