@@ -149,13 +149,24 @@ namespace MainExe
 			}
 		}
 
+		/// <summary>True while a network interface other than the loopback is up.</summary>
+		static bool lanAvailable()
+		{
+			foreach (NetworkInterface n in NetworkInterface.GetAllNetworkInterfaces())
+				if (n.OperationalStatus == OperationalStatus.Up && n.NetworkInterfaceType != NetworkInterfaceType.Loopback)
+					return true;
+			return false;
+		}
+
 		/// <summary>
 		/// A LAN loss is no network interface up but the loopback: it raises the Lose_Lan event.
 		/// </summary>
 		void checkLan()
 		{
-			bool lost = !NetworkInterface.GetIsNetworkAvailable();
-			if (lost != lanLost_ && Sent_Main.S_Relations != null)
+			if (Main_Parent.Interface_Sent == null)
+				return;
+			bool lost = !lanAvailable();
+			if (lost != lanLost_)
 				Sent_Main.S_Relations.SetEventState(Relations_Form.EventsIndices.Lose_Lan, 0, 0, lost);
 			lanLost_ = lost;
 		}
@@ -421,7 +432,7 @@ namespace MainExe
 							return true;
 					return false;
 				default:
-					return NetworkInterface.GetIsNetworkAvailable();
+					return lanAvailable();
 			}
 		}
 

@@ -850,12 +850,11 @@ namespace MainExe
             //-------------
             for (int i = 0; i < Sent_Main.Relation.Count; i++)
             {
-                // CheckTime runs first for every relation, and it queues a delayed copy whenever a
-                // delay-in is set, whatever the causes or the time window say. Swapping the two
-                // operands would make that queuing depend on the causes.
+                // The causes are compared first, so CheckTime, which queues a delayed copy when a
+                // delay-in is set, runs only for a rule whose causes are on.
                 if (
-                    (CheckTime((Sent_Main.Relations)Sent_Main.Relation[i])) &&
-                    (CompareRelation(currRel, (Sent_Main.Relations)Sent_Main.Relation[i]))
+                    (CompareRelation(currRel, (Sent_Main.Relations)Sent_Main.Relation[i])) &&
+                    (CheckTime((Sent_Main.Relations)Sent_Main.Relation[i]))
                     )
                 {
                     ExecuteRelation((Sent_Main.Relations)Sent_Main.Relation[i]);
@@ -975,14 +974,6 @@ namespace MainExe
             if ((startECount > currECount) || (currECount > endECount))
                 inResult = false;
 
-            //Check Outgoing Time Delay settings
-            if (DelayActionIn > 0)
-            {
-                // A copy is queued on every call while the delay is set, even when inResult is
-                // false. It becomes due DelayActionIn seconds later: 5 gives TickCount + 5000.
-                DelayedRelations.Add(cRel);
-                DelayedRelationsInTime.Add(Environment.TickCount+DelayActionIn*1000);
-            }
             //Check Ingoing Time Delay settings
             if (DelayActionOut > 0)
             {
@@ -991,6 +982,14 @@ namespace MainExe
                 // Interface_Sent.AlarmStateTime. This requires Interface_Sent to be set.
                 if ((tickCount - Main_Parent.Interface_Sent.AlarmStateTime) < DelayActionOut * 1000)
                     inResult = false;
+            }
+            //Check Outgoing Time Delay settings
+            if ((DelayActionIn > 0) && inResult)
+            {
+                // A copy is queued on every call while the rule is enabled and in its window. It
+                // becomes due DelayActionIn seconds later: 5 gives TickCount + 5000.
+                DelayedRelations.Add(cRel);
+                DelayedRelationsInTime.Add(Environment.TickCount+DelayActionIn*1000);
             }
             //---Calendar-Time behavior---
             return inResult;
@@ -1091,7 +1090,7 @@ namespace MainExe
                         // The log line is written only when playAlarm reports true.
                         if ((Main_Parent.Interface_Sent.AlarmState != 0)&&(Services.playAlarm()))
                             {
-                                Sent_Main.S_LogViewer.AddToLog(LogView_Form.LogStr[44] + Main_Parent.Cameras[currIndex].Title);
+                                Sent_Main.S_LogViewer.AddToLog(LogView_Form.LogStr[44] + compResult);
                             }
                         break;
                     case Relations_Form.CAM_PRESET:
@@ -2187,6 +2186,8 @@ namespace MainExe
             this.endMinUpDn.Name = "endMinUpDn";
             this.endMinUpDn.Size = new System.Drawing.Size(41, 20);
             this.endMinUpDn.TabIndex = 38;
+            this.endMinUpDn.ValueChanged += new System.EventHandler(endMinUpDn_ValueChanged);
+            this.endMinUpDn.Click += new System.EventHandler(endMinUpDn_Click);
             // 
             // startLabel
             // 
@@ -2208,6 +2209,8 @@ namespace MainExe
             this.endHourUpDn.Name = "endHourUpDn";
             this.endHourUpDn.Size = new System.Drawing.Size(40, 20);
             this.endHourUpDn.TabIndex = 37;
+            this.endHourUpDn.ValueChanged += new System.EventHandler(endHourUpDn_ValueChanged);
+            this.endHourUpDn.Click += new System.EventHandler(endHourUpDn_Click);
             // 
             // label2
             // 
@@ -2229,6 +2232,7 @@ namespace MainExe
             this.startMinUpDn.Name = "startMinUpDn";
             this.startMinUpDn.Size = new System.Drawing.Size(40, 20);
             this.startMinUpDn.TabIndex = 36;
+            this.startMinUpDn.ValueChanged += new System.EventHandler(startMinUpDn_ValueChanged);
             // 
             // endLabel
             // 
@@ -2250,6 +2254,7 @@ namespace MainExe
             this.startHourUpDn.Name = "startHourUpDn";
             this.startHourUpDn.Size = new System.Drawing.Size(40, 20);
             this.startHourUpDn.TabIndex = 35;
+            this.startHourUpDn.ValueChanged += new System.EventHandler(startHourUpDn_ValueChanged);
             // 
             // label1
             // 
@@ -2296,6 +2301,7 @@ namespace MainExe
             this.lastDayCombo.Name = "lastDayCombo";
             this.lastDayCombo.Size = new System.Drawing.Size(47, 22);
             this.lastDayCombo.TabIndex = 27;
+            this.lastDayCombo.SelectedIndexChanged += new System.EventHandler(lastDayCombo_SelectedIndexChanged);
             // 
             // numericUpDown15
             // 
@@ -2312,6 +2318,7 @@ namespace MainExe
             this.firstDayCombo.Name = "firstDayCombo";
             this.firstDayCombo.Size = new System.Drawing.Size(47, 22);
             this.firstDayCombo.TabIndex = 26;
+            this.firstDayCombo.SelectedIndexChanged += new System.EventHandler(firstDayCombo_SelectedIndexChanged);
             // 
             // numericUpDown14
             // 
