@@ -545,7 +545,7 @@ namespace MainExe
 				(isCardSelected  == false))
 				return;
 			//board to save
-			int cCard = BoardCombo.SelectedIndex;
+			int cCard = Sent_Main.InstalledDI[iRow].myBoard;
 			int iLine = iRow - getBaseDI(cCard);
 			// A blank or missing name is replaced by the default DI_card_line name before saving.
 			if (InputsGrid[1, iRow].Value == null)
@@ -554,8 +554,8 @@ namespace MainExe
 				InputsGrid[1, iRow].Value = "DI_" + cCard + "_" + (iLine + 1);
 			//
 			string strName = InputsGrid[1, iRow].Value.ToString();
-			Sent_Main.InstalledDI[iLine].Name = strName;
-			string tmpStr = Sent_Main.MyFormatString("                ", Sent_Main.InstalledDI[iLine].Name);
+			Sent_Main.InstalledDI[iRow].Name = strName;
+			string tmpStr = Sent_Main.MyFormatString("                ", Sent_Main.InstalledDI[iRow].Name);
 			//
 			DataBase.setParameter("Input_Output",
 									"Card_" + cCard + "_Input_" + iLine + "_Pars",
@@ -569,7 +569,7 @@ namespace MainExe
 				(isCardSelected  == false))
 				return;
 			//board to save
-			int cCard = BoardCombo.SelectedIndex;
+			int cCard = Sent_Main.InstalledDO[iRow].myBoard;
 			int iLine = iRow - getBaseDO(cCard);
 			if (iLine < 0)
 				iLine = 0;
@@ -593,12 +593,12 @@ namespace MainExe
 				iWorkingTime = 999;
 			OutputsGrid[3, iRow].Value = iWorkingTime;
 			OutputsGrid[1, iRow].Value = strName;
-			Sent_Main.InstalledDO[iLine].Name = strName;
-			Sent_Main.InstalledDO[iLine].WorkingTime = iWorkingTime;
+			Sent_Main.InstalledDO[iRow].Name = strName;
+			Sent_Main.InstalledDO[iRow].WorkingTime = iWorkingTime;
 			string strType = "";
 			// The type is derived, never chosen: a working time above 0 makes a pulse output (P),
 			// 0 makes a switch (S).
-			if (Sent_Main.InstalledDO[iLine].WorkingTime > 0)
+			if (Sent_Main.InstalledDO[iRow].WorkingTime > 0)
 			{
 				strType = "P";
 			}
@@ -607,11 +607,11 @@ namespace MainExe
 				strType = "S";
 			}
 			OutputsGrid[2, iRow].Value = strType;
-			Sent_Main.InstalledDO[iLine].Type = strType;
+			Sent_Main.InstalledDO[iRow].Type = strType;
 			//
-			string tmpStr = Sent_Main.MyFormatString("                ", Sent_Main.InstalledDO[iLine].Name);
-			tmpStr += Sent_Main.MyFormatString("0000", Sent_Main.InstalledDO[iLine].WorkingTime.ToString());
-			tmpStr += Sent_Main.MyFormatString(" ", Sent_Main.InstalledDO[iLine].Type);
+			string tmpStr = Sent_Main.MyFormatString("                ", Sent_Main.InstalledDO[iRow].Name);
+			tmpStr += Sent_Main.MyFormatString("0000", Sent_Main.InstalledDO[iRow].WorkingTime.ToString());
+			tmpStr += Sent_Main.MyFormatString(" ", Sent_Main.InstalledDO[iRow].Type);
 			DataBase.setParameter("Input_Output",
 									"Card_" + cCard + "_Output_" + iLine + "_Pars",
 									tmpStr);

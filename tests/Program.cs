@@ -25,6 +25,11 @@ namespace MainExe.Tests
 			Directory.CreateDirectory(Folder);
 			DataBase.DB_PATH = Path.Combine(Folder, "MainExe.db");
 			CaptureCards.StubFolder = Path.Combine(Folder, "capture");
+			// A second board without cameras gives the digital lines a card after the first.
+			for (int i = 1; i <= 4; i++)
+				Directory.CreateDirectory(Path.Combine(CaptureCards.StubFolder, "cam" + i));
+			File.WriteAllText(Path.Combine(CaptureCards.StubFolder, "boards.txt"),
+				"BOARD_SERIES_MPJV 4 4 4\nBOARD_SERIES_MPJV 0 2 2\nUSB 1 Stand-in USB camera\n");
 			Environment.SetEnvironmentVariable("DIRECTX_STUB_DIR", Path.Combine(Folder, "sound"));
 			uiThread_ = new Thread(delegate () { Main_Parent.AppRun(); });
 			uiThread_.SetApartmentState(ApartmentState.STA);

@@ -64,16 +64,20 @@ namespace MainExe.Tests
 				ProgramFixture.Wait(() => Main_Parent.Cameras[0].isMotionDet, 8000);
 
 				// Outside its hours, and disabled, the rule does nothing.
+				DIOTests.lines(0, 0, 1);
+				DIOTests.set("board0_out0", "0");
 				int before = played();
-				rule("night", "M000#L000#R000#", window((now + 120) % 1380, (now + 180) % 1380));
-				rule("off", "M000#L000#R000#", window(0, 1440, "00"));
+				rule("night", "M000#L000#R000#O000#", window((now + 120) % 1380, (now + 180) % 1380));
+				rule("off", "M000#L000#R000#O000#", window(0, 1440, "00"));
 				System.Threading.Thread.Sleep(2000);
 				Assert.Equal(before, played());
+				Assert.Equal("0", DIOTests.state("board0_out0"));
 
-				// Within its hours it records camera 1 and sounds the alarm.
-				rule("day", "M000#L000#R000#", window(0, 1440));
+				// Within its hours it records camera 1, switches output 1 and sounds the alarm.
+				rule("day", "M000#L000#R000#O000#", window(0, 1440));
 				ProgramFixture.Wait(() => played() > before, 5000);
 				ProgramFixture.Wait(() => Main_Parent.Cameras[0].recorder_.normalRec_, 5000);
+				ProgramFixture.Wait(() => DIOTests.state("board0_out0") == "1", 5000);
 				ListBox log = ProgramFixture.Get<ListBox>(Sent_Main.S_LogViewer, "LogList");
 				Assert.True(ProgramFixture.Ui(() => log.Items.Cast<object>().Any(l => l.ToString().EndsWith(LogView_Form.LogStr[44] + "Alarm_On"))));
 

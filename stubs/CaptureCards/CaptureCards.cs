@@ -9,7 +9,7 @@
 //    picture (a box moving in the upper half, the lower half still). No folder: disconnected.
 //  - io/board<B>_in<L> and io/board<B>_out<L> (from 0): "1" or "0", an input a run sets, an
 //    output the program sets.
-//  - watchdog.log: the watchdog's settings, and "reset" when it is armed and not fed in time.
+//  - watchdog.log: the watchdog's settings, each feed, and "reset" when it is armed and not fed in time.
 // The layout given by SetOutputSize / SetCameraOutput is painted into the window handed to
 // SetupSystem; the recording stream is each camera's frames as JPEG (MJPEG).
 using System;
@@ -893,6 +893,7 @@ namespace MainExe
 		public static void UpdateWatchdog()
 		{
 			lock (lock_) { watchdogFed_ = Environment.TickCount; }
+			watchdogLog("fed");
 		}
 
 		public static int GetWatchdogSeconds()
