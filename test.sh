@@ -12,4 +12,8 @@ if [ -z "${DISPLAY:-}" ]; then
 	sleep 1
 fi
 cd tests/bin/Debug/net48
-mono "$HOME/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" MainExe.Tests.dll "$@"
+# The runner is run from beside the program, so the program's start-up folder (conv/, Resources/)
+# is this one.
+cp "$HOME/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/"xunit.console.exe* \
+	"$HOME/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/"xunit.runner.*.dll .
+mono xunit.console.exe MainExe.Tests.dll "$@"

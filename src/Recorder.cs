@@ -19,7 +19,7 @@ namespace MainExe
 		private const int POST_RECORDING_INTERVAL = 60000;     // en milisegundos
 		
 		public const string DIR_PATTERN = "????-??-??";
-		public const string FILE_PATTERN = "??-????-cam??";
+		public const string FILE_PATTERN = "??-????-Cam??";
 		public const string VIDEO_FILE_EXTENSION_M4V = ".m4v";
 		public const string VIDEO_FILE_EXTENSION_AVI = ".avi";
 		private const string AUDIO_FILE_EXTENSION = ".snd";
@@ -1056,7 +1056,7 @@ namespace MainExe
       	catch(Exception e)
       	{
       		Main_Parent.MyConsoleWriteLine("getRecordingHours exception: " + e);
-      		return (MemoryStream)Stream.Null;
+      		return new MemoryStream();
       	}
          
          MemoryStream memoryStream = new MemoryStream();

@@ -85,32 +85,34 @@ namespace MainExe
 			}
 		}
 
-		/// <summary>True when the disk of folder has at least minFreeMB megabytes free.</summary>
+		/// <summary>
+		/// True when the file system holding folder (or its nearest existing parent) has at least
+		/// minFreeMB megabytes free.
+		/// </summary>
 		public static bool isFreeSpaceEnough(string folder, long minFreeMB)
 		{
-			try
+			string path = Path.GetFullPath(folder);
+			while (!Directory.Exists(path) && Path.GetDirectoryName(path) != null)
+				path = Path.GetDirectoryName(path);
+			StatVfs stat;
+			if (statvfs(path, out stat) != 0)
 			{
-				return new DriveInfo(mountPointOf(Path.GetFullPath(folder))).AvailableFreeSpace / (1024 * 1024) >= minFreeMB;
-			}
-			catch (Exception ex)
-			{
-				Main_Parent.MyConsoleWriteLine("isFreeSpaceEnough: " + ex.Message);
+				Main_Parent.MyConsoleWriteLine("isFreeSpaceEnough: no file system for " + folder);
 				return false;
 			}
+			return (long)(stat.bavail * stat.frsize / (1024 * 1024)) >= minFreeMB;
 		}
 
-		static string mountPointOf(string path)
+		[StructLayout(LayoutKind.Sequential)]
+		struct StatVfs
 		{
-			string best = Path.GetPathRoot(path);
-			foreach (DriveInfo d in DriveInfo.GetDrives())
-			{
-				string root = d.Name;
-				if (path.StartsWith(root, StringComparison.Ordinal) && root.Length > best.Length &&
-					(path.Length == root.Length || root.EndsWith("/") || path[root.Length] == '/'))
-					best = root;
-			}
-			return best;
+			public ulong bsize, frsize, blocks, bfree, bavail, files, ffree, favail, fsid, flag, namemax;
+			[MarshalAs(UnmanagedType.ByValArray, SizeConst = 6)]
+			public int[] spare;
 		}
+
+		[DllImport("libc", SetLastError = true)]
+		static extern int statvfs(string path, out StatVfs buf);
 
 		static ImageCodecInfo jpegCodec()
 		{

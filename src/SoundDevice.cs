@@ -6,7 +6,7 @@ namespace MainExe
 {
 	/// <summary>
 	/// A camera's sound: the DirectSound capture device of the same index, captured as PCM
-	/// (8 kHz, 16 bits) while the camera captures, records or plays its sound. What it captures
+	/// (8 kHz, unsigned 8 bits, the raw .snd the converter reads) while the camera captures, records or plays its sound. What it captures
 	/// goes to the camera's recorder while recording and to SoundPlayer while playing.
 	/// </summary>
 	public class SoundDevice
@@ -48,8 +48,8 @@ namespace MainExe
 			waveFormat.FormatTag = WaveFormatTag.Pcm;
 			waveFormat.Channels = (short)channels;
 			waveFormat.SamplesPerSecond = SAMPLES_PER_SECOND;
-			waveFormat.BitsPerSample = 16;
-			waveFormat.BlockAlign = (short)(channels * 2);
+			waveFormat.BitsPerSample = 8;
+			waveFormat.BlockAlign = (short)channels;
 			waveFormat.AverageBytesPerSecond = waveFormat.BlockAlign * SAMPLES_PER_SECOND;
 			return true;
 		}

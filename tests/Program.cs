@@ -31,6 +31,11 @@ namespace MainExe.Tests
 			File.WriteAllText(Path.Combine(CaptureCards.StubFolder, "boards.txt"),
 				"BOARD_SERIES_MPJV 4 4 4\nBOARD_SERIES_MPJV 0 2 2\nUSB 1 Stand-in USB camera\n");
 			Environment.SetEnvironmentVariable("DIRECTX_STUB_DIR", Path.Combine(Folder, "sound"));
+			// Recordings go to a folder of the run, kept as Settings > Recordings keeps it.
+			Directory.CreateDirectory(Path.Combine(Folder, "recordings"));
+			DataBase.CreateTable("Recording_Folders", new string[] { "[name]", "[value]" }, new string[] { "text", "text" }, false);
+			DataBase.setParameter("Recording_Folders", "RecFolder_0_Pars", Path.Combine(Folder, "recordings").PadRight(256));
+			DataBase.setParameter("Recording_Folders", "MaxFolders", "002_0");
 			uiThread_ = new Thread(delegate () { Main_Parent.AppRun(); });
 			uiThread_.SetApartmentState(ApartmentState.STA);
 			uiThread_.IsBackground = true;
