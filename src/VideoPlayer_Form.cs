@@ -83,7 +83,6 @@ namespace MainExe {
             for (int i = 0; i < Recorder.recordingFolders_.Count; i++) {
                 string CurrFolder = (string)Recorder.recordingFolders_[i];
                 DirectoryInfo Pathdir = new DirectoryInfo(CurrFolder);
-                Pathdir.GetDirectories("????-??-??");
                 if (Directory.Exists(CurrFolder)) {
                     DirectoryInfo dir1 = new DirectoryInfo(CurrFolder);
                     foreach (DirectoryInfo dir3 in dir1.GetDirectories("????-??-??")) {
@@ -507,7 +506,8 @@ namespace MainExe {
             MAX_CAM_SUPPORTED = Main_Parent.MaxCamerasFun + 1;
             if (MAX_CAM_SUPPORTED <= 11) { MAX_CAM_SUPPORTED = 11; }
             //--------------------------
-            DestBitMap = new Bitmap(PicDays.Width, PicDays.Height, PixelFormat.Format24bppRgb);
+            // 32-bit: libgdiplus does not paint a 24-bit image into a PictureBox.
+            DestBitMap = new Bitmap(PicDays.Width, PicDays.Height, PixelFormat.Format32bppArgb);
            
             Main_Parent.setFormStyle(this);
 
@@ -1273,7 +1273,7 @@ namespace MainExe {
                 this.Cursor = Cursors.WaitCursor;
                 WaitCursorFlag = true;
             MF_PlayerOpen(nPlayer, FileName);
-            string FileNameSMI = FileName.Substring(0, FileName.Length - 3) + "SMI";
+            string FileNameSMI = FileName.Substring(0, FileName.Length - 3) + "smi";
             PlayerSMIStr[nPlayer].FileSTR = System.IO.File.ReadAllLines(FileNameSMI);
 
             //Force to be almost accurate
@@ -1912,7 +1912,12 @@ namespace MainExe {
                 videoBufferhandle = GCHandle.Alloc(dataBuffer, GCHandleType.Pinned);
                 IntPtr bufferAddress = videoBufferhandle.AddrOfPinnedObject();
                 int stride = dataBufferWidth * 3;
-                AuxBitMap = new Bitmap(dataBufferWidth, dataBufferHeight, stride, PixelFormat.Format24bppRgb, bufferAddress);
+                // libgdiplus reads a 24-bit bitmap over outside memory as 32-bit, so the frame is copied in.
+                AuxBitMap = new Bitmap(dataBufferWidth, dataBufferHeight, PixelFormat.Format24bppRgb);
+                BitmapData bits = AuxBitMap.LockBits(new Rectangle(0, 0, dataBufferWidth, dataBufferHeight), ImageLockMode.WriteOnly, PixelFormat.Format24bppRgb);
+                for (int y = 0; y < dataBufferHeight; y++)
+                    Marshal.Copy(dataBuffer, y * stride, new IntPtr(bits.Scan0.ToInt64() + y * bits.Stride), stride);
+                AuxBitMap.UnlockBits(bits);
                 if (PlayerBitMap[nPlayer] == null) {
                     PlayerBitMap[nPlayer] = new Bitmap(AuxBitMap);
                 } else {
@@ -2068,7 +2073,7 @@ namespace MainExe {
             DateTime Periodo = System.DateTime.Now;
             string strTodayData="", strTodayTime = "";
             Services.DateTimeToString(Periodo, ref strTodayData, ref strTodayTime);
-            if (strTodayData == DayRem) {
+            if (strTodayData.Replace('/', '-') == DayRem) {
                 Main_Parent.Interface_Sent.closeAllVideoFiles();
             }
 //------------------
@@ -2108,7 +2113,7 @@ namespace MainExe {
                       if (dir3.Name == DayHourRem)
                       {
                         
-                            string FileNameTemplate = "??-????-cam??";
+                            string FileNameTemplate = "??-????-Cam??";
                             string CameraCode = FileNameTemplate.Substring(2, FileNameTemplate.Length - 2);
                             FileNameTemplate = sDayHourRem + CameraCode + ".*";
 
@@ -2311,8 +2316,8 @@ namespace MainExe {
 
 
             if (result == -3) {            // no frame read: go to the last frame available
-               result = GetLastFrameAvail(nPlayer);
-               MF_PlayerPosition[nPlayer] = LocalGetFrame(FileID[nPlayer], BufferSnap, 1);
+               MF_PlayerPosition[nPlayer] = GetLastFrameAvail(nPlayer);
+               result = LocalGetFrame(FileID[nPlayer], BufferSnap, 1);
                flagUDBFData = true;
             }
             if (SelectedCam == nPlayer && Main_Parent.Interface_Sent.AuxVideo != null) {

@@ -545,7 +545,7 @@ namespace MainExe
 			g.FillRectangle(Brushes.White, x, h / 6, boxW, boxH);
 			using (Font f = new Font(FontFamily.GenericSansSerif, Math.Max(8, h / 20f)))
 			{
-				g.DrawString(DateTime.Now.ToString("HH:mm:ss"), f, Brushes.Yellow, 4, 2);
+				g.DrawString(DateTime.Now.AddMilliseconds((frameNo - frameNumberNow()) * 1000 / fps_).ToString("HH:mm:ss"), f, Brushes.Yellow, 4, 2);
 				g.DrawString("Stand-in camera " + (index + 1), f, Brushes.White, 4, h - f.Height - 4);
 			}
 			using (Pen p = new Pen(Color.Gray, 2))
