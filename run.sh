@@ -12,4 +12,4 @@ if [ -z "${DISPLAY:-}" ]; then
 	sleep 1
 fi
 cd bin/Debug/net48
-mono MainExe.exe "$@"
+LD_PRELOAD="$PWD/libserialpty.so" mono MainExe.exe "$@"

@@ -16,4 +16,4 @@ cd tests/bin/Debug/net48
 # is this one.
 cp "$HOME/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/"xunit.console.exe* \
 	"$HOME/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/"xunit.runner.*.dll .
-mono xunit.console.exe MainExe.Tests.dll -noshadow "$@"
+LD_PRELOAD="$PWD/libserialpty.so" mono xunit.console.exe MainExe.Tests.dll -noshadow "$@"

@@ -352,6 +352,7 @@ namespace MainExe
         private void DeleteMail_By_Index(int Index)
         {
             DataBase.delParameter("SMS_Email", "Email_" + Index + "_Pars");
+            Mail_Sender.removeRecipient(EmailGridView[1, Index].Value.ToString());
             EmailGridView.Rows.RemoveAt(Index);
 
             int Len = EmailGridView.RowCount - 1;
@@ -758,7 +759,11 @@ namespace MainExe
             // Same sliding-window cap as for SMS: the oldest of the Max_Mail_Day stamps must be at
             // least 86,100 s old. This check runs after the interval check, so a refusal here does
             // not move Last_Email_Sent_Time.
-            if ((ActTime - tMailSent) / 1000 < ((24 * 60 - 5) * 60)) return;
+            if ((ActTime - tMailSent) / 1000 < ((24 * 60 - 5) * 60))
+            {
+                Sent_Main.S_LogViewer.AddToLog(LogView_Form.LogStr[(int)LogView_Form.LogStrInd.Too_Email].ToString());
+                return;
+            }
                                 
             Last_Email_Sent_Time = ActTime;
 
@@ -917,7 +922,7 @@ namespace MainExe
                             MemoryStream ms = Services.encodeFrame(buffer);
                             // Only the first motion record's frame is attached. The method returns
                             // null when relation holds no M record.
-                            return ms.GetBuffer();
+                            return ms.ToArray();
                         }
                 }
 
@@ -962,7 +967,11 @@ namespace MainExe
             // refused until 07:55 the next day. The subtraction form stays correct across the int
             // wrap of Environment.TickCount under unchecked arithmetic, so keep differences and
             // don't compare raw stamps.
-            if ((ActTime - tSMSSent) / 1000 < ((24 * 60 - 5) * 60)) return;
+            if ((ActTime - tSMSSent) / 1000 < ((24 * 60 - 5) * 60))
+            {
+                Sent_Main.S_LogViewer.AddToLog(LogView_Form.LogStr[(int)LogView_Form.LogStrInd.Too_SMS].ToString());
+                return;
+            }
 
             Last_SMS_Sent_Time = ActTime;
 

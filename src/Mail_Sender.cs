@@ -113,7 +113,8 @@ namespace MainExe
 
         public static void addRecipient(string recipient)
         {
-            recipients_.Add(recipient);
+            if (!recipients_.Contains(recipient))
+                recipients_.Add(recipient);
         }
 
         /// <summary>
@@ -200,6 +201,7 @@ namespace MainExe
                 smtpClient_.Port = port;
 
                 mailMessage_.From = new MailAddress(sender);
+                mailMessage_.To.Clear();
                 // A bad address is logged and skipped, so one invalid recipient does not stop the
                 // others from being added.
                 foreach (string recipient in recipients_)

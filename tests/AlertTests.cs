@@ -1,0 +1,215 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Text.RegularExpressions;
+using System.Windows.Forms;
+using MainExe;
+using Xunit;
+
+namespace MainExe.Tests
+{
+	/// <summary>
+	/// The alerts a rule sends, each to its local far end: Debian's aiosmtpd on 127.0.0.1 port 25,
+	/// the relay stand-in, the modem stand-in on a socat pty pair (root, for port 25 and /dev).
+	/// </summary>
+	[Collection("Program")]
+	public class AlertTests
+	{
+		static Email_SMS_Form form { get { return Sent_Main.S_Email_SMS; } }
+
+		static string stubs { get { return Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs")); } }
+
+		static Process start(string file, string arguments)
+		{
+			Process process = Process.Start(new ProcessStartInfo(file, arguments) { UseShellExecute = false });
+			System.Threading.Thread.Sleep(1500);
+			return process;
+		}
+
+		static void stop(Process process)
+		{
+			if (!process.HasExited)
+				process.Kill();
+			process.WaitForExit();
+		}
+
+		/// <summary>The interval since the last alert has passed.</summary>
+		static void intervalPassed()
+		{
+			foreach (string name in new[] { "Last_Email_Sent_Time", "Last_SMS_Sent_Time" })
+				typeof(Email_SMS_Form).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, Environment.TickCount - 40 * 60000);
+		}
+
+		static void recipients(string email, string sms)
+		{
+			ProgramFixture.Ui(() =>
+			{
+				ProgramFixture.Get<TextBox>(form, "SenderEmailText").Text = "dvr@example.com";
+				ProgramFixture.Call(form, "SystemEmailText_Leave", null, EventArgs.Empty);
+				ProgramFixture.Get<TextBox>(form, "SmtpServerText").Text = "127.0.0.1";
+				ProgramFixture.Call(form, "SmtpServerText_Leave", null, EventArgs.Empty);
+				type("EmailGridView", "saveEmailCell", email);
+				type("SmsGridView", "saveSMSCell", sms);
+			});
+			Main_Parent.connectionSettings.connectionType = Communication.ConnectionType.Private_IP;
+		}
+
+		/// <summary>A value typed into the grid's new row, unless the grid holds it.</summary>
+		static int type(string gridName, string save, string value)
+		{
+			DataGridView grid = ProgramFixture.Get<DataGridView>(form, gridName);
+			int row = Main_Parent.ExistsInGrid(grid, value);
+			if (row < 0)
+			{
+				row = grid.Rows.Add();
+				grid[1, row].Value = value;
+				ProgramFixture.Call(form, save, 1, row);
+			}
+			return row;
+		}
+
+		static void throughServer(bool on)
+		{
+			ProgramFixture.Ui(() =>
+			{
+				ProgramFixture.Get<CheckBox>(form, "MailThroughServer").Checked = on;
+				ProgramFixture.Get<CheckBox>(form, "SMSThroughServer").Checked = on;
+				ProgramFixture.Call(form, "SMSThroughServer_CheckedChanged", null, EventArgs.Empty);
+			});
+		}
+
+		static byte[] jpegOf(string mail)
+		{
+			string boundary = Regex.Match(mail, "boundary=\"?([^\";\r\n]+)").Groups[1].Value;
+			string part = mail.Split(new[] { "--" + boundary }, StringSplitOptions.None).First(p => p.Contains("image/jpeg"));
+			string body = Regex.Split(part, "\r?\n\r?\n")[1];
+			return Convert.FromBase64String(Regex.Replace(body, "\\s", ""));
+		}
+
+		static void assertJpeg(byte[] jpeg)
+		{
+			Assert.Equal(new byte[] { 0xFF, 0xD8 }, jpeg.Take(2));
+			Assert.Equal(new byte[] { 0xFF, 0xD9 }, jpeg.Skip(jpeg.Length - 2));
+		}
+
+		[Fact]
+		public void AnEmailWithTheCameraSnapshotReachesTheSmtpServerAndNotADeletedRecipient()
+		{
+			string maildir = Path.Combine(ProgramFixture.Folder, "maildir");
+			Process smtp = start("/usr/bin/python3", "-m aiosmtpd -n -l 127.0.0.1:25 -c aiosmtpd.handlers.Mailbox " + maildir);
+			try
+			{
+				recipients("alert@example.com", "5551234");
+				ProgramFixture.Ui(() =>
+				{
+					DataGridView grid = ProgramFixture.Get<DataGridView>(form, "EmailGridView");
+					grid.CurrentCell = grid[1, type("EmailGridView", "saveEmailCell", "gone@example.com")];
+					ProgramFixture.Call(form, "DeleteEmail_Click", null, EventArgs.Empty);
+				});
+				intervalPassed();
+				form.SendEmailToRecipientList("M000#E000#", false);
+				ProgramFixture.Wait(() => Directory.Exists(Path.Combine(maildir, "new")) && Directory.GetFiles(Path.Combine(maildir, "new")).Length > 0, 10000);
+				string mail = File.ReadAllText(Directory.GetFiles(Path.Combine(maildir, "new"))[0]);
+				string to = Regex.Match(mail, "^To: (.*)$", RegexOptions.Multiline).Groups[1].Value.Trim();
+				Assert.Equal("alert@example.com", to);
+				assertJpeg(jpegOf(mail));
+			}
+			finally
+			{
+				stop(smtp);
+			}
+		}
+
+		[Fact]
+		public void EmailsHqAlertsAndSmsThroughTheServerReachTheRelay()
+		{
+			string folder = Path.Combine(ProgramFixture.Folder, "relay");
+			TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+			free.Start();
+			int port = ((IPEndPoint)free.LocalEndpoint).Port;
+			free.Stop();
+			Process relay = start("/usr/bin/python3", Path.Combine(stubs, "relay/relay.py") + " 127.0.0.1 " + port + " " + folder);
+			try
+			{
+				recipients("alert@example.com", "5551234");
+				DataBase.setParameter("Connection", "AlertServer", "127.0.0.1:" + port);
+				ProgramFixture.Wait(() => Communication.isOnLine, 12000);
+				throughServer(true);
+				intervalPassed();
+				form.SendEmailToRecipientList("M000#E000#", false);
+				form.SendSMSToRecipientList("M000#S000#");
+				intervalPassed();
+				form.SendEmailToRecipientList("M000#H000#", true);
+				string messages = Path.Combine(folder, "messages.jsonl");
+				ProgramFixture.Wait(() => File.Exists(messages) && File.ReadAllLines(messages).Length >= 3, 15000);
+				string[] lines = File.ReadAllLines(messages);
+				Assert.Contains(lines, l => l.Contains("\"kind\": \"EMAIL\"") && l.Contains("\"recipient\": \"alert@example.com\""));
+				Assert.Contains(lines, l => l.Contains("\"kind\": \"EMAIL\"") && l.Contains("\"recipient\": \"dummy\""));
+				Assert.Contains(lines, l => l.Contains("\"kind\": \"SMS\"") && l.Contains("\"recipient\": \"5551234\""));
+				assertJpeg(File.ReadAllBytes(Path.Combine(folder, "0.jpg")));
+			}
+			finally
+			{
+				throughServer(false);
+				DataBase.setParameter("Connection", "AlertServer", "");
+				stop(relay);
+			}
+		}
+
+		[Fact]
+		public void AnSmsGoesOutThroughTheModem()
+		{
+			string received = Path.Combine(ProgramFixture.Folder, "modem-sms.txt");
+			Process modem = start("/usr/bin/socat", "pty,link=/dev/ttyUSB7,raw,echo=0 EXEC:'/usr/bin/python3 -u " + Path.Combine(stubs, "modem/modem.py") + " " + received + "'");
+			try
+			{
+				recipients("alert@example.com", "5551234");
+				intervalPassed();
+				form.SendSMSToRecipientList("M000#S000#");
+				Communication.startModemForSMS(Communication.SMSList);
+				ProgramFixture.Wait(() => File.Exists(received), 15000);
+				Assert.StartsWith("5551234\t", File.ReadAllText(received));
+			}
+			finally
+			{
+				stop(modem);
+			}
+		}
+
+		[Fact]
+		public void AnAlertWithinItsIntervalWaitsAndOnePastTheDailyLimitIsRefusedAndLogged()
+		{
+			try
+			{
+				recipients("alert@example.com", "5551234");
+				ProgramFixture.Ui(() =>
+				{
+					ProgramFixture.Get<TextBox>(form, "Max_Mail_Day").Text = "1";
+					form.SaveEmailParameters();
+				});
+				intervalPassed();
+				form.SendEmailToRecipientList("M000#E000#", false);
+				form.SendEmailToRecipientList("M000#E000#", false);
+				Assert.Matches(":2[89]:[0-5][0-9]$", ProgramFixture.Ui(() => ProgramFixture.Get<Label>(form, "NextMail_Label").Text));
+
+				intervalPassed();
+				form.SendEmailToRecipientList("M000#E000#", false);
+				ListBox log = ProgramFixture.Get<ListBox>(Sent_Main.S_LogViewer, "LogList");
+				string tooMany = LogView_Form.LogStr[(int)LogView_Form.LogStrInd.Too_Email].ToString();
+				Assert.True(ProgramFixture.Ui(() => log.Items.Cast<object>().Any(l => l.ToString().EndsWith(tooMany))));
+			}
+			finally
+			{
+				ProgramFixture.Ui(() =>
+				{
+					ProgramFixture.Get<TextBox>(form, "Max_Mail_Day").Text = "3";
+					form.SaveEmailParameters();
+				});
+			}
+		}
+	}
+}
