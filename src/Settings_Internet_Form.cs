@@ -709,6 +709,7 @@ namespace MainExe {
             this.accessCodeText.Name = "accessCodeText";
             this.accessCodeText.Size = new Size( 81, 20 );
             this.accessCodeText.TabIndex = 7;
+            this.accessCodeText.TextChanged += new EventHandler( this.accessCodeText_TextChanged );
             //
             // accessCodeLabel
             //
@@ -862,6 +863,7 @@ namespace MainExe {
             this.StaticRouterPort.Name = "StaticRouterPort";
             this.StaticRouterPort.Size = new Size( 81, 20 );
             this.StaticRouterPort.TabIndex = 21;
+            this.StaticRouterPort.TextChanged += new EventHandler( this.StaticRouterPort_TextChanged );
             //
             // ConnTypeCombo
             //

@@ -15,7 +15,7 @@ namespace MainExe.Tests
 		static DataGridView users { get { return ProgramFixture.Get<DataGridView>(form, "userDataGrid"); } }
 
 		/// <summary>Types a value into a cell and ends the edit, as the user does.</summary>
-		static void edit(DataGridView grid, string endEdit, int col, int row, object value)
+		internal static void edit(DataGridView grid, string endEdit, int col, int row, object value)
 		{
 			ProgramFixture.Ui(() =>
 			{
@@ -53,7 +53,7 @@ namespace MainExe.Tests
 			});
 		}
 
-		static void user(string name, string group)
+		internal static void user(string name, string group)
 		{
 			while (ProgramFixture.Ui(() => users.RowCount) < 3)
 				edit(users, "userDataGrid_CellEndEdit", 1, ProgramFixture.Ui(() => users.RowCount) - 1, "X");
