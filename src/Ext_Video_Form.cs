@@ -241,7 +241,7 @@ namespace MainExe
 			int count=Camera_Ext_Video_Grid.RowCount;
             string ExtPars;
 
-            DataBase.setParameter("Camera_Ext_Video_Settings", "max_ext_video", Camera_Ext_Video_Grid.RowCount.ToString());
+            DataBase.setParameter("Camera_Ext_Video_Settings", "Max_Ext_Video", Camera_Ext_Video_Grid.RowCount.ToString());
 
 			// Only the enable flag and seconds come from the grid; the alarm fields are written
 			// back as they were loaded.

@@ -245,14 +245,15 @@ namespace MainExe
             if (!BMPLocked)
             {
                 BMPLocked = true;
-                // Allocates a new 24-bit bitmap for every frame. The copy writes Width * Height *
-                // 3 bytes, e.g. 640 * 480 * 3 = 921600. Without a buffer, the bitmap is left as
-                // allocated.
+                // Allocates a new bitmap for every frame, written through a 24-bit view. The copy
+                // writes Width * Height * 3 bytes, e.g. 640 * 480 * 3 = 921600. Without a buffer,
+                // the bitmap is left as allocated. (32-bit: libgdiplus paints no 24-bit image in a
+                // PictureBox.)
                 DestBitMap = new System.Drawing.Bitmap(imageBuffer.Width, imageBuffer.Height,
-                    System.Drawing.Imaging.PixelFormat.Format24bppRgb);
+                    System.Drawing.Imaging.PixelFormat.Format32bppArgb);
                 rect = new System.Drawing.Rectangle(0, 0, DestBitMap.Width, DestBitMap.Height);
                 bmpData = DestBitMap.LockBits(rect, System.Drawing.Imaging.ImageLockMode.WriteOnly,
-                                                        DestBitMap.PixelFormat);
+                                                        System.Drawing.Imaging.PixelFormat.Format24bppRgb);
 
                 if (imageBuffer.Buffer != null)
                 {

@@ -850,6 +850,8 @@ namespace MainExe
             S_LogIN.LogIN_Thread_Start();
 
             Leds_Thread_Start();
+
+            Perf_Thread_Start();
         }
 
         /// <summary>

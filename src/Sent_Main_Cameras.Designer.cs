@@ -362,11 +362,11 @@ public partial class Sent_Main : Form
 
 	public void UpdateDisplayHandler()
 	{
-		if (AskUpdateDisplayFlag == true)
+		if (AskUpdateDisplayFlag == true && IsHandleCreated)
 		{
 			AskUpdateDisplayFlag = false;
-			// The controls are moved on the thread that owns them: under Mono moves made from
-			// this thread are lost.
+			// The controls are moved on the thread that owns them (once its window exists): under
+			// Mono moves made from this thread are lost.
 			BeginInvoke((MethodInvoker)updateDisplayMode);
 		}
 	}

@@ -606,6 +606,7 @@ namespace MainExe
                     {
                         CamSettingsDataGrid[(int)DataGridColumns.AudioGain, row].Value = "-";
                         Main_Parent.Cameras[row].AudioGain = 0;
+                        break;
                     }
 
                     if (!Int32.TryParse(CamSettingsDataGrid[col, row].Value.ToString(), out valAux))
@@ -873,6 +874,7 @@ namespace MainExe
             {
                 if (port < 1) port = 1;
                 if (port > 65535) port = 65535;
+                NVE_Addresses[1, e.RowIndex].Value = port;
 
                 NVE_ID.Text = "";
                 SaveNVEList();
@@ -1000,14 +1002,14 @@ namespace MainExe
             if (isInitForm)
             {
                 // Index 0 counts as no protocol: the speed combo is disabled and 0 is stored. Any
-                // other choice stores speed 25.
+                // other choice stores speed 25, or the protocol's top speed when it has fewer.
                 if (typeCombo.SelectedIndex > 0)
                 {
                     PTZ.protocolSelected = (CaptureCamera.SpeedDomeProtocol)typeCombo.SelectedItem;
                     setComboSpeed(PTZ.protocolSelected);
                     DataBase.setParameter(TABLE_NAME, PROTOCOL_PARAMETER, typeCombo.SelectedIndex.ToString());
                     // Standard Speed
-                    if (isInitForm) DataBase.setParameter(TABLE_NAME, SPEED_PARAMETER, "25");
+                    if (isInitForm) DataBase.setParameter(TABLE_NAME, SPEED_PARAMETER, Math.Min(25, speedCombo.Items.Count).ToString());
                 }
                 else
                 {
@@ -1273,6 +1275,7 @@ namespace MainExe
             this.comPortsList.Size = new System.Drawing.Size(102, 21);
             this.comPortsList.Sorted = true;
             this.comPortsList.TabIndex = 31;
+            this.comPortsList.SelectionChangeCommitted += new System.EventHandler(this.comPortsList_SelectionChangeCommitted);
             // 
             // AudioPanel
             // 

@@ -50,7 +50,8 @@ namespace MainExe.Tests
 			try
 			{
 				choose(player, DateTime.Now.ToString("yyyy-MM-dd"), int.Parse(name.Substring(0, 2)) + 1);
-				ProgramFixture.Wait(() => ProgramFixture.Get<int[]>(player, "ChartCam_maxFil") != null && ProgramFixture.Get<int[]>(player, "ChartCam_maxFil")[1] > 0, 10000);
+				ProgramFixture.Wait(() => !ProgramFixture.Get<bool>(player, "AskForInitDay") && ProgramFixture.Get<int[]>(player, "ChartCam_maxFil") != null
+					&& ProgramFixture.Get<int[]>(player, "ChartCam_maxFil")[1] > 0 && !ProgramFixture.Get<bool>(player, "Working"), 10000);
 				string[,] starts = ProgramFixture.Get<string[,]>(player, "ChartCam_Str");
 				string[,] files = ProgramFixture.Get<string[,]>(player, "ChartCam_Fil");
 				int file = Enumerable.Range(1, ProgramFixture.Get<int[]>(player, "ChartCam_maxFil")[1]).First(i => files[1, i].Contains(name.Substring(0, 13)));

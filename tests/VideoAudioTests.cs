@@ -1,0 +1,211 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Windows.Forms;
+using MainExe;
+using Xunit;
+
+namespace MainExe.Tests
+{
+	[Collection("Program")]
+	public class VideoAudioTests
+	{
+		static Settings_Video_Audio_Form form { get { return Sent_Main.S_Settings_Video; } }
+
+		static void cell(string gridName, string endEdit, int col, int row, object value)
+		{
+			ProgramFixture.Ui(() =>
+			{
+				DataGridView grid = ProgramFixture.Get<DataGridView>(form, gridName);
+				if (grid.AllowUserToAddRows && row == grid.RowCount - 1)
+					grid.Rows.Add();
+				grid[col, row].Value = value;
+				ProgramFixture.Call(form, endEdit, grid, new DataGridViewCellEventArgs(col, row));
+			});
+		}
+
+		static void close()
+		{
+			ProgramFixture.Ui(() => ProgramFixture.Call(form, "Settings_Video_Audio_Form_FormClosed", null, null));
+		}
+
+		/// <summary>The mean brightness of a rectangle of a camera's picture, as captured now.</summary>
+		static double brightness(int camera, Rectangle area)
+		{
+			Services.ImageBuffer frame = new Services.ImageBuffer();
+			int taken = 0;
+			Main_Parent.Cameras[camera].getFrame(ref frame, ref taken, 0, 0);
+			double sum = 0;
+			for (int y = area.Top; y < area.Bottom; y++)
+				for (int x = area.Left; x < area.Right; x++)
+					sum += frame.Buffer[3 * (y * frame.Width + x)] + frame.Buffer[3 * (y * frame.Width + x) + 1] + frame.Buffer[3 * (y * frame.Width + x) + 2];
+			return sum / (3 * area.Width * area.Height);
+		}
+
+		[Fact]
+		public void TitlesPicturesAndNveUnitsTakeEffectAndComeBackAfterTheRestart()
+		{
+			TcpListener nve = new TcpListener(IPAddress.Loopback, 0);
+			nve.Start();
+			try
+			{
+				Rectangle sky = new Rectangle(0, 40, 320, 30);
+				double before = brightness(0, sky);
+				cell("CamSettingsDataGrid", "CamSettingsDataGrid_CellEndEdit", 1, 0, "Gate");
+				cell("CamSettingsDataGrid", "CamSettingsDataGrid_CellEndEdit", 5, 0, "90");
+				System.Threading.Thread.Sleep(300);
+				Assert.True(brightness(0, sky) > before + 20);
+				Main_Parent.Interface_Sent.AskUpdateDisplayFlag = true;
+				ProgramFixture.Wait(() => ProgramFixture.Ui(() => Main_Parent.Interface_Sent.camLabel[Main_Parent.Cameras[0].Sector].Text) == "LIVE Gate", 5000);
+
+				// An NVE unit that answers adds its board of cameras after the restart; its port
+				// is kept within 1..65535.
+				cell("NVE_Addresses", "NVE_Addresses_CellEndEdit", 0, 0, "127.0.0.1");
+				cell("NVE_Addresses", "NVE_Addresses_CellEndEdit", 1, 0, "70000");
+				Assert.Equal(65535, ProgramFixture.Ui(() => ProgramFixture.Get<DataGridView>(form, "NVE_Addresses")[1, 0].Value));
+				cell("NVE_Addresses", "NVE_Addresses_CellEndEdit", 1, 0, ((IPEndPoint)nve.LocalEndpoint).Port.ToString());
+				int cameras = Main_Parent.MaxCamerasFun;
+				close();
+				Assert.Equal(cameras + 4, Main_Parent.MaxCamerasFun);
+				Assert.Equal("Gate", Main_Parent.Cameras[0].Title);
+				Assert.Equal(90, Main_Parent.Cameras[0].Brightness);
+			}
+			finally
+			{
+				cell("CamSettingsDataGrid", "CamSettingsDataGrid_CellEndEdit", 5, 0, "50");
+				cell("CamSettingsDataGrid", "CamSettingsDataGrid_CellEndEdit", 1, 0, "Camera 1");
+				ProgramFixture.Ui(() =>
+				{
+					ProgramFixture.Call(form, "NVE_Addresses_CellClick", null, new DataGridViewCellEventArgs(0, 0));
+					ProgramFixture.Call(form, "RemoveNVE_Click", null, EventArgs.Empty);
+				});
+				close();
+				nve.Stop();
+			}
+		}
+
+		[Fact]
+		public void TheDomePortIsAppliedAndAFastraxChoiceStillLetsTheFormBeBuilt()
+		{
+			ProgramFixture.Ui(() =>
+			{
+				ComboBox ports = ProgramFixture.Get<ComboBox>(form, "comPortsList");
+				ports.Items.Add("/dev/ttyNONE");
+				ports.SelectedItem = "/dev/ttyNONE";
+				typeof(ComboBox).GetMethod("OnSelectionChangeCommitted", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(ports, new object[] { EventArgs.Empty });
+				ComboBox type = ProgramFixture.Get<ComboBox>(form, "typeCombo");
+				type.SelectedIndex = Enumerable.Range(0, type.Items.Count).First(i => type.Items[i].ToString() == "Fastrax");
+				ProgramFixture.Call(form, "typeCombo_SelectionChangeCommitted", null, EventArgs.Empty);
+			});
+			Assert.Equal("/dev/ttyNONE", PTZ.portSelected);
+			Assert.Equal("/dev/ttyNONE", DataBase.getParameter("VideoAudioSettings", "COMM_PORT"));
+			ProgramFixture.Ui(() => new Settings_Video_Audio_Form().Dispose());
+		}
+
+		[Fact]
+		public void TheMonitoredChannelIsPlayed()
+		{
+			string sound = Path.Combine(ProgramFixture.Folder, "sound");
+			Func<long> played = () => Directory.Exists(sound) ? Directory.GetFiles(sound, "played-*.wav").Sum(f => new FileInfo(f).Length) : 0;
+			try
+			{
+				ProgramFixture.Ui(() => ProgramFixture.Get<ComboBox>(form, "PlayChannelCombo").SelectedIndex = 1);
+				long start = played();
+				ProgramFixture.Wait(() => played() > start + 8000, 5000);
+				Assert.NotNull(Main_Parent.Cameras[0].soundDevice);
+			}
+			finally
+			{
+				ProgramFixture.Ui(() => ProgramFixture.Get<ComboBox>(form, "PlayChannelCombo").SelectedIndex = 0);
+			}
+		}
+
+		[Fact]
+		public void APrivacyMaskBlanksItsRectangleOnTheCamerasPicture()
+		{
+			PrivacyAreas_Form privacy = Sent_Main.S_PrivacyAreas;
+			Rectangle masked = new Rectangle(100, 150, 40, 30);
+			double before = brightness(2, masked);
+			ProgramFixture.Ui(() =>
+			{
+				ProgramFixture.Get<ComboBox>(privacy, "Cam_ComboBox").SelectedIndex = 2;
+				ProgramFixture.Call(privacy, "Cam_ComboBox_SelectedIndexChanged", null, EventArgs.Empty);
+				ProgramFixture.Call(privacy, "CamPaint");
+				PictureBox picture = ProgramFixture.Get<PictureBox>(privacy, "Cam_Picture");
+				TrackBar intensity = ProgramFixture.Get<TrackBar>(privacy, "IntensBar");
+				intensity.Value = intensity.Maximum;
+				Func<int, int, MouseEventArgs> at = (x, y) => new MouseEventArgs(MouseButtons.Left, 1, x * picture.Width / 320, y * picture.Height / 240, 0);
+				ProgramFixture.Call(privacy, "Cam_Picture_MouseDown", picture, at(80, 130));
+				ProgramFixture.Call(privacy, "Cam_Picture_MouseMove", picture, at(160, 200));
+				ProgramFixture.Call(privacy, "Cam_Picture_MouseUp", picture, at(160, 200));
+			});
+			try
+			{
+				System.Threading.Thread.Sleep(300);
+				Assert.True(brightness(2, masked) < before / 2);
+			}
+			finally
+			{
+				ProgramFixture.Ui(() =>
+				{
+					ProgramFixture.Call(privacy, "Button_Delete_Click", null, EventArgs.Empty);
+					ProgramFixture.Call(privacy, "SaveDataStructures");
+					privacy.UpdatePrivacyAreas();
+				});
+			}
+		}
+
+		[Fact]
+		public void TheSpotMonitorRotatesTheEnabledCamerasAndARuleShowsItsCamera()
+		{
+			Ext_Video_Form ext = Sent_Main.S_EXT_Video;
+			Action<int, bool> enable = (camera, on) => ProgramFixture.Ui(() =>
+			{
+				DataGridView grid = ProgramFixture.Get<DataGridView>(ext, "Camera_Ext_Video_Grid");
+				grid[3, camera].Value = on;
+				grid[4, camera].Value = 1;
+				ext.SaveDataStructures();
+			});
+			try
+			{
+				enable(0, true);
+				enable(2, true);
+				ProgramFixture.Wait(() => CaptureCards.GetVideoOut() == 0, 5000);
+				ProgramFixture.Wait(() => CaptureCards.GetVideoOut() == 2, 5000);
+				ProgramFixture.Wait(() => CaptureCards.GetVideoOut() == 0, 5000);
+				ProgramFixture.Ui(() => ext.LoadDataStructures());
+				Assert.True(Main_Parent.Cameras[2].ExtVideoEnable);
+			}
+			finally
+			{
+				enable(0, false);
+				enable(2, false);
+			}
+			DIOTests.lines(0, 1, 0);
+			DIOTests.set("board0_in0", "0");
+			ProgramFixture.Ui(() =>
+			{
+				Sent_Main.S_Relations.AddRelation("spot", "I000#V003#", "01_1111111_01_31_00:00_24:00_00_00");
+				Sent_Main.S_Relations.SaveDataStructures(Sent_Main.Relation.Count - 1);
+			});
+			try
+			{
+				DIOTests.set("board0_in0", "1");
+				ProgramFixture.Wait(() => CaptureCards.GetVideoOut() == 3, 5000);
+			}
+			finally
+			{
+				DIOTests.set("board0_in0", "0");
+				ProgramFixture.Ui(() =>
+				{
+					DataBase.setParameter("Input_Output_Relations", "MaxRelations", "0");
+					Sent_Main.S_Relations.LoadDataStructures();
+				});
+			}
+		}
+	}
+}
