@@ -93,8 +93,9 @@ namespace MainExe
                 port = new System.IO.Ports.SerialPort(portName,baudRate,System.IO.Ports.Parity.None,8,System.IO.Ports.StopBits.One);
                 System.Threading.Thread.Sleep(500);
                 port.Open();
-                // Logs whatever bytes were already waiting on the line after opening.
-                Main_Parent.MyConsoleWriteLine(port.ReadExisting());
+                // Logs whatever bytes were already waiting on the line after opening (only when
+                // there are some: under Mono ReadExisting waits for data on an idle line).
+                if (port.BytesToRead > 0) Main_Parent.MyConsoleWriteLine(port.ReadExisting());
             }
             catch (Exception er)
             {

@@ -25,6 +25,7 @@ namespace MainExe.Tests
 			Directory.CreateDirectory(Folder);
 			DataBase.DB_PATH = Path.Combine(Folder, "MainExe.db");
 			CaptureCards.StubFolder = Path.Combine(Folder, "capture");
+			Environment.SetEnvironmentVariable("CAPTURE_STUB_DIR", CaptureCards.StubFolder);
 			// A second board without cameras gives the digital lines a card after the first.
 			for (int i = 1; i <= 4; i++)
 				Directory.CreateDirectory(Path.Combine(CaptureCards.StubFolder, "cam" + i));
