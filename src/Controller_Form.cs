@@ -395,6 +395,7 @@ namespace MainExe
 			loopCheck.CheckedChanged += new EventHandler(loop_Changed);
 			Controls.Add(loopCheck);
 			secondsLabel = label(260, 144);
+			secondsLabel.Width = 135;
 			loopSeconds = number(400, 140, 1, 999);
 			loopSeconds.Value = 10;
 			loopSeconds.ValueChanged += new EventHandler(loop_Changed);

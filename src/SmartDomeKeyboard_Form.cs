@@ -102,7 +102,7 @@ namespace MainExe
 				Controls.Add(digit);
 			}
 			clearButton = new Button();
-			clearButton.SetBounds(90, 145, 36, 30);
+			clearButton.SetBounds(90, 145, 46, 30);
 			clearButton.Click += delegate { numberText.Text = ""; };
 			Controls.Add(clearButton);
 
