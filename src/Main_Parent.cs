@@ -89,6 +89,9 @@ namespace MainExe
 
 		public static int ShowWindow(int hWnd, int nCmdShow)
 		{
+			// Only Windows has user32: elsewhere the running program's window is left as it is.
+			if (Environment.OSVersion.Platform != PlatformID.Win32NT)
+				return 0;
 			return ShowWindowNative(hWnd, nCmdShow);
 		}
 

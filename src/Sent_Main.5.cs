@@ -9,17 +9,19 @@ namespace MainExe {
 	public partial class Sent_Main : Form {
 
 		private void SubMenu_Help_Click(object sender, EventArgs e) {
-			String filePath = Path.Combine(Application.StartupPath, "Resources\\Languages\\" + Main_Parent.Main_Language.CurrentLanguage + "\\Manual.pdf");
+			String filePath = Path.Combine(Application.StartupPath, "Resources\\Languages\\" + Main_Parent.Main_Language.CurrentLanguage + "\\Manual.pdf").Replace('\\', Path.DirectorySeparatorChar);
 			try {
 				Main_Parent.MyConsoleWriteLine(filePath);
-				Process.Start(filePath);
+				// Mono 6 opens no document through the desktop's handler: the file goes to xdg-open.
+				if (Environment.OSVersion.Platform == PlatformID.Unix) Process.Start("xdg-open", "\"" + filePath + "\"");
+				else Process.Start(filePath);
 			} catch(Win32Exception w32ex) {
 				int errorCode = w32ex.NativeErrorCode;
 				// Native error 2 is the Win32 "file not found" code, so only a missing localized
 				// manual falls back to the English one. Any other error is swallowed.
 				if ((errorCode == 2) && (Main_Parent.Main_Language.CurrentLanguage != Language.Languages.English)) {
 					try {
-						Process.Start(Path.Combine(Application.StartupPath, "Resources\\Languages\\" + Language.Languages.English + "\\Manual.pdf"));
+						Process.Start(Path.Combine(Application.StartupPath, "Resources\\Languages\\" + Language.Languages.English + "\\Manual.pdf").Replace('\\', Path.DirectorySeparatorChar));
 					} catch(Win32Exception w32ex2) {
 						errorCode = w32ex2.NativeErrorCode;
 					} catch(Exception ex2) {
