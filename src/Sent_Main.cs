@@ -409,6 +409,8 @@ namespace MainExe
             S_Settings_OS.setFormLanguage();
             S_DIO_Settings.setFormLanguage();
             S_Credits_Sent.setFormLanguage();
+            S_Relations.setFormLanguage();
+            S_SmartKeyboard.setFormLanguage();
         }
         /// <summary>
         /// Any failure reading the parameter is treated as a missing table: an Alarms table with
