@@ -21,8 +21,6 @@ namespace MainExe.Tests
 	{
 		static Email_SMS_Form form { get { return Sent_Main.S_Email_SMS; } }
 
-		static string stubs { get { return Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs")); } }
-
 		static Process start(string file, string arguments)
 		{
 			Process process = Process.Start(new ProcessStartInfo(file, arguments) { UseShellExecute = false });
@@ -128,11 +126,8 @@ namespace MainExe.Tests
 		public void EmailsHqAlertsAndSmsThroughTheServerReachTheRelay()
 		{
 			string folder = Path.Combine(ProgramFixture.Folder, "relay");
-			TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-			free.Start();
-			int port = ((IPEndPoint)free.LocalEndpoint).Port;
-			free.Stop();
-			Process relay = start("/usr/bin/python3", Path.Combine(stubs, "relay/relay.py") + " 127.0.0.1 " + port + " " + folder);
+			int port = ProgramFixture.FreePort();
+			Process relay = start("/usr/bin/python3", Path.Combine(ProgramFixture.Stubs, "relay/relay.py") + " 127.0.0.1 " + port + " " + folder);
 			try
 			{
 				recipients("alert@example.com", "5551234");
@@ -164,7 +159,7 @@ namespace MainExe.Tests
 		public void AnSmsGoesOutThroughTheModem()
 		{
 			string received = Path.Combine(ProgramFixture.Folder, "modem-sms.txt");
-			Process modem = start("/usr/bin/socat", "pty,link=/dev/ttyUSB7,raw,echo=0 EXEC:'/usr/bin/python3 -u " + Path.Combine(stubs, "modem/modem.py") + " " + received + "'");
+			Process modem = start("/usr/bin/socat", "pty,link=/dev/ttyUSB7,raw,echo=0 EXEC:'/usr/bin/python3 -u " + Path.Combine(ProgramFixture.Stubs, "modem/modem.py") + " " + received + "'");
 			try
 			{
 				recipients("alert@example.com", "5551234");
@@ -198,9 +193,7 @@ namespace MainExe.Tests
 
 				intervalPassed();
 				form.SendEmailToRecipientList("M000#E000#", false);
-				ListBox log = ProgramFixture.Get<ListBox>(Sent_Main.S_LogViewer, "LogList");
-				string tooMany = LogView_Form.LogStr[(int)LogView_Form.LogStrInd.Too_Email].ToString();
-				Assert.True(ProgramFixture.Ui(() => log.Items.Cast<object>().Any(l => l.ToString().EndsWith(tooMany))));
+				Assert.True(ProgramFixture.Logged(LogView_Form.LogStr[(int)LogView_Form.LogStrInd.Too_Email].ToString()));
 			}
 			finally
 			{

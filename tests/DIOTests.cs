@@ -22,12 +22,6 @@ namespace MainExe.Tests
 			File.WriteAllText(line(name), value);
 		}
 
-		static bool logged(string text)
-		{
-			ListBox log = ProgramFixture.Get<ListBox>(Sent_Main.S_LogViewer, "LogList");
-			return ProgramFixture.Ui(() => log.Items.Cast<object>().Any(l => l.ToString().EndsWith(text)));
-		}
-
 		/// <summary>Chooses the card and its line counts in the dialog's combos.</summary>
 		internal static void lines(int card, int inputs, int outputs)
 		{
@@ -46,27 +40,19 @@ namespace MainExe.Tests
 			lines(0, 1, 2);
 			set("board0_in0", "0");
 			set("board0_out1", "0");
-			ProgramFixture.Ui(() =>
-			{
-				Sent_Main.S_Relations.AddRelation("input", "I000#O001#", "01_1111111_01_31_00:00_24:00_00_00");
-				Sent_Main.S_Relations.SaveDataStructures(Sent_Main.Relation.Count - 1);
-			});
+			ProgramFixture.Rule("input", "I000#O001#");
 			try
 			{
 				set("board0_in0", "1");
 				ProgramFixture.Wait(() => state("board0_out1") == "1", 5000);
 				string description = Sent_Main.S_Relations.GetDescriptionToken("I000#");
 				Assert.NotEqual("", description);
-				Assert.True(logged(description));
+				Assert.True(ProgramFixture.Logged(description));
 			}
 			finally
 			{
 				set("board0_in0", "0");
-				ProgramFixture.Ui(() =>
-				{
-					DataBase.setParameter("Input_Output_Relations", "MaxRelations", "0");
-					Sent_Main.S_Relations.LoadDataStructures();
-				});
+				ProgramFixture.ClearRules();
 			}
 		}
 
@@ -118,7 +104,7 @@ namespace MainExe.Tests
 			try
 			{
 				ProgramFixture.Wait(() => Main_Parent.Cameras[1].isCameraConnected == 0, 5000);
-				Assert.True(logged(Sent_Main.S_Relations.GetDescriptionToken("B001#")));
+				Assert.True(ProgramFixture.Logged(Sent_Main.S_Relations.GetDescriptionToken("B001#")));
 			}
 			finally
 			{

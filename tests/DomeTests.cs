@@ -47,7 +47,7 @@ namespace MainExe.Tests
 				ComboBox ports = ProgramFixture.Get<ComboBox>(video, "comPortsList");
 				ports.Items.Add(dome);
 				ports.SelectedItem = dome;
-				typeof(ComboBox).GetMethod("OnSelectionChangeCommitted", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(ports, new object[] { EventArgs.Empty });
+				ProgramFixture.Commit(ports);
 				DataGridView cameras = ProgramFixture.Get<DataGridView>(video, "CamSettingsDataGrid");
 				cameras[3, 0].Value = "5";
 				ProgramFixture.Call(video, "CamSettingsDataGrid_CellEndEdit", cameras, new DataGridViewCellEventArgs(3, 0));
@@ -138,11 +138,7 @@ namespace MainExe.Tests
 
 			DIOTests.lines(0, 1, 0);
 			DIOTests.set("board0_in0", "0");
-			ProgramFixture.Ui(() =>
-			{
-				Sent_Main.S_Relations.AddRelation("preset", "I000#P000002#", "01_1111111_01_31_00:00_24:00_00_00");
-				Sent_Main.S_Relations.SaveDataStructures(Sent_Main.Relation.Count - 1);
-			});
+			ProgramFixture.Rule("preset", "I000#P000002#");
 			try
 			{
 				DIOTests.set("board0_in0", "1");
@@ -151,11 +147,7 @@ namespace MainExe.Tests
 			finally
 			{
 				DIOTests.set("board0_in0", "0");
-				ProgramFixture.Ui(() =>
-				{
-					DataBase.setParameter("Input_Output_Relations", "MaxRelations", "0");
-					Sent_Main.S_Relations.LoadDataStructures();
-				});
+				ProgramFixture.ClearRules();
 			}
 		}
 

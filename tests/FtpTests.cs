@@ -20,10 +20,7 @@ namespace MainExe.Tests
 		public FtpTests()
 		{
 			Directory.CreateDirectory(Path.Combine(root_, "cams"));
-			TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-			free.Start();
-			int port = ((IPEndPoint)free.LocalEndpoint).Port;
-			free.Stop();
+			int port = ProgramFixture.FreePort();
 			server_ = Process.Start(new ProcessStartInfo("/usr/bin/python3",
 				"-m pyftpdlib -i 127.0.0.1 -p " + port + " -w -d " + root_ + " -u cam -P secret") { UseShellExecute = false });
 			System.Threading.Thread.Sleep(1500);

@@ -88,6 +88,54 @@ namespace MainExe.Tests
 			return method.Invoke(instance, args);
 		}
 
+		/// <summary>A TCP port on 127.0.0.1 that nothing listens on.</summary>
+		public static int FreePort()
+		{
+			System.Net.Sockets.TcpListener free = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+			free.Start();
+			int port = ((System.Net.IPEndPoint)free.LocalEndpoint).Port;
+			free.Stop();
+			return port;
+		}
+
+		/// <summary>The stand-ins' folder of the checkout.</summary>
+		public static string Stubs
+		{
+			get { return Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs")); }
+		}
+
+		/// <summary>True when a line of the log viewer ends with text.</summary>
+		public static bool Logged(string text)
+		{
+			ListBox log = Get<ListBox>(Sent_Main.S_LogViewer, "LogList");
+			return Ui(() => System.Linq.Enumerable.Any(System.Linq.Enumerable.Cast<object>(log.Items), l => l.ToString().EndsWith(text)));
+		}
+
+		/// <summary>Adds a rule through the editor's Add and its stored options (all day, enabled unless given).</summary>
+		public static void Rule(string name, string elements, string options = "01_1111111_01_31_00:00_24:00_00_00")
+		{
+			Ui(() =>
+			{
+				Sent_Main.S_Relations.AddRelation(name, elements, options);
+				Sent_Main.S_Relations.SaveDataStructures(Sent_Main.Relation.Count - 1);
+			});
+		}
+
+		public static void ClearRules()
+		{
+			Ui(() =>
+			{
+				DataBase.setParameter("Input_Output_Relations", "MaxRelations", "0");
+				Sent_Main.S_Relations.LoadDataStructures();
+			});
+		}
+
+		/// <summary>A combo's choice committed, as the user's pick raises it.</summary>
+		public static void Commit(ComboBox combo)
+		{
+			typeof(ComboBox).GetMethod("OnSelectionChangeCommitted", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(combo, new object[] { EventArgs.Empty });
+		}
+
 		public void Dispose()
 		{
 			Ui(() => Main_Parent.Interface_Sent.StopSystem());

@@ -72,10 +72,7 @@ namespace MainExe.Tests
 
 		static int listening()
 		{
-			TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-			free.Start();
-			int port = ((IPEndPoint)free.LocalEndpoint).Port;
-			free.Stop();
+			int port = ProgramFixture.FreePort();
 			Settings_Internet_Form form = Sent_Main.S_Internet;
 			ProgramFixture.Ui(() =>
 			{

@@ -30,32 +30,13 @@ namespace MainExe.Tests
 			return Directory.Exists(dir) ? Directory.GetFiles(dir, "played-*.wav").Length : 0;
 		}
 
-		/// <summary>Adds the rule through the editor's Add button and its stored options.</summary>
-		static void rule(string name, string elements, string options)
-		{
-			ProgramFixture.Ui(() =>
-			{
-				form.AddRelation(name, elements, options);
-				form.SaveDataStructures(Sent_Main.Relation.Count - 1);
-			});
-		}
-
-		static void clearRules()
-		{
-			ProgramFixture.Ui(() =>
-			{
-				DataBase.setParameter("Input_Output_Relations", "MaxRelations", "0");
-				form.LoadDataStructures();
-			});
-		}
-
 		[Fact]
 		public void AMotionRuleRecordsAndSoundsTheAlarmOnlyInItsScheduleAndWhenEnabled()
 		{
 			DetectionAreas_Form areas = Sent_Main.S_DetectionAreas;
 			try
 			{
-				clearRules();
+				ProgramFixture.ClearRules();
 				ProgramFixture.Ui(() => Main_Parent.Interface_Sent.ContMenu_AlarmON_Click(null, EventArgs.Empty));
 				ProgramFixture.Ui(() => ProgramFixture.Get<ComboBox>(areas, "Cam_ComboBox").SelectedIndex = 0);
 				Main_Parent.Cameras[0].CamAreaSens.AreaGroups = new ArrayList();
@@ -67,19 +48,18 @@ namespace MainExe.Tests
 				DIOTests.lines(0, 0, 1);
 				DIOTests.set("board0_out0", "0");
 				int before = played();
-				rule("night", "M000#L000#R000#O000#", window((now + 120) % 1380, (now + 180) % 1380));
-				rule("off", "M000#L000#R000#O000#", window(0, 1440, "00"));
+				ProgramFixture.Rule("night", "M000#L000#R000#O000#", window((now + 120) % 1380, (now + 180) % 1380));
+				ProgramFixture.Rule("off", "M000#L000#R000#O000#", window(0, 1440, "00"));
 				System.Threading.Thread.Sleep(2000);
 				Assert.Equal(before, played());
 				Assert.Equal("0", DIOTests.state("board0_out0"));
 
 				// Within its hours it records camera 1, switches output 1 and sounds the alarm.
-				rule("day", "M000#L000#R000#O000#", window(0, 1440));
+				ProgramFixture.Rule("day", "M000#L000#R000#O000#", window(0, 1440));
 				ProgramFixture.Wait(() => played() > before, 5000);
 				ProgramFixture.Wait(() => Main_Parent.Cameras[0].recorder_.normalRec_, 5000);
 				ProgramFixture.Wait(() => DIOTests.state("board0_out0") == "1", 5000);
-				ListBox log = ProgramFixture.Get<ListBox>(Sent_Main.S_LogViewer, "LogList");
-				Assert.True(ProgramFixture.Ui(() => log.Items.Cast<object>().Any(l => l.ToString().EndsWith(LogView_Form.LogStr[44] + "Alarm_On"))));
+				Assert.True(ProgramFixture.Logged(LogView_Form.LogStr[44] + "Alarm_On"));
 
 				// The rules come back after a restart.
 				ProgramFixture.Ui(() => form.LoadDataStructures());
@@ -87,7 +67,7 @@ namespace MainExe.Tests
 			}
 			finally
 			{
-				clearRules();
+				ProgramFixture.ClearRules();
 				ProgramFixture.Ui(() => ProgramFixture.Get<CheckBox>(areas, "EnableCheck").Checked = false);
 				ProgramFixture.Ui(() => Main_Parent.Interface_Sent.ContMenu_AlarmOFF_Click(null, EventArgs.Empty));
 			}
@@ -158,9 +138,9 @@ namespace MainExe.Tests
 		{
 			try
 			{
-				clearRules();
+				ProgramFixture.ClearRules();
 				ProgramFixture.Ui(() => Main_Parent.Interface_Sent.ContMenu_AlarmON_Click(null, EventArgs.Empty));
-				rule("lan", "X000#L000#", window(0, 1440));
+				ProgramFixture.Rule("lan", "X000#L000#", window(0, 1440));
 				int before = played();
 				form.SetEventState(Relations_Form.EventsIndices.Lose_Lan, 0, 0, true);
 				ProgramFixture.Wait(() => played() > before, 5000);
@@ -168,7 +148,7 @@ namespace MainExe.Tests
 			finally
 			{
 				form.SetEventState(Relations_Form.EventsIndices.Lose_Lan, 0, 0, false);
-				clearRules();
+				ProgramFixture.ClearRules();
 				ProgramFixture.Ui(() => Main_Parent.Interface_Sent.ContMenu_AlarmOFF_Click(null, EventArgs.Empty));
 			}
 		}

@@ -63,12 +63,8 @@ namespace MainExe.Tests
 		[Fact]
 		public void ARegistrationIsRefusedAndTheTrialCountsFromTheFirstStart()
 		{
-			TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-			free.Start();
-			int port = ((IPEndPoint)free.LocalEndpoint).Port;
-			free.Stop();
-			string stubs = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs"));
-			Process server = Process.Start(new ProcessStartInfo("/usr/bin/python3", Path.Combine(stubs, "registration/registration.py") + " 127.0.0.1 " + port) { UseShellExecute = false });
+			int port = ProgramFixture.FreePort();
+			Process server = Process.Start(new ProcessStartInfo("/usr/bin/python3", Path.Combine(ProgramFixture.Stubs, "registration/registration.py") + " 127.0.0.1 " + port) { UseShellExecute = false });
 			string first = DataBase.getParameter("Registration", "FirstStart");
 			try
 			{

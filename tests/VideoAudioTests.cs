@@ -96,7 +96,7 @@ namespace MainExe.Tests
 				ComboBox ports = ProgramFixture.Get<ComboBox>(form, "comPortsList");
 				ports.Items.Add("/dev/ttyNONE");
 				ports.SelectedItem = "/dev/ttyNONE";
-				typeof(ComboBox).GetMethod("OnSelectionChangeCommitted", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(ports, new object[] { EventArgs.Empty });
+				ProgramFixture.Commit(ports);
 				ComboBox type = ProgramFixture.Get<ComboBox>(form, "typeCombo");
 				type.SelectedIndex = Enumerable.Range(0, type.Items.Count).First(i => type.Items[i].ToString() == "Fastrax");
 				ProgramFixture.Call(form, "typeCombo_SelectionChangeCommitted", null, EventArgs.Empty);
@@ -187,11 +187,7 @@ namespace MainExe.Tests
 			}
 			DIOTests.lines(0, 1, 0);
 			DIOTests.set("board0_in0", "0");
-			ProgramFixture.Ui(() =>
-			{
-				Sent_Main.S_Relations.AddRelation("spot", "I000#V003#", "01_1111111_01_31_00:00_24:00_00_00");
-				Sent_Main.S_Relations.SaveDataStructures(Sent_Main.Relation.Count - 1);
-			});
+			ProgramFixture.Rule("spot", "I000#V003#");
 			try
 			{
 				DIOTests.set("board0_in0", "1");
@@ -200,11 +196,7 @@ namespace MainExe.Tests
 			finally
 			{
 				DIOTests.set("board0_in0", "0");
-				ProgramFixture.Ui(() =>
-				{
-					DataBase.setParameter("Input_Output_Relations", "MaxRelations", "0");
-					Sent_Main.S_Relations.LoadDataStructures();
-				});
+				ProgramFixture.ClearRules();
 			}
 		}
 	}
