@@ -241,7 +241,9 @@ namespace MainExe
                 Thread.Sleep(50);
             }
             inUse = true;
-            if (this.LogList.InvokeRequired)
+            // Without a window there is nothing to invoke on (never shown yet, or closed: under
+            // Mono the dialog's window is gone once ShowDialog returns), so the list is filled here.
+            if (this.LogList.InvokeRequired && this.IsHandleCreated)
             {
                 AddToLogCallBack d = new AddToLogCallBack(AddToLogRun);
                 // Invoke blocks until the UI thread has run AddToLogRun, so inUse stays set for

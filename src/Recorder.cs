@@ -340,8 +340,8 @@ namespace MainExe
 				{
 					captureObject_.isMotionDet = false;
 					closeVideoAudioFileSafe();
-					normalRec_ = false;
-					ftpRec_ = false;
+					normalRec_ = exnormalRec_ = false;
+					ftpRec_ = exftpRec_ = false;
 				}				
 		}
 

@@ -112,6 +112,13 @@ namespace MainExe.Tests
 			Assert.Matches(@"^\d{4}/\d{2}/\d{2} \d{2}:\d{2}:\d{2} > \(LOGGER\) log test", line);
 			Assert.Contains(text, DataBase.GetAllRecords("Log_File", "", true)[3].Cast<object>());
 
+			// Opened and closed from its menu item, the viewer still takes lines from other threads.
+			ProgramFixture.Open("SubMenu_LogViewer_Click", Sent_Main.S_LogViewer);
+			ProgramFixture.Close(Sent_Main.S_LogViewer);
+			Sent_Main.S_LogViewer.AddToLog(text + " after close");
+			Assert.True(ProgramFixture.Logged(text + " after close"));
+			Assert.Contains(text + " after close", DataBase.GetAllRecords("Log_File", "", true)[3].Cast<object>());
+
 			LogView_Form old = Sent_Main.S_LogViewer;
 			try
 			{

@@ -88,6 +88,20 @@ namespace MainExe.Tests
 			return method.Invoke(instance, args);
 		}
 
+		/// <summary>Opens a dialog through its menu item's handler, as a click does (its ShowDialog runs on).</summary>
+		public static void Open(string menuHandler, Form dialog)
+		{
+			Main_Parent.Interface_Sent.BeginInvoke((MethodInvoker)delegate { Call(Main_Parent.Interface_Sent, menuHandler, null, EventArgs.Empty); });
+			Wait(() => Ui(() => dialog.Visible), 10000);
+		}
+
+		/// <summary>Closes a dialog as its close box does.</summary>
+		public static void Close(Form dialog)
+		{
+			Ui(() => dialog.Close());
+			Wait(() => Ui(() => !dialog.Visible), 10000);
+		}
+
 		/// <summary>A TCP port on 127.0.0.1 that nothing listens on.</summary>
 		public static int FreePort()
 		{

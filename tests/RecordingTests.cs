@@ -50,6 +50,12 @@ namespace MainExe.Tests
 			Assert.False(File.Exists(baseName + ".snd"));
 			Assert.True(File.Exists(broken));
 			Directory.Delete(Path.GetDirectoryName(broken), true);
+
+			// Stopped (no signal for 60 s), the next recording is logged again.
+			typeof(Recorder).GetField("detectionTime_", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(recorder, Environment.TickCount - 61000);
+			ProgramFixture.Wait(() => !recorder.normalRec_, 5000);
+			recorder.signal(true, true, false, "again");
+			ProgramFixture.Wait(() => ProgramFixture.Logged(LogView_Form.LogStr[41] + "again"), 5000);
 		}
 
 		[Fact]
