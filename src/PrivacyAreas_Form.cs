@@ -196,6 +196,8 @@ namespace MainExe
             Text = "Privacy Areas";
             FormClosed += new FormClosedEventHandler(PrivacyAreas_Form_FormClosed);
             Activated += new EventHandler(PrivacyAreas_Form_Activated);
+            // Shown as well: a display without a window manager raises no Activated.
+            Shown += new EventHandler(PrivacyAreas_Form_Activated);
             cameraBox.ResumeLayout(false);
             settingsBox.ResumeLayout(false);
             settingsBox.PerformLayout();

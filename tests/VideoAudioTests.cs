@@ -128,34 +128,33 @@ namespace MainExe.Tests
 		public void APrivacyMaskBlanksItsRectangleOnTheCamerasPicture()
 		{
 			PrivacyAreas_Form privacy = Sent_Main.S_PrivacyAreas;
+			PictureBox picture = ProgramFixture.Get<PictureBox>(privacy, "Cam_Picture");
 			Rectangle masked = new Rectangle(100, 150, 40, 30);
 			double before = brightness(2, masked);
-			ProgramFixture.Ui(() =>
-			{
-				ProgramFixture.Get<ComboBox>(privacy, "Cam_ComboBox").SelectedIndex = 2;
-				ProgramFixture.Call(privacy, "Cam_ComboBox_SelectedIndexChanged", null, EventArgs.Empty);
-				ProgramFixture.Call(privacy, "CamPaint");
-				PictureBox picture = ProgramFixture.Get<PictureBox>(privacy, "Cam_Picture");
-				TrackBar intensity = ProgramFixture.Get<TrackBar>(privacy, "IntensBar");
-				intensity.Value = intensity.Maximum;
-				Func<int, int, MouseEventArgs> at = (x, y) => new MouseEventArgs(MouseButtons.Left, 1, x * picture.Width / 320, y * picture.Height / 240, 0);
-				ProgramFixture.Call(privacy, "Cam_Picture_MouseDown", picture, at(80, 130));
-				ProgramFixture.Call(privacy, "Cam_Picture_MouseMove", picture, at(160, 200));
-				ProgramFixture.Call(privacy, "Cam_Picture_MouseUp", picture, at(160, 200));
-			});
+			ProgramFixture.Open("SubMenu_PrivacyMasks_Click", privacy);
 			try
 			{
+				// The live picture shows as soon as the dialog does.
+				ProgramFixture.Wait(() => ProgramFixture.Ui(() => picture.Image != null), 5000);
+				ProgramFixture.Ui(() =>
+				{
+					ComboBox cameras = ProgramFixture.Get<ComboBox>(privacy, "Cam_ComboBox");
+					cameras.SelectedIndex = 2;
+					ProgramFixture.Commit(cameras);
+					TrackBar intensity = ProgramFixture.Get<TrackBar>(privacy, "IntensBar");
+					intensity.Value = intensity.Maximum;
+					Func<int, int, MouseEventArgs> at = (x, y) => new MouseEventArgs(MouseButtons.Left, 1, x * picture.Width / 320, y * picture.Height / 240, 0);
+					ProgramFixture.Call(privacy, "Cam_Picture_MouseDown", picture, at(80, 130));
+					ProgramFixture.Call(privacy, "Cam_Picture_MouseMove", picture, at(160, 200));
+					ProgramFixture.Call(privacy, "Cam_Picture_MouseUp", picture, at(160, 200));
+				});
 				System.Threading.Thread.Sleep(300);
 				Assert.True(brightness(2, masked) < before / 2);
 			}
 			finally
 			{
-				ProgramFixture.Ui(() =>
-				{
-					ProgramFixture.Call(privacy, "Button_Delete_Click", null, EventArgs.Empty);
-					ProgramFixture.Call(privacy, "SaveDataStructures");
-					privacy.UpdatePrivacyAreas();
-				});
+				ProgramFixture.Ui(() => ProgramFixture.Call(privacy, "Button_Delete_Click", null, EventArgs.Empty));
+				ProgramFixture.Close(privacy);
 			}
 		}
 
