@@ -256,8 +256,9 @@ namespace MainExe
                 else
                 {
                     Mail_Sender.addRecipient(EmailGridView[iCol, iRow].Value.ToString());
-                    // The last grid row is the new-row placeholder, so it is not counted as a
-                    // recipient.
+                    // The last grid row is kept empty for the next entry, so it is not counted as
+                    // a recipient; an entry typed into it gets a new empty row below.
+                    if (iRow == EmailGridView.RowCount - 1) EmailGridView.RowCount++;
                     int numEmail = EmailGridView.RowCount - 1;
 
                     // getMailAddr treats a record shorter than 64 characters as empty, so entries
@@ -289,6 +290,7 @@ namespace MainExe
 
             if (CP != "")
             {
+                if (iRow == SmsGridView.RowCount - 1) SmsGridView.RowCount++;
                 int numSMS = SmsGridView.RowCount - 1;
 
                 // Built on a 64-character template because getSMSNumb ignores records shorter than
@@ -1334,6 +1336,7 @@ namespace MainExe
             // 
             // EmailGridView
             // 
+            this.EmailGridView.AllowUserToAddRows = false;
             this.EmailGridView.AllowUserToDeleteRows = false;
             this.EmailGridView.AllowUserToResizeRows = false;
             this.EmailGridView.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.AutoSize;
@@ -1453,6 +1456,7 @@ namespace MainExe
             // 
             // SmsGridView
             // 
+            this.SmsGridView.AllowUserToAddRows = false;
             this.SmsGridView.AllowUserToDeleteRows = false;
             this.SmsGridView.AllowUserToResizeRows = false;
             this.SmsGridView.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.AutoSize;

@@ -798,8 +798,8 @@ namespace MainExe
         {
             string value = DataBase.getParameter(TABLE_NAME, "NVE_TOT#");
             int n = 0;
-            // One row is the new-row placeholder. Each loaded entry grows the count to i+2, so the
-            // placeholder stays last.
+            // One row is kept empty for a new entry. Each loaded entry grows the count to i+2, so the
+            // empty row stays last.
             NVE_Addresses.RowCount = 1;
             if (Int32.TryParse(value, out n))
             {
@@ -856,6 +856,9 @@ namespace MainExe
         private void NVE_Addresses_CellEndEdit(object sender, DataGridViewCellEventArgs e)
         {
             if (e == null) return;
+
+            // An entry typed into the empty last row gets a new empty row below.
+            if (e.RowIndex == NVE_Addresses.RowCount - 1) NVE_Addresses.RowCount++;
 
             // IP Address
             //-----------
@@ -1335,6 +1338,7 @@ namespace MainExe
             // 
             // NVE_Addresses
             // 
+            this.NVE_Addresses.AllowUserToAddRows = false;
             this.NVE_Addresses.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.AutoSize;
             this.NVE_Addresses.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {
             this.NVE_Address,

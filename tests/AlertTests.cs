@@ -42,7 +42,8 @@ namespace MainExe.Tests
 				typeof(Email_SMS_Form).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, Environment.TickCount - 40 * 60000);
 		}
 
-		static void recipients(string email, string sms)
+		/// <summary>The sender, the SMTP server, and two e-mail and two SMS recipients typed into the grids.</summary>
+		static void recipients()
 		{
 			ProgramFixture.Ui(() =>
 			{
@@ -50,22 +51,23 @@ namespace MainExe.Tests
 				ProgramFixture.Call(form, "SystemEmailText_Leave", null, EventArgs.Empty);
 				ProgramFixture.Get<TextBox>(form, "SmtpServerText").Text = "127.0.0.1";
 				ProgramFixture.Call(form, "SmtpServerText_Leave", null, EventArgs.Empty);
-				type("EmailGridView", "saveEmailCell", email);
-				type("SmsGridView", "saveSMSCell", sms);
 			});
+			foreach (string email in new[] { "alert@example.com", "copy@example.com" })
+				type("EmailGridView", email);
+			foreach (string sms in new[] { "5551234", "5551235" })
+				type("SmsGridView", sms);
 			Main_Parent.connectionSettings.connectionType = Communication.ConnectionType.Private_IP;
 		}
 
-		/// <summary>A value typed into the grid's new row, unless the grid holds it.</summary>
-		static int type(string gridName, string save, string value)
+		/// <summary>A value typed into the grid's empty last row, unless the grid holds it.</summary>
+		static int type(string gridName, string value)
 		{
 			DataGridView grid = ProgramFixture.Get<DataGridView>(form, gridName);
-			int row = Main_Parent.ExistsInGrid(grid, value);
+			int row = ProgramFixture.Ui(() => Main_Parent.ExistsInGrid(grid, value));
 			if (row < 0)
 			{
-				row = grid.Rows.Add();
-				grid[1, row].Value = value;
-				ProgramFixture.Call(form, save, 1, row);
+				row = ProgramFixture.Ui(() => grid.RowCount) - 1;
+				ProgramFixture.Type(grid, 1, row, value);
 			}
 			return row;
 		}
@@ -101,11 +103,16 @@ namespace MainExe.Tests
 			Process smtp = start("/usr/bin/python3", "-m aiosmtpd -n -l 127.0.0.1:25 -c aiosmtpd.handlers.Mailbox " + maildir);
 			try
 			{
-				recipients("alert@example.com", "5551234");
+				recipients();
+				// The recipients are kept: they come back when the form loads its lists, as at a start.
+				ProgramFixture.Ui(() => ProgramFixture.Call(form, "LoadDataStructures"));
+				foreach (string grid in new[] { "EmailGridView", "SmsGridView" })
+					Assert.Equal(2, ProgramFixture.Ui(() => ProgramFixture.Get<DataGridView>(form, grid).RowCount) - 1);
+				int gone = type("EmailGridView", "gone@example.com");
 				ProgramFixture.Ui(() =>
 				{
 					DataGridView grid = ProgramFixture.Get<DataGridView>(form, "EmailGridView");
-					grid.CurrentCell = grid[1, type("EmailGridView", "saveEmailCell", "gone@example.com")];
+					grid.CurrentCell = grid[1, gone];
 					ProgramFixture.Call(form, "DeleteEmail_Click", null, EventArgs.Empty);
 				});
 				intervalPassed();
@@ -113,7 +120,7 @@ namespace MainExe.Tests
 				ProgramFixture.Wait(() => Directory.Exists(Path.Combine(maildir, "new")) && Directory.GetFiles(Path.Combine(maildir, "new")).Length > 0, 10000);
 				string mail = File.ReadAllText(Directory.GetFiles(Path.Combine(maildir, "new"))[0]);
 				string to = Regex.Match(mail, "^To: (.*)$", RegexOptions.Multiline).Groups[1].Value.Trim();
-				Assert.Equal("alert@example.com", to);
+				Assert.Equal("alert@example.com, copy@example.com", to);
 				assertJpeg(jpegOf(mail));
 			}
 			finally
@@ -130,7 +137,7 @@ namespace MainExe.Tests
 			Process relay = start("/usr/bin/python3", Path.Combine(ProgramFixture.Stubs, "relay/relay.py") + " 127.0.0.1 " + port + " " + folder);
 			try
 			{
-				recipients("alert@example.com", "5551234");
+				recipients();
 				DataBase.setParameter("Connection", "AlertServer", "127.0.0.1:" + port);
 				ProgramFixture.Wait(() => Communication.isOnLine, 12000);
 				throughServer(true);
@@ -162,12 +169,12 @@ namespace MainExe.Tests
 			Process modem = start("/usr/bin/socat", "pty,link=/dev/ttyUSB7,raw,echo=0 EXEC:'/usr/bin/python3 -u " + Path.Combine(ProgramFixture.Stubs, "modem/modem.py") + " " + received + "'");
 			try
 			{
-				recipients("alert@example.com", "5551234");
+				recipients();
 				intervalPassed();
 				form.SendSMSToRecipientList("M000#S000#");
 				Communication.startModemForSMS(Communication.SMSList);
-				ProgramFixture.Wait(() => File.Exists(received), 15000);
-				Assert.StartsWith("5551234\t", File.ReadAllText(received));
+				ProgramFixture.Wait(() => File.Exists(received) && File.ReadAllLines(received).Length == 2, 15000);
+				Assert.Equal(new[] { "5551234", "5551235" }, File.ReadAllLines(received).Select(l => l.Split('\t')[0]).OrderBy(n => n));
 			}
 			finally
 			{
@@ -180,7 +187,7 @@ namespace MainExe.Tests
 		{
 			try
 			{
-				recipients("alert@example.com", "5551234");
+				recipients();
 				ProgramFixture.Ui(() =>
 				{
 					ProgramFixture.Get<TextBox>(form, "Max_Mail_Day").Text = "1";

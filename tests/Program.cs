@@ -102,6 +102,21 @@ namespace MainExe.Tests
 			Wait(() => Ui(() => !dialog.Visible), 10000);
 		}
 
+		/// <summary>Types text into a grid's cell as the user does: the grid's own edit, ended as Return ends it.</summary>
+		public static void Type(DataGridView grid, int col, int row, string text)
+		{
+			Ui(() =>
+			{
+				grid.CurrentCell = grid[col, row];
+				grid.BeginEdit(true);
+				if (grid.EditingControl is ComboBox)
+					((ComboBox)grid.EditingControl).SelectedItem = text;
+				else
+					grid.EditingControl.Text = text;
+				grid.EndEdit();
+			});
+		}
+
 		/// <summary>A TCP port on 127.0.0.1 that nothing listens on.</summary>
 		public static int FreePort()
 		{

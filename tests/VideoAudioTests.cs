@@ -16,16 +16,9 @@ namespace MainExe.Tests
 	{
 		static Settings_Video_Audio_Form form { get { return Sent_Main.S_Settings_Video; } }
 
-		static void cell(string gridName, string endEdit, int col, int row, object value)
+		static void cell(string gridName, int col, int row, object value)
 		{
-			ProgramFixture.Ui(() =>
-			{
-				DataGridView grid = ProgramFixture.Get<DataGridView>(form, gridName);
-				if (grid.AllowUserToAddRows && row == grid.RowCount - 1)
-					grid.Rows.Add();
-				grid[col, row].Value = value;
-				ProgramFixture.Call(form, endEdit, grid, new DataGridViewCellEventArgs(col, row));
-			});
+			ProgramFixture.Type(ProgramFixture.Get<DataGridView>(form, gridName), col, row, value.ToString());
 		}
 
 		static void close()
@@ -55,8 +48,8 @@ namespace MainExe.Tests
 			{
 				Rectangle sky = new Rectangle(0, 40, 320, 30);
 				double before = brightness(0, sky);
-				cell("CamSettingsDataGrid", "CamSettingsDataGrid_CellEndEdit", 1, 0, "Gate");
-				cell("CamSettingsDataGrid", "CamSettingsDataGrid_CellEndEdit", 5, 0, "90");
+				cell("CamSettingsDataGrid", 1, 0, "Gate");
+				cell("CamSettingsDataGrid", 5, 0, "90");
 				System.Threading.Thread.Sleep(300);
 				Assert.True(brightness(0, sky) > before + 20);
 				Main_Parent.Interface_Sent.AskUpdateDisplayFlag = true;
@@ -64,10 +57,10 @@ namespace MainExe.Tests
 
 				// An NVE unit that answers adds its board of cameras after the restart; its port
 				// is kept within 1..65535.
-				cell("NVE_Addresses", "NVE_Addresses_CellEndEdit", 0, 0, "127.0.0.1");
-				cell("NVE_Addresses", "NVE_Addresses_CellEndEdit", 1, 0, "70000");
+				cell("NVE_Addresses", 0, 0, "127.0.0.1");
+				cell("NVE_Addresses", 1, 0, "70000");
 				Assert.Equal(65535, ProgramFixture.Ui(() => ProgramFixture.Get<DataGridView>(form, "NVE_Addresses")[1, 0].Value));
-				cell("NVE_Addresses", "NVE_Addresses_CellEndEdit", 1, 0, ((IPEndPoint)nve.LocalEndpoint).Port.ToString());
+				cell("NVE_Addresses", 1, 0, ((IPEndPoint)nve.LocalEndpoint).Port.ToString());
 				int cameras = Main_Parent.MaxCamerasFun;
 				close();
 				Assert.Equal(cameras + 4, Main_Parent.MaxCamerasFun);
@@ -76,8 +69,8 @@ namespace MainExe.Tests
 			}
 			finally
 			{
-				cell("CamSettingsDataGrid", "CamSettingsDataGrid_CellEndEdit", 5, 0, "50");
-				cell("CamSettingsDataGrid", "CamSettingsDataGrid_CellEndEdit", 1, 0, "Camera 1");
+				cell("CamSettingsDataGrid", 5, 0, "50");
+				cell("CamSettingsDataGrid", 1, 0, "Camera 1");
 				ProgramFixture.Ui(() =>
 				{
 					ProgramFixture.Call(form, "NVE_Addresses_CellClick", null, new DataGridViewCellEventArgs(0, 0));
