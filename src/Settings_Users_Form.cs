@@ -400,6 +400,7 @@ namespace MainExe
 
             Privileges_Int_List.SelectedIndex = -1;
             groupDataGrid[3, groupDataGrid.CurrentCell.RowIndex].Value = currentPrivilegesIntString;
+            saveGroupPrivileges(groupDataGrid.CurrentCell.RowIndex);
         }
 
         private void Privileges_Ext_ItemCheck(object sender, ItemCheckEventArgs e)
@@ -427,6 +428,21 @@ namespace MainExe
 
             Privileges_Ext_List.SelectedIndex = -1;
             groupDataGrid[2, groupDataGrid.CurrentCell.RowIndex].Value = currentPrivilegesExtString;
+            saveGroupPrivileges(groupDataGrid.CurrentCell.RowIndex);
+        }
+
+        /// <summary>
+        /// Stores a saved group's rights as they are ticked, so that choosing another group, or
+        /// saving another row (which reloads the grid), does not lose them.
+        /// </summary>
+        private void saveGroupPrivileges(int row)
+        {
+            if (Convert.ToString(groupDataGrid[0, row].Value) == "") return;
+            ArrayList[] newRecords = new ArrayList[1];
+            newRecords[0] = new ArrayList();
+            for (int j = 0; j < groupDataGrid.ColumnCount; j++)
+                newRecords[0].Add(Convert.ToString(groupDataGrid[j, row].Value));
+            DataBase.AddUpdRecords("UsersGroups", newRecords);
         }
 
         private void ClearGroup()

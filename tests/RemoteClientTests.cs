@@ -85,27 +85,9 @@ namespace MainExe.Tests
 		static string rita()
 		{
 			DIOTests.lines(0, 0, 2);
-			Settings_Users_Form users = Sent_Main.S_Settings_Users;
-			DataGridView groups = ProgramFixture.Get<DataGridView>(users, "groupDataGrid");
-			if (ProgramFixture.Ui(() => Main_Parent.ExistsInGrid(groups, "REMOTES")) < 0)
-			{
-				for (int row = 0; row < 2; row++)
-					if (ProgramFixture.Ui(() => groups.RowCount) <= row + 1)
-						UsersTests.edit(groups, "groupDataGrid_CellEndEdit", 1, row, "X");
-				UsersTests.edit(groups, "groupDataGrid_CellEndEdit", 1, ProgramFixture.Ui(() => groups.RowCount) - 1, "remotes");
-				ProgramFixture.Ui(() =>
-				{
-					int r = Main_Parent.ExistsInGrid(groups, "REMOTES");
-					ProgramFixture.Call(users, "groupDataGrid_CellClick", groups, new DataGridViewCellEventArgs(1, r));
-					groups.CurrentCell = groups[0, r];
-					CheckedListBox ext = ProgramFixture.Get<CheckedListBox>(users, "Privileges_Ext_List");
-					foreach (string right in new[] { "#C_0_V#", "#C_0_R#", "#R_1_C#", "#ALR_0_C#" })
-						ext.SetItemChecked(Enumerable.Range(0, ext.Items.Count).First(i => ((Sent_Main.PrivilegeToken)ext.Items[i]).ID == right), true);
-					ProgramFixture.Call(users, "SaveDataStructures");
-				});
-			}
+			UsersTests.group("remotes", "#C_0_V#", "#C_0_R#", "#R_1_C#", "#ALR_0_C#");
 			UsersTests.user("RITA", "REMOTES");
-			return ProgramFixture.Ui(() => users.GetUserPassword("RITA"));
+			return ProgramFixture.Ui(() => Sent_Main.S_Settings_Users.GetUserPassword("RITA"));
 		}
 
 		static byte[] login(string user, string password)

@@ -14,63 +14,67 @@ namespace MainExe.Tests
 		static DataGridView groups { get { return ProgramFixture.Get<DataGridView>(form, "groupDataGrid"); } }
 		static DataGridView users { get { return ProgramFixture.Get<DataGridView>(form, "userDataGrid"); } }
 
-		/// <summary>Types a value into a cell and ends the edit, as the user does.</summary>
-		internal static void edit(DataGridView grid, string endEdit, int col, int row, object value)
-		{
-			ProgramFixture.Ui(() =>
-			{
-				grid.CurrentCell = grid[col, row];
-				grid[col, row].Value = value;
-				ProgramFixture.Call(form, endEdit, grid, new DataGridViewCellEventArgs(col, row));
-			});
-		}
-
 		static int groupRow(string name)
 		{
 			return ProgramFixture.Ui(() => Main_Parent.ExistsInGrid(groups, name));
 		}
 
-		/// <summary>The admin and installer rows, then a group VIEWERS with one right of each list.</summary>
-		static void viewersGroup()
+		/// <summary>
+		/// A group typed into the list's last row (after the admin and installer rows), chosen and
+		/// given its rights by ticking them in the internal and external lists.
+		/// </summary>
+		internal static void group(string name, params string[] rights)
 		{
-			if (groupRow("VIEWERS") >= 0)
-				return;
 			for (int row = 0; row < 2; row++)
 				if (ProgramFixture.Ui(() => groups.RowCount) <= row + 1)
-					edit(groups, "groupDataGrid_CellEndEdit", 1, row, "X");
-			int r = ProgramFixture.Ui(() => groups.RowCount) - 1;
-			edit(groups, "groupDataGrid_CellEndEdit", 1, r, "viewers");
-			r = groupRow("VIEWERS");
+					ProgramFixture.Type(groups, 1, row, "X");
+			if (groupRow(name.ToUpper()) < 0)
+				ProgramFixture.Type(groups, 1, ProgramFixture.Ui(() => groups.RowCount) - 1, name);
+			int r = groupRow(name.ToUpper());
 			ProgramFixture.Ui(() =>
 			{
-				ProgramFixture.Call(form, "groupDataGrid_CellClick", groups, new DataGridViewCellEventArgs(1, r));
 				groups.CurrentCell = groups[0, r];
-				CheckedListBox intList = ProgramFixture.Get<CheckedListBox>(form, "Privileges_Int_List");
-				CheckedListBox extList = ProgramFixture.Get<CheckedListBox>(form, "Privileges_Ext_List");
-				intList.SetItemChecked(Enumerable.Range(0, intList.Items.Count).First(i => ((Sent_Main.PrivilegeToken)intList.Items[i]).ID == "#MN1#"), true);
-				extList.SetItemChecked(Enumerable.Range(0, extList.Items.Count).First(i => ((Sent_Main.PrivilegeToken)extList.Items[i]).ID == "#C_0_V#"), true);
-				ProgramFixture.Call(form, "SaveDataStructures");
+				ProgramFixture.Call(form, "groupDataGrid_CellClick", groups, new DataGridViewCellEventArgs(0, r));
+				foreach (string list in new[] { "Privileges_Int_List", "Privileges_Ext_List" })
+				{
+					CheckedListBox rightsList = ProgramFixture.Get<CheckedListBox>(form, list);
+					for (int i = 0; i < rightsList.Items.Count; i++)
+						if (rights.Contains(((Sent_Main.PrivilegeToken)rightsList.Items[i]).ID))
+							rightsList.SetItemChecked(i, true);
+				}
 			});
+		}
+
+		/// <summary>VIEWERS and OPERATORS, each given its own rights in one opening of the dialog.</summary>
+		static void twoGroups()
+		{
+			if (groupRow("OPERATORS") >= 0)
+				return;
+			ProgramFixture.Open("SubMenu_Users_Click", form);
+			group("viewers", "#MN1#", "#C_0_V#");
+			group("operators", "#MN24#", "#C_1_V#");
+			ProgramFixture.Close(form);
 		}
 
 		internal static void user(string name, string group)
 		{
 			while (ProgramFixture.Ui(() => users.RowCount) < 3)
-				edit(users, "userDataGrid_CellEndEdit", 1, ProgramFixture.Ui(() => users.RowCount) - 1, "X");
+				ProgramFixture.Type(users, 1, ProgramFixture.Ui(() => users.RowCount) - 1, "X");
 			int row = ProgramFixture.Ui(() => Main_Parent.ExistsInGrid(users, name));
 			if (row < 0)
 			{
 				row = ProgramFixture.Ui(() => users.RowCount) - 1;
-				edit(users, "userDataGrid_CellEndEdit", 1, row, name);
+				ProgramFixture.Type(users, 1, row, name);
 			}
-			edit(users, "userDataGrid_CellEndEdit", 3, row, group);
+			ProgramFixture.Type(users, 3, row, group);
 		}
 
 		[Fact]
 		public void GroupsUsersAndRightsAreKeptAndComeBack()
 		{
-			viewersGroup();
+			twoGroups();
 			user("BOB", "VIEWERS");
+			user("OLGA", "OPERATORS");
 			ProgramFixture.Ui(() => form.InitData());
 			Assert.Equal("Group list", ProgramFixture.Ui(() => ProgramFixture.Get<Label>(form, "groupListLabel").Text));
 			Assert.Equal("_ADMIN_GROUP", ProgramFixture.Ui(() => groups[1, 0].Value));
@@ -80,13 +84,16 @@ namespace MainExe.Tests
 			Assert.True(ProgramFixture.Ui(() => form.GetUserPermission("BOB", "#C_0_V#")));
 			Assert.False(ProgramFixture.Ui(() => form.GetUserPermission("BOB", "#MN24#")));
 			Assert.False(ProgramFixture.Ui(() => form.GetUserPermission("BOB", "#C_1_V#")));
+			Assert.True(ProgramFixture.Ui(() => form.GetUserPermission("OLGA", "#MN24#")));
+			Assert.True(ProgramFixture.Ui(() => form.GetUserPermission("OLGA", "#C_1_V#")));
+			Assert.False(ProgramFixture.Ui(() => form.GetUserPermission("OLGA", "#MN1#")));
 		}
 
 		[Fact]
 		public void TheInstallerGroupIsStoredWithOnlyItsOwnRights()
 		{
-			viewersGroup();
-			edit(groups, "groupDataGrid_CellEndEdit", 1, 1, "X");
+			twoGroups();
+			ProgramFixture.Type(groups, 1, 1, "X");
 			System.Collections.ArrayList[] stored = DataBase.GetAllRecords("UsersGroups", " Order By ID", false);
 			string intRights = stored[3][stored[1].IndexOf("_INST_GROUP")].ToString();
 			string extRights = stored[2][stored[1].IndexOf("_INST_GROUP")].ToString();
@@ -99,7 +106,7 @@ namespace MainExe.Tests
 		[Fact]
 		public void PermissionsFollowTheGroupAndAdminHasAll()
 		{
-			viewersGroup();
+			twoGroups();
 			Assert.True(ProgramFixture.Ui(() => form.GetUserPermission("_ADMIN", "#MN231#")));
 			Assert.False(ProgramFixture.Ui(() => form.GetUserPermission("NOBODY", "#MN1#")));
 			Assert.True(ProgramFixture.Ui(() => form.TokenInPrivileges("#MN1#;", "#MN24#;#MN1#;")));
@@ -109,7 +116,7 @@ namespace MainExe.Tests
 		[Fact]
 		public void LoginChecksThePasswordLogsAndLogsOutAfterTheExpiry()
 		{
-			viewersGroup();
+			twoGroups();
 			user("CAROL", "VIEWERS");
 			LogIN_Form login = Sent_Main.S_LogIN;
 			string password = ProgramFixture.Ui(() => form.GetUserPassword("CAROL"));
