@@ -16,9 +16,9 @@ namespace MainExe.Tests
 	{
 		static Settings_Video_Audio_Form form { get { return Sent_Main.S_Settings_Video; } }
 
-		static void cell(string gridName, int col, int row, object value)
+		static void cell(string gridName, int col, int row, string value)
 		{
-			ProgramFixture.Type(ProgramFixture.Get<DataGridView>(form, gridName), col, row, value.ToString());
+			ProgramFixture.Type(ProgramFixture.Get<DataGridView>(form, gridName), col, row, value);
 		}
 
 		static void close()
