@@ -1134,7 +1134,8 @@ namespace MainExe
                         Thread.Sleep(100);
                     }
                     OldTickCnt = Environment.TickCount;
-                    if (!Paint_Thread_Exit) CamPaint();
+                    // painted on the form's thread once it is shown: libgdiplus does not draw text on two threads at once
+                    if (!Paint_Thread_Exit && IsHandleCreated) Invoke(new MethodInvoker(delegate { if (!Paint_Thread_Exit) CamPaint(); }));
                 }
             }
             Paint_Thread_Alive = false;

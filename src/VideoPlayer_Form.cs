@@ -653,8 +653,9 @@ namespace MainExe {
 
                 ExTimeWaiting = Environment.TickCount;
 
-                if (!VideoPlayer_Thread_Exit) {
-                    VideoPlayer_Run();
+                // run on the form's thread once it is shown: libgdiplus does not measure or draw text on two threads at once
+                if (!VideoPlayer_Thread_Exit && IsHandleCreated) {
+                    Invoke(new MethodInvoker(delegate { if (!VideoPlayer_Thread_Exit) VideoPlayer_Run(); }));
                 }
             } //*** while
             VideoPlayer_Thread_Alive = false;

@@ -463,7 +463,7 @@ namespace MainExe
 			return c.frame;
 		}
 
-		/// <summary>libgdiplus does not draw text on several threads at once.</summary>
+		/// <summary>The frames are made one at a time.</summary>
 		static readonly object renderLock_ = new object();
 
 		static Bitmap renderFrame(int index, Camera c, long frameNo, int w, int h)
@@ -529,8 +529,8 @@ namespace MainExe
 		}
 
 		/// <summary>
-		/// A still background and caption in the lower half; a box crossing the upper half and the
-		/// time above it move.
+		/// A still background in the lower half; a box crossing the upper half moves. No text: the
+		/// program measures and draws text on its UI thread, and libgdiplus does not on two at once.
 		/// </summary>
 		static void drawGenerated(Graphics g, int index, long frameNo, int w, int h)
 		{
@@ -543,11 +543,6 @@ namespace MainExe
 			int step = (int)(frameNo * w / 100 % (2 * span));
 			int x = step < span ? step : 2 * span - step;
 			g.FillRectangle(Brushes.White, x, h / 6, boxW, boxH);
-			using (Font f = new Font(FontFamily.GenericSansSerif, Math.Max(8, h / 20f)))
-			{
-				g.DrawString(DateTime.Now.AddMilliseconds((frameNo - frameNumberNow()) * 1000 / fps_).ToString("HH:mm:ss"), f, Brushes.Yellow, 4, 2);
-				g.DrawString("Stand-in camera " + (index + 1), f, Brushes.White, 4, h - f.Height - 4);
-			}
 			using (Pen p = new Pen(Color.Gray, 2))
 				g.DrawRectangle(p, w / 2, h * 5 / 8, w / 4, h / 5);
 		}
