@@ -147,7 +147,7 @@ namespace MainExe.Tests
 				intervalPassed();
 				form.SendEmailToRecipientList("M000#H000#", true);
 				string messages = Path.Combine(folder, "messages.jsonl");
-				ProgramFixture.Wait(() => File.Exists(messages) && File.ReadAllLines(messages).Length >= 3, 15000);
+				ProgramFixture.Wait(() => File.Exists(messages) && File.ReadAllLines(messages).Length >= 5, 15000);
 				string[] lines = File.ReadAllLines(messages);
 				Assert.Contains(lines, l => l.Contains("\"kind\": \"EMAIL\"") && l.Contains("\"recipient\": \"alert@example.com\""));
 				Assert.Contains(lines, l => l.Contains("\"kind\": \"EMAIL\"") && l.Contains("\"recipient\": \"dummy\""));
