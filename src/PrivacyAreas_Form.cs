@@ -978,8 +978,8 @@ namespace MainExe
         private void IntensBar_Scroll(object sender, EventArgs e)
         {
             CaptureCamera.AreaCamsStruct AreaCams = Main_Parent.Cameras[cCam].CamAreaPriv;
-            CaptureCamera.AreaGroupStruct Group = (CaptureCamera.AreaGroupStruct)AreaCams.AreaGroups[cGrp];
-            if (Group.Area != null)
+            CaptureCamera.AreaGroupStruct Group = (cGrp < AreaCams.AreaGroups.Count) ? (CaptureCamera.AreaGroupStruct)AreaCams.AreaGroups[cGrp] : new CaptureCamera.AreaGroupStruct();
+            if ((Group.Area != null) && (cArea > -1) && (cArea < Group.Area.Count))
             {
                 ToBeRestart = true;
                 CaptureCamera.AreaSensStruct Area = (CaptureCamera.AreaSensStruct)Group.Area[cArea];
