@@ -882,7 +882,10 @@ namespace MainExe
                 NVE_ID.Text = "";
                 SaveNVEList();
             } else
+            {
                 NVE_Addresses[1, e.RowIndex].Value = "0";
+                SaveNVEList();
+            }
         }
 
         private void NVE_Addresses_CellClick(object sender, DataGridViewCellEventArgs e)

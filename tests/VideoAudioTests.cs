@@ -58,6 +58,8 @@ namespace MainExe.Tests
 				// An NVE unit that answers adds its board of cameras after the restart; its port
 				// is kept within 1..65535.
 				cell("NVE_Addresses", 0, 0, "127.0.0.1");
+				cell("NVE_Addresses", 1, 0, "abc");
+				Assert.Equal("0", DataBase.getParameter("VideoAudioSettings", "NVE_#0_Port"));
 				cell("NVE_Addresses", 1, 0, "70000");
 				Assert.Equal(65535, ProgramFixture.Ui(() => ProgramFixture.Get<DataGridView>(form, "NVE_Addresses")[1, 0].Value));
 				cell("NVE_Addresses", 1, 0, ((IPEndPoint)nve.LocalEndpoint).Port.ToString());
@@ -136,6 +138,7 @@ namespace MainExe.Tests
 					ProgramFixture.Commit(cameras);
 					TrackBar intensity = ProgramFixture.Get<TrackBar>(privacy, "IntensBar");
 					intensity.Value = intensity.Maximum;
+					ProgramFixture.Call(privacy, "IntensBar_Scroll", intensity, EventArgs.Empty);
 					Func<int, int, MouseEventArgs> at = (x, y) => new MouseEventArgs(MouseButtons.Left, 1, x * picture.Width / 320, y * picture.Height / 240, 0);
 					ProgramFixture.Call(privacy, "Cam_Picture_MouseDown", picture, at(80, 130));
 					ProgramFixture.Call(privacy, "Cam_Picture_MouseMove", picture, at(160, 200));
