@@ -328,10 +328,11 @@ namespace MainExe
                     count++;
                 }                
             }
-            catch (Exception)
+            catch (Exception exc)
             {                
-                // Every failure, including a missing file, is reported only as a null return.
-                // Callers must check for null before indexing.
+                // Every failure, including a missing file, is written out with its cause and
+                // returned as null. Callers must check for null before indexing.
+                Main_Parent.MyConsoleWriteLine("Language file " + LNG_Language + "\\" + formName + ": " + exc.Message);
                 return null;
             }
             finally

@@ -178,7 +178,7 @@ namespace MainExe
 			while ( LogIN_Thread_Alive && i <= 20 )
 			{
 				// stop
-				if ( LogIN_Thread.ThreadState != System.Threading.ThreadState.Running ) LogIN_Thread_Alive = false;
+				if ( !LogIN_Thread.IsAlive ) LogIN_Thread_Alive = false;
 
 				// wait for a bit
 				i++;

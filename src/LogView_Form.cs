@@ -207,8 +207,8 @@ namespace MainExe
                     // way before comparing.
                     DateToDel = Services.SubstChars(DateToDel, '-', '/');
                     DataBase.delAllEntriesWhere("Log_File",
-                        "date<='" + DateToDel.Replace("'", "''") +
-                        "' AND time<='" + TimeToDel.Replace("'", "''") + "'", true);
+                        "date<'" + DateToDel.Replace("'", "''") + "' OR (date='" + DateToDel.Replace("'", "''") +
+                        "' AND time<='" + TimeToDel.Replace("'", "''") + "')", true);
                 }
                 Line = DateTime.Now + " > " + Msg;
                 if (Main_Parent.Interface_Sent != null)
@@ -221,9 +221,9 @@ namespace MainExe
                 sDate = Services.SubstChars(sDate, '-', '/');
                 Line = sDate + " " + sTime + " > (" + Main_Parent.LoggedUser + ") " + Msg;
                 // ListBox.Text is the selected item, which is always the newest line here, so a
-                // message repeated straight after itself is neither listed nor stored. The status
-                // line above is still updated.
-                if (!Sent_Main.S_LogViewer.LogList.Text.Contains(Msg))
+                // message repeated straight after itself (the line ends with it) is neither listed
+                // nor stored. The status line above is still updated.
+                if (!Sent_Main.S_LogViewer.LogList.Text.EndsWith(") " + Msg))
                 {
                     InsertInListBox(Line);
                     Sent_Main.S_LogViewer.LogList.SelectedIndex = Sent_Main.S_LogViewer.LogList.Items.Count - 1;
@@ -235,8 +235,8 @@ namespace MainExe
         public void AddToLog(string Msg)
         {
             // inUse is static, so callers on any instance wait in 50 ms steps while another call
-            // is running.
-            while (inUse)
+            // is running; the window's own thread does not, as that call may be waiting in Invoke for it.
+            while (inUse && (this.LogList.InvokeRequired || !this.IsHandleCreated))
             {
                 Thread.Sleep(50);
             }

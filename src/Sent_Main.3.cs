@@ -100,8 +100,9 @@ namespace MainExe
 				{       
 					int w=Main_Parent.Cameras[k].Width;
 					int h=Main_Parent.Cameras[k].Height;
-					// myBMP is replaced on each pass, so after the loop it holds the image of
-					// lastVIRT.
+					// myBMP is replaced (the old one released) on each pass, so after the loop it
+					// holds the image of lastVIRT.
+					if (this.myBMP != null) this.myBMP.Dispose();
 					this.myBMP = new Bitmap(w,h);
 
 					// Clear the BackGround

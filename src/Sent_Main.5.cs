@@ -196,7 +196,7 @@ namespace MainExe {
 
 		private void exportSettingsToolStripMenuItem_Click(object sender, EventArgs e) {
 			SaveFileDialog saveDlg = new SaveFileDialog();
-			saveDlg.Filter = "Settings *|settings files";
+			saveDlg.Filter = "Settings files|*";
 			saveDlg.Title = "Save Settings";
 			if(saveDlg.ShowDialog() == DialogResult.Cancel) return;
 			try {
@@ -208,7 +208,7 @@ namespace MainExe {
 
 		private void importSettingsToolStripMenuItem_Click(object sender, EventArgs e) {
 			OpenFileDialog openDlg = new OpenFileDialog();
-			openDlg.Filter = "Settings *|settings files";
+			openDlg.Filter = "Settings files|*";
 			openDlg.Title = "Load Settings";
 			if(openDlg.ShowDialog() == DialogResult.Cancel) return;
 			try {
@@ -220,6 +220,8 @@ namespace MainExe {
 				Main_Parent.exitApplication(false);
 				start(false);
 			} catch(Exception ex) {
+				// the database in use is opened again when the copy fails
+				DataBase.InitDB();
 				MessageBox.Show("Error copying file", "File Error", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 			}
 		}

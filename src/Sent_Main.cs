@@ -863,6 +863,8 @@ namespace MainExe
             MyBMP.RotateFlip(RotateFlipType.Rotate180FlipX);
             BitmapData bmd = MyBMP.LockBits(new Rectangle(0, 0, MyBMP.Width, MyBMP.Height), ImageLockMode.ReadOnly, MyBMP.PixelFormat);
             CaptureCards.SetCameraIcon((int)iconId, MyBMP.Width, MyBMP.Height, bmd.Scan0);
+            MyBMP.UnlockBits(bmd);
+            MyBMP.Dispose();
         }
 
         /// <summary>
@@ -894,6 +896,9 @@ namespace MainExe
         {
             int VEExec;
 
+            // invalidCards is cleared here, so the check at the end of initCards sees what this
+            // start's steps set.
+            invalidCards = false;
             // USB device states are set before SetupSystem runs.
             InitUSBUnits();
 
@@ -930,9 +935,6 @@ namespace MainExe
                 invalidCards |= (VEExec == 0);
             }
 
-            // invalidCards is cleared here, so the check at the end of initCards sees only what
-            // the steps after this line set.
-            invalidCards = false;
             //set camera icons
             string iconName = "Images\\" + Main_Parent.AppName + "\\disconnected.bmp";
             setCamIcons(iconName, CaptureCards.IconIds.Disconnected);

@@ -94,7 +94,7 @@ public partial class Sent_Main : Form
 			int i = 0;
 			while (Perf_Thread_Alive && i <= 20)
 			{
-				if (Perf_Thread.ThreadState != System.Threading.ThreadState.Running)
+				if (!Perf_Thread.IsAlive)
 				{
 					Perf_Thread_Alive = false;
 				}
@@ -118,7 +118,7 @@ public partial class Sent_Main : Form
 			int i = 0;
 			while (Leds_Thread_Alive && i <= 20)
 			{
-				if (Leds_Thread.ThreadState != System.Threading.ThreadState.Running)
+				if (!Leds_Thread.IsAlive)
 				{
 					Leds_Thread_Alive = false;
 				}
@@ -152,8 +152,9 @@ public partial class Sent_Main : Form
 			}
 			lastTime = Environment.TickCount;
 			
-			if (Leds_Thread_Exit == false){
-				Leds_Run();
+			// the LEDs are set on the thread that owns them, once its window exists
+			if (Leds_Thread_Exit == false && IsHandleCreated){
+				BeginInvoke((MethodInvoker)Leds_Run);
 			}
 		}
 		Leds_Thread_Alive = false;
@@ -350,11 +351,14 @@ public partial class Sent_Main : Form
 		{
 			g = 0;
 		}
-		if (Main_Parent.Interface_Sent != null)
+		if (Main_Parent.Interface_Sent != null && IsHandleCreated)
 		{
+			// the bar is set on the thread that owns it
+			BeginInvoke((MethodInvoker)delegate {
 			Main_Parent.Interface_Sent.PerformanceBar.ForeColor = Color.FromArgb(r, g, 0);
 			Main_Parent.Interface_Sent.PerformanceBar.Value = (int)TotPerformanceIndex;
 			ReposPerformanceBar();
+			});
 		}
 
 		UpdateDisplayHandler();

@@ -661,7 +661,7 @@ namespace MainExe
 
                 if ((userDataGrid[1, nRow].Value == null) || (userDataGrid[1, nRow].Value.ToString().Trim() == "")) userDataGrid[1, nRow].Value = "New_User";
                 if ((userDataGrid[2, nRow].Value == null) || (userDataGrid[2, nRow].Value.ToString().Trim() == "")) userDataGrid[2, nRow].Value = "New_Pass";
-                if ((userDataGrid[3, nRow].Value == null) || (userDataGrid[3, nRow].Value.ToString().Trim() == "")) userDataGrid[3, nRow].Value = "_ADMIN_GROUP";
+                if ((userDataGrid[3, nRow].Value == null) || (userDataGrid[3, nRow].Value.ToString().Trim() == "")) userDataGrid[3, nRow].Value = "";	// no group gives no rights
 
                 string currentUser = userDataGrid[1, nRow].Value.ToString().ToUpper().Trim();
                 string currentPass = userDataGrid[2, nRow].Value.ToString().ToUpper().Trim();
@@ -826,8 +826,8 @@ namespace MainExe
 
         public void SaveGroupData(int row, int column)
         {
-            currentPrivilegesExtString = groupDataGrid[2, row].Value.ToString();
-            currentPrivilegesIntString = groupDataGrid[3, row].Value.ToString();
+            currentPrivilegesExtString = Convert.ToString(groupDataGrid[2, row].Value);
+            currentPrivilegesIntString = Convert.ToString(groupDataGrid[3, row].Value);
 
             saveGroupCellContent(row, column);
             

@@ -43,7 +43,7 @@ namespace MainExe
 				IntPtr wParam = m.WParam;
 				int ASCII_Value = ( int ) wParam ;
 				IntPtr lParam = m.LParam;
-				int lValue = ( int ) lParam ;
+				int lValue = ( int ) lParam.ToInt64 () ;	// a release sets bit 31, above int on 64 bits
 
 				parentForm_.performKeyb ( ASCII_Value, -1);
 			}

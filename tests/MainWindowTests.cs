@@ -111,6 +111,24 @@ namespace MainExe.Tests
 			string line = ProgramFixture.Ui(() => list.Items[list.Items.Count - 1].ToString());
 			Assert.Matches(@"^\d{4}/\d{2}/\d{2} \d{2}:\d{2}:\d{2} > \(LOGGER\) log test", line);
 			Assert.Contains(text, DataBase.GetAllRecords("Log_File", "", true)[3].Cast<object>());
+			// A message found inside the last line, but not ending it, is a line of its own.
+			ProgramFixture.Ui(() => Sent_Main.S_LogViewer.AddToLog("log test"));
+			Assert.EndsWith(") log test", ProgramFixture.Ui(() => list.Items[list.Items.Count - 1].ToString()));
+
+			// Past 2400 lines the stored lines before the oldest listed one go, by date and then time.
+			DataBase.AddRecord("Log_File", new[] { new System.Collections.ArrayList { "2000/01/01", "23:00:00", "", "older day" },
+				new System.Collections.ArrayList { "2000/01/02", "09:00:00", "", "later time" } }, true);
+			ProgramFixture.Ui(() =>
+			{
+				list.Items.Insert(0, "2000/01/02 08:00:00 > () oldest");
+				while (list.Items.Count <= 2400) list.Items.Insert(1, "2000/01/02 08:00:00 > () filler");
+				Sent_Main.S_LogViewer.AddToLog("cleanup");
+				while (list.Items[0].ToString().StartsWith("2000/")) list.Items.RemoveAt(0);
+			});
+			System.Collections.ArrayList texts = DataBase.GetAllRecords("Log_File", "", true)[3];
+			Assert.DoesNotContain("older day", texts.Cast<object>());
+			Assert.Contains("later time", texts.Cast<object>());
+			DataBase.delAllEntriesWhere("Log_File", "date='2000/01/02'", true);
 
 			// Opened and closed from its menu item, the viewer still takes lines from other threads.
 			ProgramFixture.Open("SubMenu_LogViewer_Click", Sent_Main.S_LogViewer);

@@ -72,6 +72,10 @@ namespace MainExe.Tests
 		[Fact]
 		public void GroupsUsersAndRightsAreKeptAndComeBack()
 		{
+			// With the group list as a first start leaves it (no groups table: a row without values),
+			// the save that closing the dialog runs stores the administrators' group.
+			ProgramFixture.Ui(() => { foreach (DataGridViewCell cell in groups.Rows[0].Cells) cell.Value = null; form.SaveGroupData(0, 1); });
+			Assert.Equal("_ADMIN_GROUP", ProgramFixture.Ui(() => groups[1, 0].Value));
 			twoGroups();
 			user("BOB", "VIEWERS");
 			user("OLGA", "OPERATORS");
@@ -108,6 +112,11 @@ namespace MainExe.Tests
 		{
 			twoGroups();
 			Assert.True(ProgramFixture.Ui(() => form.GetUserPermission("_ADMIN", "#MN231#")));
+			// A user saved without a group has no rights.
+			while (ProgramFixture.Ui(() => users.RowCount) < 3)
+				ProgramFixture.Type(users, 1, ProgramFixture.Ui(() => users.RowCount) - 1, "X");
+			ProgramFixture.Type(users, 1, ProgramFixture.Ui(() => users.RowCount) - 1, "nogroup");
+			Assert.False(ProgramFixture.Ui(() => form.GetUserPermission("NOGROUP", "#MN1#")));
 			Assert.False(ProgramFixture.Ui(() => form.GetUserPermission("NOBODY", "#MN1#")));
 			Assert.True(ProgramFixture.Ui(() => form.TokenInPrivileges("#MN1#;", "#MN24#;#MN1#;")));
 			Assert.False(ProgramFixture.Ui(() => form.TokenInPrivileges("#MN1#;", "")));
