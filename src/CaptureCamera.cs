@@ -361,6 +361,8 @@ namespace MainExe
 				// zeroed. It is swapped under videoBufferLock so the locked copies in getFrame see
 				// either the old or the new array.
 				frameBuffer_.Buffer				= new byte[width*height*IMAGE_DEPTH];
+				// the capture goes on into the new array, as initializeFrameBuffer set it up
+				auxframeBuffer_					= frameBuffer_;
 			}
 		}
 		public Size getSize()
@@ -414,7 +416,9 @@ namespace MainExe
 				return false;
 
 			// The device is read at most once per precision ms across all callers. Callers in
-			// between get a copy of the last captured frame.
+			// between get a copy of the last captured frame. The capture holds videoBufferLock, as
+			// it writes the frame that the copies read.
+			lock(videoBufferLock)
 			if((timeStampOut - frameTimeStamp_) >= precision){
 				int correctInter		= in_correctInter;
 				// When the sector's label is more than 1.5 times wider than the frame, e.g. over
@@ -461,7 +465,9 @@ namespace MainExe
 		public void getFrame(ref Services.ImageBuffer imageBuffer)
 		{
 			// Unlike the throttled overload, this copies the current frame every time and always
-			// updates Width and Height.
+			// updates Width and Height, all under videoBufferLock as setResolution swaps the frame.
+			lock(videoBufferLock)
+			{
 			if(imageBuffer.Buffer == null || imageBuffer.Buffer.Length != frameBuffer_.Buffer.Length)
 			{
 				imageBuffer.Buffer	= new byte[frameBuffer_.Buffer.Length];
@@ -471,8 +477,6 @@ namespace MainExe
 			imageBuffer.Width		= frameBuffer_.Width;
 			imageBuffer.Height		= frameBuffer_.Height;
 
-			lock(videoBufferLock)
-			{
 				Array.Copy(frameBuffer_.Buffer, imageBuffer.Buffer, frameBuffer_.Buffer.Length); 
 			}
 		}

@@ -153,7 +153,7 @@ namespace MainExe
             else
             {
                 //check if you have a port the selected camera is using
-                if (port == null) SetPTZControl(portSelected);
+                if ((port == null) || !port.IsOpen) SetPTZControl(portSelected);
 
                 //write command
                 if (port != null)

@@ -177,7 +177,7 @@ namespace MainExe
 				// This polls every 100 ms. After 20 polls (about 2 s) the thread is aborted.
 				while (Rec_Thread_Alive && i <= 20)
 				{
-					if (Rec_Thread.ThreadState != System.Threading.ThreadState.Running)
+					if (!Rec_Thread.IsAlive)
 					{
 						Rec_Thread_Alive = false;
 					}
@@ -331,8 +331,9 @@ namespace MainExe
 						
 						this.exftpRec_ = this.ftpRec_;
 
-						// An FTP snapshot is sent at most once per second.
-						if ((Main_Parent.ftpSettings.Enabled) && (Now_Tick - captureObject_.Ftp_Time > 1000)) 
+						// An FTP snapshot is sent at most once per second (the tick difference taken
+						// as int, which stays right when TickCount wraps).
+						if ((Main_Parent.ftpSettings.Enabled) && ((int)(Now_Tick - captureObject_.Ftp_Time) > 1000)) 
 							this.RecordOnFTP(Now_Tick);
 					}
 				}
@@ -1141,7 +1142,7 @@ namespace MainExe
       		
       	isCleaning_ = true;
       	DateTime actualDate = DateTime.Now;
-      
+      	try {
          // Conversion runs only while the current folder has MINIMUM_FREE_SPACE, because the .avi
          // is written beside the .m4v before the source is deleted.
          if (Services.isFreeSpaceEnough(currentFolder_, Recorder.MINIMUM_FREE_SPACE))
@@ -1159,7 +1160,7 @@ namespace MainExe
                         if (AbortProcess_)
                         {
                            AbortProcess_ = false;
-                           continue;
+                           return;
                         }
    				
                         string baseFileName = Path.GetFileNameWithoutExtension(file.Name);
@@ -1186,8 +1187,12 @@ namespace MainExe
                }
             }
          }
-         
+         // a scan that fails (a day folder deleted meanwhile) or is aborted still ends the cleaning
+      	} catch (Exception exc) {
+      		Main_Parent.MyConsoleWriteLine("Cleaning temp files: " + exc.Message);
+      	} finally {
          isCleaning_ = false;
+      	}
       }
       
       private static void startCreateAvi(string dirName, string baseFileName, string completeFileName)

@@ -553,9 +553,13 @@ namespace MainExe
 			Bitmap scaledBitMap			= null;
 			Services.transform(locBitMap, ref scaledBitMap, remoteScreenSize_.Width, remoteScreenSize_.Height, newWidth, newHeigth, panPoint.X, panPoint.Y);
 			
+            Bitmap sentImage			= last_Image;
             Services.getFrameData(ref frameData, ref last_Image, scaledBitMap, locBitMap.Width, locBitMap.Height,
                                                   isJpegSupported_, isPartFrameSupported_, FrameSended, (long)imageQuality,
                                                   ref dynamicLevel, recordingTime_, cryptoKey_);
+			// last_Image now keeps this frame's scaled picture; the others are released
+			locBitMap.Dispose();
+			if (sentImage != null) sentImage.Dispose();
 		
 		}
 

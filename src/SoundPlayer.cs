@@ -8,6 +8,8 @@ namespace MainExe {
 		static Microsoft.DirectX.DirectSound.Device playbackDevice_;
 
 		static Microsoft.DirectX.DirectSound.SecondaryBuffer playbackBuffer_;
+		// the buffer of the last playSound, released when the next one starts
+		static Microsoft.DirectX.DirectSound.SecondaryBuffer soundBuffer_;
 
 		static SoundDevice soundDevice_;
 
@@ -53,6 +55,9 @@ namespace MainExe {
 		{
 			if (playbackBuffer_ != null) {
 				playbackBuffer_.Stop ();
+			}
+			// the device is stopped also when no buffer could be made for it
+			if (soundDevice_ != null) {
 				soundDevice_.stopPlaying ();
 			}
 			isPlaying_ = false;
@@ -151,6 +156,8 @@ namespace MainExe {
 			bufferDescription.BufferBytes = data.Length;
 
 			SecondaryBuffer buffer = new SecondaryBuffer(bufferDescription, playbackDevice_);
+			if (soundBuffer_ != null) soundBuffer_.Dispose();
+			soundBuffer_ = buffer;
 
 			buffer.Write(0, data, LockFlag.EntireBuffer);
 			buffer.Play(0, BufferPlayFlags.Default);

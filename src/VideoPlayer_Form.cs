@@ -1079,7 +1079,7 @@ namespace MainExe {
                 LocGraph = null;
                 LocGraph = Graphics.FromImage(DestBitMap);
                 LocGraph.FillRectangle(Black_Brush,0, 0, (int)orgDestX, (int)orgDestY);
-				LocGraph.DrawRectangle(new Pen(Gray_100_Brush), 0,0,(int)orgDestX, (int)orgDestY);
+				using (Pen pen = new Pen(Gray_100_Brush)) LocGraph.DrawRectangle(pen, 0,0,(int)orgDestX, (int)orgDestY);
 			
 				int startMillis = 0, lenDays = 0, startGraphX = 0, endGraphX = 0;
                 int DestSX, DestSY;
@@ -1105,6 +1105,7 @@ namespace MainExe {
                         } else {
                             LocGraph.FillRectangle(myTmpBrush, x, y, sizeCamLabel, sizeY);
                         }
+                        myTmpBrush.Dispose();
                         LocGraph.DrawString(CurrPath, CurrFont, White_Brush, 
                                             new Point(0, (int)(((sizeY - StringConvert.Height) / 2) + (y))));
                       
@@ -1123,6 +1124,7 @@ namespace MainExe {
                             } else {
                                LocGraph.FillRectangle(myTmpBrush, x, y, sizeX, sizeY);
                             }
+                            myTmpBrush.Dispose();
 
                             SizeF StringConvert = LocGraph.MeasureString(CurrPath, CurrFont);
 
@@ -1132,7 +1134,7 @@ namespace MainExe {
 
                             // draw borders
                         
-                            LocGraph.DrawLine(new Pen(Gray_130_Brush),
+                            using (Pen pen = new Pen(Gray_130_Brush)) LocGraph.DrawLine(pen,
                                               new Point(x + sizeX - 1, 0), new Point(x + sizeX - 1, PicDays.Height));
                             
                         }
@@ -1157,6 +1159,7 @@ namespace MainExe {
                             if ((SelectedHou == hour) && (SelectedCam == cam)) {
                                 LocGraph.FillRectangle(Aqua_Light_Brush, x, y, sizeX - 1, sizeY);
                             }
+                            brushes.Dispose();
                            
                         }
                         x = (hour - FirstHour) * sizeX;
@@ -1195,26 +1198,26 @@ namespace MainExe {
                                 }
                             }
                         }
-                        LocGraph.DrawLine(new Pen(Gray_130_Brush), new Point(0, y), new Point(orgDestX, y));
+                        using (Pen pen = new Pen(Gray_130_Brush)) LocGraph.DrawLine(pen, new Point(0, y), new Point(orgDestX, y));
                     }
                 } // for cam
   
                 if (myX > minX) {
                     // draw when mouse hover
-                    LocGraph.DrawLine(new Pen(Red_Brush), new Point(myX, 0), new Point(myX, orgDestY));
+                    using (Pen pen = new Pen(Red_Brush)) LocGraph.DrawLine(pen, new Point(myX, 0), new Point(myX, orgDestY));
                     string CurrTimeString = ConvertToHour(ConvertGraphToMillis(myX));
                     SizeF ColorredConvert = LocGraph.MeasureString(CurrTimeString, CurrFont);
                     int tmpX = myX;
                     if (tmpX + ColorredConvert.Width > orgDestX) { tmpX = myX - (int)ColorredConvert.Width; }
                         LocGraph.FillRectangle(Black_Brush, tmpX, 0, ColorredConvert.Width, sizeY);
-                        LocGraph.DrawRectangle(new Pen(Red_Brush, 1), tmpX, 0, ColorredConvert.Width, sizeY);
+                        using (Pen pen = new Pen(Red_Brush, 1)) LocGraph.DrawRectangle(pen, tmpX, 0, ColorredConvert.Width, sizeY);
                         LocGraph.DrawString(CurrTimeString, CurrFont, Red_Brush, new Point(tmpX + 2, 0)); // half upper bar
                 }
 
                 // current play position
                 endGraphX = ConvertMillisToGraph(CurrPlayTimeMillis);
                 
-                LocGraph.DrawLine(new Pen(Green_Brush), new Point(endGraphX, 0), new Point(endGraphX, orgDestY));
+                using (Pen pen = new Pen(Green_Brush)) LocGraph.DrawLine(pen, new Point(endGraphX, 0), new Point(endGraphX, orgDestY));
                                
                 // update the image
                 LocGraph.Dispose();
@@ -1277,10 +1280,10 @@ namespace MainExe {
             string FileNameSMI = FileName.Substring(0, FileName.Length - 3) + "smi";
             PlayerSMIStr[nPlayer].FileSTR = System.IO.File.ReadAllLines(FileNameSMI);
 
-            //Force to be almost accurate
-            VerifyPositionSMI(nPlayer, FileNameSMI);
-
             ValidFileSMI[nPlayer] = ValidFile(FileNameSMI);
+
+            //Force to be almost accurate (on a valid file)
+            VerifyPositionSMI(nPlayer, FileNameSMI);
                 //------------------
             Main_Parent.Cameras[nPlayer - 1].isInRecPlaying = true;
             Main_Parent.Interface_Sent.ShowDetectionReport(nPlayer - 1);
@@ -1926,6 +1929,7 @@ namespace MainExe {
                     bitmapGraph.DrawImage(AuxBitMap, 0, 0);
                     bitmapGraph.Dispose();
                 }
+                AuxBitMap.Dispose();
                 AuxBitMap = null;
             } catch (Exception ex) {
                 Main_Parent.MyConsoleWriteLine(ex.Message);
@@ -2491,7 +2495,8 @@ namespace MainExe {
         }
 
         private void buttonExp_Click(object sender, EventArgs e) {
-            
+            // nothing to export before a day and an hour are chosen
+            if ((listHour.SelectedItem == null) || (CurrFolder == "")) { return; }
             FolderBrowserDialog Folder_out = new FolderBrowserDialog();
 
             Folder_out.Description = Strings[(int)StringIndices.Export_Ready].ToString() 
@@ -2561,6 +2566,7 @@ namespace MainExe {
                             FileCopy(currPath1, Path.Combine(Corr_Str,currDateFN) , true);
                         } catch (Exception ex) {
                             Main_Parent.MyConsoleWriteLine(ex.Message);
+                            S_Progress.abortFlag = true;	// a failed copy ends the export, reported as not complete
                         }
 
                         copiedFileSize = copiedFileSize + Services.FileSize(currPath1);
@@ -2606,6 +2612,7 @@ namespace MainExe {
                               }
                           } catch (Exception ex) {
                             Main_Parent.MyConsoleWriteLine(ex.Message);
+                            S_Progress.abortFlag = true;	// a failed read or write ends the export
                           }
                           br.Close();
                           myFileStream.Close();

@@ -121,8 +121,8 @@ namespace MainExe
             for (int i = 0; i < nUsbDevices; i++)
             {
                 // Each name sits in a fixed 260-byte slot, so device 2 starts at byte 520. The
-                // whole slot is decoded, including any bytes after the name.
-                serialPortNames[i] = Encoding.ASCII.GetString(names, i * 260, MAX_USB_NAME);
+                // name ends at its first zero byte.
+                serialPortNames[i] = Encoding.ASCII.GetString(names, i * 260, MAX_USB_NAME).Split('\0')[0];
             }
 
             return serialPortNames;

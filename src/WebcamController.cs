@@ -69,8 +69,10 @@ namespace MainExe
         /// </summary>
         public static bool deInitialize()
         {
-            // Stops and disposes the repeat timer before the native library is shut down.
+            // Stops and disposes the repeat timer before the native library is shut down, once a
+            // running pass (which holds webcamStates_) has ended.
             if (commandTimer_ != null)
+            lock (webcamStates_)
             {
                 commandTimer_.Change(Timeout.Infinite, Timeout.Infinite);
                 commandTimer_.Dispose();
@@ -169,6 +171,8 @@ namespace MainExe
 
         private static void onControllerEvent(object state)
         {
+            lock (webcamStates_)
+            {
 			// Stop the timer
 			try
 			{
@@ -198,6 +202,7 @@ namespace MainExe
 				commandTimer_.Change(timerPeriod, Timeout.Infinite);
             }
             catch { }
+            }
         }
     }
 }

@@ -49,6 +49,8 @@ namespace MainExe.Tests
 			VideoPlayer_Form player = open();
 			try
 			{
+				// Export before a day and an hour are chosen does nothing.
+				ProgramFixture.Ui(() => ProgramFixture.Call(player, "buttonExp_Click", null, EventArgs.Empty));
 				choose(player, DateTime.Now.ToString("yyyy-MM-dd"), int.Parse(name.Substring(0, 2)) + 1);
 				ProgramFixture.Wait(() => !ProgramFixture.Get<bool>(player, "AskForInitDay") && ProgramFixture.Get<int[]>(player, "ChartCam_maxFil") != null
 					&& ProgramFixture.Get<int[]>(player, "ChartCam_maxFil")[1] > 0 && !ProgramFixture.Get<bool>(player, "Working"), 10000);
