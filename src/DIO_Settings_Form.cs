@@ -61,7 +61,7 @@ namespace MainExe
 				while ((DIDO_Handle_Thread_Alive == true) &&
 						(k <= 20))
 				{
-					if (DIDO_Handle_Thread.ThreadState != System.Threading.ThreadState.Running)
+					if (!DIDO_Handle_Thread.IsAlive)
 						DIDO_Handle_Thread_Alive = false;
 					k++;
 					System.Threading.Thread.Sleep(100);
@@ -95,8 +95,12 @@ namespace MainExe
 				lastTime = Environment.TickCount;
 				if (DIDO_Handle_Thread_Exit == false)
 				{
-					// Shares the lock with the count combos, so the arrays are never replaced
-					// during a scan.
+					// While the form is shown the scan sets its grids on the form's thread, which
+					// also changes the card and counts. Else it shares the lock with the count
+					// combos, so the arrays are never replaced during a scan.
+					if (IsHandleCreated)
+						try { Invoke(new MethodInvoker(DIDO_Handle)); } catch (InvalidOperationException) { }
+					else
 					lock (DIDO_Handle_Lock)
 					{
 						DIDO_Handle();

@@ -247,6 +247,10 @@ namespace MainExe
             if (!BMPLocked)
             {
                 BMPLocked = true;
+                // The previous frame's graphics and bitmap are released: CamPaint, on the form's
+                // thread, gives the picture box the new one before it paints again.
+                if (LocGraph != null) LocGraph.Dispose();
+                if (DestBitMap != null) DestBitMap.Dispose();
                 // Allocates a new bitmap for every frame, written through a 24-bit view. The copy
                 // writes Width * Height * 3 bytes, e.g. 640 * 480 * 3 = 921600. Without a buffer,
                 // the bitmap is left as allocated. (32-bit: libgdiplus paints no 24-bit image in a
@@ -367,6 +371,10 @@ namespace MainExe
                                 LocGraph.DrawString("" + sn + "%", myfont, mybrush, t);
                             }
                         }
+                        myfont.Dispose();
+                        myfontfamily.Dispose();
+                        mybrush.Dispose();
+                        mypen.Dispose();
                     }
                 }
             }
@@ -738,10 +746,17 @@ namespace MainExe
             }
             else
             {
+                brush3.Dispose();
+                mypen.Dispose();
                 brush3 = new SolidBrush(Color.FromArgb(128, 255, 255, 255));
                 mypen = new Pen(brush3);
                 LocGraph.DrawRectangle(mypen, x1, y1, wx, wy);
             }
+            brush0.Dispose();
+            brush1.Dispose();
+            brush2.Dispose();
+            brush3.Dispose();
+            mypen.Dispose();
         }
         private void Button_Delete_Click(object sender, System.EventArgs e)
         {

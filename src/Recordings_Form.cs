@@ -433,9 +433,9 @@ namespace MainExe
 		private void Hours_Leave(object sender, System.EventArgs e)
 		{
 			int hours = 1;
-			// Text that is not a number becomes 1, and the cleaned value is written back before it
-			// is saved.
-			if (!Int32.TryParse(Hours.Text, out hours)) hours = 1;
+			// Text that is not a number, or a negative one, becomes 1, and the cleaned value is
+			// written back before it is saved.
+			if (!Int32.TryParse(Hours.Text, out hours) || (hours < 0)) hours = 1;
             
 			Hours_To_Rec = hours;
 			Hours.Text   = Hours_To_Rec.ToString();			
@@ -467,7 +467,10 @@ namespace MainExe
 					LoadDataStructures();
 				}
 			}
-			catch{}
+			catch (Exception exc)
+			{
+				MessageBox.Show(this, Main_Parent.Main_Language.Messages.Error + " " + exc.Message);
+			}
 		}
 
 		private void delAutoRadio_CheckedChanged(object sender, System.EventArgs e)

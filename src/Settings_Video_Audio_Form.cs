@@ -206,8 +206,8 @@ namespace MainExe
         {
             LoadDataStructures();
 
-            // Select the speed in memory
-            speedCombo.SelectedIndex = PTZ.speedSelected-1;
+            // Select the speed in memory (at most the protocol's top speed, none without speeds)
+            speedCombo.SelectedIndex = Math.Min(PTZ.speedSelected, speedCombo.Items.Count) - 1;
         }
 
         //--------------------------------------------------------------
@@ -510,12 +510,12 @@ namespace MainExe
                    break;
                 case (int)DataGridColumns.RecQuality:
                     // If the chosen quality is not supported, the first supported level from 1 to
-                    // 5 is selected. Example: 4 is picked, 1 is unsupported and 2 is supported, so
-                    // 2 is stored.
+                    // 5 is selected (5 when none is). Example: 4 is picked, 1 is unsupported and 2
+                    // is supported, so 2 is stored.
                     if (CaptureCards.isVideoStreamQualitySupported(row, auxCombo.SelectedIndex + 1) != 1)
                     {
                         int qual = 1;
-                        for (; ((CaptureCards.isVideoStreamQualitySupported(row, qual) != 1) && (qual <= 5)); qual++) ;
+                        for (; ((CaptureCards.isVideoStreamQualitySupported(row, qual) != 1) && (qual < 5)); qual++) ;
                         auxCombo.SelectedIndex = qual - 1;
                     }
                     valAux = auxCombo.SelectedIndex + 1;
@@ -933,7 +933,7 @@ namespace MainExe
         /// </summary>
         private void USB_Grid_CellEndEdit(object sender, DataGridViewCellEventArgs e)
         {
-            bool status = (bool) USB_Grid[1, e.RowIndex].Value;
+            bool status = Convert.ToBoolean(USB_Grid[1, e.RowIndex].Value);	// the 0 or 1 loaded, or the ticked bool
             int row = e.RowIndex;
 
             if (status)

@@ -84,6 +84,13 @@ namespace MainExe.Tests
 				Assert.True(form.suspRecFlag);
 				Assert.True(form.autoDelAfterFlag);
 				Assert.Equal(12, form.Hours_To_Rec);
+				// A negative number of hours, left, becomes 1.
+				ProgramFixture.Ui(() =>
+				{
+					ProgramFixture.Get<System.Windows.Forms.TextBox>(form, "Hours").Text = "-5";
+					ProgramFixture.Call(form, "Hours_Leave", null, EventArgs.Empty);
+				});
+				Assert.Equal(1, form.Hours_To_Rec);
 				Assert.Equal(new[] { recordings }, Recorder.recordingFolders_.Cast<string>());
 			}
 			finally

@@ -99,6 +99,14 @@ namespace MainExe.Tests
 			Assert.Equal("/dev/ttyNONE", PTZ.portSelected);
 			Assert.Equal("/dev/ttyNONE", DataBase.getParameter("VideoAudioSettings", "COMM_PORT"));
 			ProgramFixture.Ui(() => new Settings_Video_Audio_Form().Dispose());
+			// A speed above Fastrax's seven, as the default 25, still lets it be built.
+			DataBase.setParameter("VideoAudioSettings", "SPEED", "25");
+			ProgramFixture.Ui(() => new Settings_Video_Audio_Form().Dispose());
+
+			// A USB device's name edited while its Active box holds the stored 0 keeps the 0.
+			string active = DataBase.getParameter("VideoAudioSettings", "USB#0_Active");
+			ProgramFixture.Type(ProgramFixture.Get<DataGridView>(form, "USB_Grid"), 0, 0, "USB camera");
+			Assert.Equal(active == "1" ? "1" : "0", DataBase.getParameter("VideoAudioSettings", "USB#0_Active"));
 		}
 
 		[Fact]
