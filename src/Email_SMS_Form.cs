@@ -664,7 +664,8 @@ namespace MainExe
                 authGroupBox.Enabled = false;
             }
 
-            Mail_Sender.useAuthentication = authGroupBox.Enabled;
+            // the stored flag, as the box reads disabled while its sender group is
+            Mail_Sender.useAuthentication = (sPar == "1");
             UserNameEmailAuth.Text=DataBase.getParameter("SMS_Email", "UserName_EmailAuth");
             Mail_Sender.username = UserNameEmailAuth.Text;
             PassWordEmailAuth.Text=DataBase.getParameter("SMS_Email", "PassWord_EmailAuth");
@@ -675,7 +676,7 @@ namespace MainExe
 
 			// Setting Checked raises CheckedChanged, which writes Need_Authentication back and
 			// sets Mail_Sender.useAuthentication again.
-			EmailAuthCheck.Checked = authGroupBox.Enabled;
+			EmailAuthCheck.Checked = (sPar == "1");
 
             sPar = DataBase.getParameter("SMS_Email", "Mail_Through_Server");
             // This raises CheckedChanged, which stores the value again and disables the sender
@@ -720,9 +721,10 @@ namespace MainExe
 
         public void AddEmailAddress(string emailAddress)
         {
+            // written into the empty last row, which gets a new empty row after it
             EmailGridView.RowCount++;
-            EmailGridView[1, EmailGridView.RowCount - 1].Value = emailAddress;
-            saveEmailCell(1, EmailGridView.RowCount - 1);
+            EmailGridView[1, EmailGridView.RowCount - 2].Value = emailAddress;
+            saveEmailCell(1, EmailGridView.RowCount - 2);
         }
 
         public void SendEmailToRecipientList(string Elements, bool Alerts_HQ)

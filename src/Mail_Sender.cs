@@ -82,6 +82,8 @@ namespace MainExe
             if (mailSenderTable_.Contains(relation))
             {
                 mailSender = (Mail_Sender)mailSenderTable_[relation];
+                // a send still running on it ends before its message is changed again
+                if (mailSender.mailThread != null) mailSender.mailThread.Join();
             }
             else
             {
@@ -194,6 +196,9 @@ namespace MainExe
         public bool send()
         {
             mailTime_ = Environment.TickCount;
+            // the result and exception of an earlier send are not reported for this one
+            result_ = ResultMessage.NoResult;
+            exception_ = null;
 
             try
             {
@@ -244,7 +249,7 @@ namespace MainExe
             mailThread.Priority = ThreadPriority.BelowNormal;  // too high a priority starves we thread of CPU
             mailThread.Start();
 
-            return false;
+            return true;
         }
 
         /// <summary>

@@ -61,6 +61,8 @@ namespace MainExe
         /// </summary>
         private static volatile System.Collections.ArrayList DelayedRelations = new System.Collections.ArrayList();
         private static volatile System.Collections.ArrayList DelayedRelationsInTime = new System.Collections.ArrayList();
+        // Sent_Main.Relation is changed by the form and copied by the rules thread under this lock.
+        private static readonly object RelationLock = new object();
         /// <summary>
         /// Minimum milliseconds between two evaluations in Relations_Thread_Tick.
         /// </summary>
@@ -395,7 +397,7 @@ namespace MainExe
             newRel.Elements = Elem;
             newRel.Options = Options;
 
-            Sent_Main.Relation.Add(newRel);
+            lock (RelationLock) Sent_Main.Relation.Add(newRel);
         }
 
         public int getNumRel(String inString)
@@ -826,14 +828,14 @@ namespace MainExe
                 // 5.
                 currDelta1 = currRel_2.Elements.IndexOf("#", currIndex1) - currIndex1 + 1;
                 currString = currRel_2.Elements.Substring(currIndex1, currDelta1);
+                // Every cause must be on, wherever it stands among the actions (a cause ticked
+                // after an action is stored after it).
                 if (isACause(currString))
                 {
                     int searchIn = currRel_1.Elements.IndexOf(currString);
                     if (searchIn == -1)
                         return false;
                 }
-                else
-                    break;
                 currIndex1 += currDelta1;
             }
             return true;
@@ -848,16 +850,19 @@ namespace MainExe
             if ((tickCount - Main_Parent.StartAppTime) < Main_Parent.BlackOutTime)
                 return;
             //-------------
-            for (int i = 0; i < Sent_Main.Relation.Count; i++)
+            // The rules are read from a copy: the form may change the list meanwhile.
+            object[] rules;
+            lock (RelationLock) rules = Sent_Main.Relation.ToArray();
+            for (int i = 0; i < rules.Length; i++)
             {
                 // The causes are compared first, so CheckTime, which queues a delayed copy when a
                 // delay-in is set, runs only for a rule whose causes are on.
                 if (
-                    (CompareRelation(currRel, (Sent_Main.Relations)Sent_Main.Relation[i])) &&
-                    (CheckTime((Sent_Main.Relations)Sent_Main.Relation[i]))
+                    (CompareRelation(currRel, (Sent_Main.Relations)rules[i])) &&
+                    (CheckTime((Sent_Main.Relations)rules[i]))
                     )
                 {
-                    ExecuteRelation((Sent_Main.Relations)Sent_Main.Relation[i]);
+                    ExecuteRelation((Sent_Main.Relations)rules[i]);
                 }
             }//end outer Relation for-loop
             //-------------
@@ -984,10 +989,10 @@ namespace MainExe
                     inResult = false;
             }
             //Check Outgoing Time Delay settings
-            if ((DelayActionIn > 0) && inResult)
+            if ((DelayActionIn > 0) && inResult && !DelayedRelations.Contains(cRel))
             {
-                // A copy is queued on every call while the rule is enabled and in its window. It
-                // becomes due DelayActionIn seconds later: 5 gives TickCount + 5000.
+                // A copy is queued when the rule is enabled and in its window and none waits yet.
+                // It becomes due DelayActionIn seconds later: 5 gives TickCount + 5000.
                 DelayedRelations.Add(cRel);
                 DelayedRelationsInTime.Add(Environment.TickCount+DelayActionIn*1000);
             }
@@ -1541,7 +1546,7 @@ namespace MainExe
             if(this.relationsList.SelectedIndex > -1){
                 int iRel = this.relationsList.SelectedIndex;
                 this.relationsList.Items.RemoveAt(iRel);
-                Sent_Main.Relation.RemoveAt(iRel);
+                lock (RelationLock) Sent_Main.Relation.RemoveAt(iRel);
                 this.DeleteRelation(iRel);
                 this.InitData();
 
@@ -1896,9 +1901,9 @@ namespace MainExe
                 int counter = 0;
                 while (Relations_Thread_Alive && (counter <= 20))
                 {
-                    // While the loop sleeps, ThreadState is WaitSleepJoin rather than Running, so
-                    // this check ends the wait whenever the thread is not actively running.
-                    if (Relations_Thread.ThreadState != System.Threading.ThreadState.Running)
+                    // The wait ends once the thread has ended (while its loop sleeps it is still
+                    // alive).
+                    if (!Relations_Thread.IsAlive)
                     {
                         Relations_Thread_Alive = false;
                     }

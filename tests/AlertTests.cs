@@ -115,6 +115,17 @@ namespace MainExe.Tests
 					grid.CurrentCell = grid[1, gone];
 					ProgramFixture.Call(form, "DeleteEmail_Click", null, EventArgs.Empty);
 				});
+				// An address added by AddEmailAddress comes back at the next load.
+				ProgramFixture.Ui(() => form.AddEmailAddress("added@example.com"));
+				ProgramFixture.Ui(() => ProgramFixture.Call(form, "LoadDataStructures"));
+				int added = ProgramFixture.Ui(() => Main_Parent.ExistsInGrid(ProgramFixture.Get<DataGridView>(form, "EmailGridView"), "added@example.com"));
+				Assert.True(added >= 0);
+				ProgramFixture.Ui(() =>
+				{
+					DataGridView grid = ProgramFixture.Get<DataGridView>(form, "EmailGridView");
+					grid.CurrentCell = grid[1, added];
+					ProgramFixture.Call(form, "DeleteEmail_Click", null, EventArgs.Empty);
+				});
 				intervalPassed();
 				form.SendEmailToRecipientList("M000#E000#", false);
 				ProgramFixture.Wait(() => Directory.Exists(Path.Combine(maildir, "new")) && Directory.GetFiles(Path.Combine(maildir, "new")).Length > 0, 10000);
@@ -122,6 +133,21 @@ namespace MainExe.Tests
 				string to = Regex.Match(mail, "^To: (.*)$", RegexOptions.Multiline).Groups[1].Value.Trim();
 				Assert.Equal("alert@example.com, copy@example.com", to);
 				assertJpeg(jpegOf(mail));
+
+				// A started send reports true, and a second one on the same sender its own result.
+				Mail_Sender sender = Mail_Sender.initialize("M000#E000#");
+				Assert.True(sender.send());
+				ProgramFixture.Wait(() => sender.getResult() == Mail_Sender.ResultMessage.OK, 10000);
+
+				// With mail through the server (the sender box disabled) a reload keeps authentication on.
+				DataBase.setParameter("SMS_Email", "Need_Authentication", "1");
+				throughServer(true);
+				ProgramFixture.Ui(() => form.LoadEmailSettings());
+				Assert.Equal("1", DataBase.getParameter("SMS_Email", "Need_Authentication"));
+				Assert.True(Mail_Sender.useAuthentication);
+				DataBase.setParameter("SMS_Email", "Need_Authentication", "0");
+				throughServer(false);
+				ProgramFixture.Ui(() => form.LoadEmailSettings());
 			}
 			finally
 			{

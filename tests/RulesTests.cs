@@ -106,6 +106,9 @@ namespace MainExe.Tests
 			r.Options = window(0, 1440).Replace("_00_00", "_05_00");
 			Assert.True(form.CheckTime(r));
 			Assert.Equal(count + 1, delayed.Count);
+			// Evaluated again while its copy waits, it queues no second one.
+			Assert.True(form.CheckTime(r));
+			Assert.Equal(count + 1, delayed.Count);
 			// A delay-out blocks the rule for its seconds after the alarm state changed.
 			Main_Parent.Interface_Sent.AlarmStateTime = Environment.TickCount;
 			r.Options = window(0, 1440).Replace("_00_00", "_00_30");
@@ -117,6 +120,12 @@ namespace MainExe.Tests
 		[Fact]
 		public void TheEditorKeepsTheFirstDayAndStartTimeBeforeTheLast()
 		{
+			// A cause ticked after an action is stored after it, and the rule still waits for it.
+			Sent_Main.Relations rule = new Sent_Main.Relations();
+			rule.Elements = "O000#M003#";
+			Sent_Main.Relations noCause = new Sent_Main.Relations();
+			noCause.Elements = "";
+			Assert.False((bool)ProgramFixture.Call(form, "CompareRelation", noCause, rule));
 			ProgramFixture.Ui(() =>
 			{
 				ComboBox first = ProgramFixture.Get<ComboBox>(form, "firstDayCombo");
