@@ -688,7 +688,10 @@ namespace MainExe
 						try
 						{
 							if (!Main_Parent.Interface_Sent.DetectionObjReportPic_Visible[c]) Main_Parent.Interface_Sent.ShowDetectionReport(c);
+							Image shownBMP = Main_Parent.Interface_Sent.DetectionObjReportPic[c].Image;
 							Main_Parent.Interface_Sent.DetectionObjReportPic[c].Image = localBMP;
+							// the report shown before is released on the window's thread, which paints it
+							if (shownBMP != null) Main_Parent.Interface_Sent.BeginInvoke((System.Windows.Forms.MethodInvoker)shownBMP.Dispose);
 						}
 						catch (Exception ex) { Main_Parent.MyConsoleWriteLine(ex.Message); }
 					}
