@@ -87,7 +87,7 @@ namespace MainExe
 				PWD_Text.Text = "";
 
 			  	// log admin / user logged
-				Sent_Main.S_LogViewer.AddToLog(LogView_Form.LogStr[36]+Main_Parent.LoggedUser);
+				Sent_Main.S_LogViewer.AddToLog(LogView_Form.LogStr[(int)LogView_Form.LogStrInd.Logged_In]+Main_Parent.LoggedUser);
 				
 			  	// restart LOG in
 				resetLogTimer();
@@ -101,7 +101,7 @@ namespace MainExe
 			}
 
 		  	// login fail
-			Sent_Main.S_LogViewer.AddToLog(LogView_Form.LogStr[37]+User_Text.Text);
+			Sent_Main.S_LogViewer.AddToLog(LogView_Form.LogStr[(int)LogView_Form.LogStrInd.Try_to_LogIn]+User_Text.Text);
 			MessageBox.Show(this,
 								Strings[(int)StringIndices.InvalidLogin].ToString(),"",
 								MessageBoxButtons.OK,

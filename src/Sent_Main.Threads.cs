@@ -11,7 +11,7 @@ public partial class Sent_Main : Form
 		e.Cancel = true; //ignore it
 		if ((Main_Parent.LoggedUser != "" || Main_Parent.VersionLimit <= 25))
 		{
-			S_LogViewer.AddToLog(LogView_Form.LogStr[46].ToString());
+			S_LogViewer.AddToLog(LogView_Form.LogStr[(int)LogView_Form.LogStrInd.System_Closing].ToString());
 			closeMainForm();
 		}
 		else
@@ -212,9 +212,9 @@ public partial class Sent_Main : Form
 		}
 
 		if (Communication.isOnLine || Communication.isOnline_PublicIP) 
-			ConnectedState_Label.Text = Strings[33].ToString();
+			ConnectedState_Label.Text = Strings[(int)StringIndices.Connected].ToString();
 		else
-			ConnectedState_Label.Text = Strings[34].ToString();
+			ConnectedState_Label.Text = Strings[(int)StringIndices.NotConnected].ToString();
 
 
 		if (setInstantStatusSTR != "") {
@@ -443,12 +443,12 @@ public partial class Sent_Main : Form
 				exTimeDiskCheck = Environment.TickCount;
 
 
-				if (Recorder.RecordingSuspended == true && Services.isFreeSpaceEnough(Recorder.currentFolder_, 5120) == true)
+				if (Recorder.RecordingSuspended == true && Services.isFreeSpaceEnough(Recorder.currentFolder_, Recorder.MINIMUM_FREE_SPACE) == true)
 				{
 					Recorder.RecordingSuspended = false;
 				}
 
-				if (Services.isFreeSpaceEnough(Recorder.currentFolder_, 5120) == false)
+				if (Services.isFreeSpaceEnough(Recorder.currentFolder_, Recorder.MINIMUM_FREE_SPACE) == false)
 				{
 					closeAllVideoFiles();
 
@@ -735,7 +735,7 @@ public void setMenuOff(){
 		}
 		else
 		{
-			ContMenu_Users_Conn.DropDownItems.Add(Strings[31].ToString());
+			ContMenu_Users_Conn.DropDownItems.Add(Strings[(int)StringIndices.None].ToString());
 			ContMenu_Users_Conn.DropDownItems[0].Anchor = AnchorStyles.Top;
 			ContMenu_Users_Conn.DropDownItems[0].MergeAction = MergeAction.Append;
 		}
@@ -775,17 +775,16 @@ public void setMenuOff(){
 
 	protected override void WndProc(ref Message m)
 	{
-		//WM_INITMENUPOPUP
-		if (m.Msg == 0x117)
+		if (m.Msg == WM_INITMENUPOPUP)
 		{
 			IntPtr val = m.LParam;
 			//show for submenu not MDI window menu
 			if ((val.ToInt32() / 65536) != 0)
 			{
-				int flags = 0;
-				//case 3 if system on the right mode allow movement , else Disable move = 3
+				int flags = MF_ENABLED;
+				//if system on the right mode allow movement, else disable move
 				if (!Moveable)
-					flags = 3;
+					flags = MF_GRAYED | MF_DISABLED;
 
 				EnableMenuItem(m.WParam, SC_MOVE, flags);
 			}
@@ -796,8 +795,7 @@ public void setMenuOff(){
 			if (m.Msg == WM_NCLBUTTONDOWN)
 			{
 				IntPtr val = m.WParam;
-				//HTCAPTION
-				if (val.ToInt32() == 2) {
+				if (val.ToInt32() == HTCAPTION) {
 					return;
 				}
 			}

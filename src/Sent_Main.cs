@@ -294,7 +294,7 @@ namespace MainExe
             }
 
             Text = Main_Parent.AppName;
-            backPicture.BackColor = Color.FromArgb(25, 20, 20);
+            backPicture.BackColor = Main_Parent.MainColor_BackCamScreen;
 
             Menu_Application.BackgroundImage = Main_Parent.BckImg;
             Menu_Application.BackgroundImageLayout = ImageLayout.Stretch;
@@ -468,41 +468,41 @@ namespace MainExe
             }
 
             Strings = Language.loadFormStrings(Name, Main_Parent.Main_Language.CurrentLanguage);
-            Menu_DisplayMode.Text = Strings[1].ToString();
-            Menu_Settings.Text = Strings[2].ToString();
-            Menu_Tools.Text = Strings[3].ToString();
-            Menu_Help.Text = Strings[4].ToString();
+            Menu_DisplayMode.Text = Strings[(int)StringIndices.Menu_DisplayMode].ToString();
+            Menu_Settings.Text = Strings[(int)StringIndices.Menu_Settings].ToString();
+            Menu_Tools.Text = Strings[(int)StringIndices.Menu_Tools].ToString();
+            Menu_Help.Text = Strings[(int)StringIndices.Menu_Help].ToString();
 
-            SubMenu_Detection.Text = Strings[5].ToString();
-            SubMenu_System.Text = Strings[6].ToString();
-            SubMenu_Preferences.Text = Strings[7].ToString();
-            SubMenu_Relations.Text = Strings[8].ToString();
-            SubMenu_DetectionAreas.Text = Strings[9].ToString();
-            SubMenu_DetectionObject.Text = Strings[10].ToString();
-            SubMenu_PrivacyMask.Text = Strings[11].ToString();
-            SubMenu_DIO_Settings.Text = Strings[12].ToString();
-            SubMenu_Video_Audio.Text = Strings[13].ToString();
-            SubMenu_Ext_Video_settings.Text = Strings[14].ToString();
-            SubMenu_Internet_Settings.Text = Strings[15].ToString();
-            SubMenu_OSOptions.Text = Strings[16].ToString();
-            SubMenu_Users.Text = Strings[17].ToString();
-            SubMenu_EmailSMS.Text = Strings[18].ToString();
-            SubMenu_Recordings.Text = Strings[19].ToString();
-            SubMenu_DVP.Text = Strings[20].ToString();
-            SubMenu_Keyboard.Text = Strings[21].ToString();
-            SubMenu_DomePTZ.Text = Strings[22].ToString();
-            SubMenu_LogViewer.Text = Strings[23].ToString();
-            SubMenu_Help.Text = Strings[24].ToString();
-            SubMenu_About.Text = Strings[25].ToString();
-            SubMenu_Registration.Text = Strings[26].ToString();
+            SubMenu_Detection.Text = Strings[(int)StringIndices.SubMenu_Detection].ToString();
+            SubMenu_System.Text = Strings[(int)StringIndices.SubMenu_System].ToString();
+            SubMenu_Preferences.Text = Strings[(int)StringIndices.SubMenu_Preferences].ToString();
+            SubMenu_Relations.Text = Strings[(int)StringIndices.SubMenu_Relations].ToString();
+            SubMenu_DetectionAreas.Text = Strings[(int)StringIndices.SubMenu_DetectionAreas].ToString();
+            SubMenu_DetectionObject.Text = Strings[(int)StringIndices.SubMenu_DetectionObject].ToString();
+            SubMenu_PrivacyMask.Text = Strings[(int)StringIndices.SubMenu_PrivacyMask].ToString();
+            SubMenu_DIO_Settings.Text = Strings[(int)StringIndices.SubMenu_DIO_Settings].ToString();
+            SubMenu_Video_Audio.Text = Strings[(int)StringIndices.SubMenu_Video_Audio].ToString();
+            SubMenu_Ext_Video_settings.Text = Strings[(int)StringIndices.SubMenu_Ext_Video_settings].ToString();
+            SubMenu_Internet_Settings.Text = Strings[(int)StringIndices.SubMenu_Internet_Settings].ToString();
+            SubMenu_OSOptions.Text = Strings[(int)StringIndices.SubMenu_OSOptions].ToString();
+            SubMenu_Users.Text = Strings[(int)StringIndices.SubMenu_Users].ToString();
+            SubMenu_EmailSMS.Text = Strings[(int)StringIndices.SubMenu_EmailSMS].ToString();
+            SubMenu_Recordings.Text = Strings[(int)StringIndices.SubMenu_Recordings].ToString();
+            SubMenu_DVP.Text = Strings[(int)StringIndices.SubMenu_DVP].ToString();
+            SubMenu_Keyboard.Text = Strings[(int)StringIndices.SubMenu_Keyboard].ToString();
+            SubMenu_DomePTZ.Text = Strings[(int)StringIndices.SubMenu_DomePTZ].ToString();
+            SubMenu_LogViewer.Text = Strings[(int)StringIndices.SubMenu_LogViewer].ToString();
+            SubMenu_Help.Text = Strings[(int)StringIndices.SubMenu_Help].ToString();
+            SubMenu_About.Text = Strings[(int)StringIndices.SubMenu_About].ToString();
+            SubMenu_Registration.Text = Strings[(int)StringIndices.SubMenu_Registration].ToString();
 
             ContMenu_Video_Audio.Text = SubMenu_Video_Audio.Text;
             ContMenu_Keyboard.Text = SubMenu_Keyboard.Text;
-            ContMenu_LogIn.Text = Strings[27].ToString();
-            ContMenu_LogOut.Text = Strings[28].ToString();
-            ContMenu_AlarmOFF.Text = Strings[30].ToString();
-            ContMenu_AlarmON.Text = Strings[29].ToString();
-            ContMenu_Users_Conn.Text = Strings[32].ToString();
+            ContMenu_LogIn.Text = Strings[(int)StringIndices.LogIN].ToString();
+            ContMenu_LogOut.Text = Strings[(int)StringIndices.LogOUT].ToString();
+            ContMenu_AlarmOFF.Text = Strings[(int)StringIndices.AlarmOFF].ToString();
+            ContMenu_AlarmON.Text = Strings[(int)StringIndices.AlarmON].ToString();
+            ContMenu_Users_Conn.Text = Strings[(int)StringIndices.Clients].ToString();
             // The alarm button copies the text of the ON and OFF items, so it is refreshed after
             // those texts change.
             if (AlarmState == 1)
@@ -574,24 +574,24 @@ namespace MainExe
 
             S_LogViewer.Hide();
             S_LogViewer.AddToLog("**********************************************************");
-            Main_Parent.S_Loading.writeInLoading(LogView_Form.LogStr[48].ToString());
-            S_LogViewer.AddToLog(LogView_Form.LogStr[48].ToString());
+            Main_Parent.S_Loading.writeInLoading(LogView_Form.LogStr[(int)LogView_Form.LogStrInd.System_Starting].ToString());
+            S_LogViewer.AddToLog(LogView_Form.LogStr[(int)LogView_Form.LogStrInd.System_Starting].ToString());
 
-            Main_Parent.S_Loading.writeInLoading(LogView_Form.LogStr[2].ToString());
-            S_LogViewer.AddToLog(LogView_Form.LogStr[2].ToString());
+            Main_Parent.S_Loading.writeInLoading(LogView_Form.LogStr[(int)LogView_Form.LogStrInd.Database_Initialized].ToString());
+            S_LogViewer.AddToLog(LogView_Form.LogStr[(int)LogView_Form.LogStrInd.Database_Initialized].ToString());
 
             Settings_Video_Audio_Form.readVideoFormat();
             // Must run before initCards, because SetupSystem receives CamHandle as its window
             // handle.
             CamHandle = camPicture.Handle;
 
-            Main_Parent.S_Loading.writeInLoading(LogView_Form.LogStr[3].ToString());
-            S_LogViewer.AddToLog(LogView_Form.LogStr[3].ToString());
+            Main_Parent.S_Loading.writeInLoading(LogView_Form.LogStr[(int)LogView_Form.LogStrInd.Video_Format_Initialized].ToString());
+            S_LogViewer.AddToLog(LogView_Form.LogStr[(int)LogView_Form.LogStrInd.Video_Format_Initialized].ToString());
 
             S_Recordings = new Recordings_Form();
 
-            Main_Parent.S_Loading.writeInLoading(LogView_Form.LogStr[4].ToString());
-            S_LogViewer.AddToLog(LogView_Form.LogStr[4].ToString());
+            Main_Parent.S_Loading.writeInLoading(LogView_Form.LogStr[(int)LogView_Form.LogStrInd.Recordings_Initialized].ToString());
+            S_LogViewer.AddToLog(LogView_Form.LogStr[(int)LogView_Form.LogStrInd.Recordings_Initialized].ToString());
 
             initCards(Settings_Video_Audio_Form.VideoFormat);
 
@@ -624,8 +624,8 @@ namespace MainExe
 
             StartSystem();
 
-            Main_Parent.S_Loading.writeInLoading(LogView_Form.LogStr[7].ToString());
-            S_LogViewer.AddToLog(LogView_Form.LogStr[7].ToString());
+            Main_Parent.S_Loading.writeInLoading(LogView_Form.LogStr[(int)LogView_Form.LogStrInd.Structures_Initialized].ToString());
+            S_LogViewer.AddToLog(LogView_Form.LogStr[(int)LogView_Form.LogStrInd.Structures_Initialized].ToString());
 
             Main_Parent.S_Loading.Hide();
             Main_Parent.S_Loading.Refresh();
