@@ -437,8 +437,7 @@ namespace MainExe
             this.CurrentLanguage = LNG_Language;
 
             //Important: If you add a new string here - don't forget to add it also in the class var-declaration
-            ArrayList arrMsg = new ArrayList();
-            arrMsg = loadFormStrings("errMsg", CurrentLanguage);
+            ArrayList arrMsg = loadFormStrings("errMsg", CurrentLanguage);
 
             // Every line from here down indexes the list directly. errMsg.txt must therefore exist
             // and hold at least one line per ErrorMsgIndices value, up to buyOnSite. If the file
@@ -556,8 +555,7 @@ namespace MainExe
         {
             // This reads errMsg.txt again on every call instead of using Messages.languageName. It
             // throws if the file for CurrentLanguage cannot be loaded.
-            ArrayList arrMsg = new ArrayList();
-            arrMsg = loadFormStrings("errMsg", CurrentLanguage);
+            ArrayList arrMsg = loadFormStrings("errMsg", CurrentLanguage);
             return arrMsg[(int)ErrorMsgIndices.LanguageName].ToString();
         }
     }

@@ -274,10 +274,7 @@ namespace MainExe
             cameraList.ForeColor = Main_Parent.MainColor_Fore_Label;
             cameraList.BackColor = Main_Parent.MainColor_Back_Label;
 
-            System.Drawing.FontStyle LabelStyle = System.Drawing.FontStyle.Regular;
-            LabelStyle = System.Drawing.FontStyle.Bold;
-            float LabelSize = (float)(8.25);
-            cameraList.Font = new Font("Arial",LabelSize,LabelStyle);
+            cameraList.Font = new Font("Arial", 8.25F, FontStyle.Bold);
         }
 
 
@@ -511,8 +508,7 @@ namespace MainExe
 
         private void resetCamStatus()
         {
-            int auxCamLabel = Main_Parent.MaxCamerasFun;
-            auxCamLabel = 64;
+            int auxCamLabel = 64;
     
             // The label arrays are rebuilt only when they are missing, too short, or reset_Flag
             // asks for it. Clearing the flag makes a request trigger exactly one rebuild.
@@ -716,11 +712,10 @@ namespace MainExe
             int labelIndex;
             double LabelXPosition, LabelYPosition;
 
-            int auxDisplayMode = auxDisplay;
             // The display mode picks how many sectors the first camera spans. Modes 6, 13 and 33
             // make it 2x2, modes 8 and 17 make it 3x3, and every other mode keeps all sectors
             // equal.
-            switch(auxDisplayMode)
+            switch(auxDisplay)
             {
                 // double size camera
                 case (6):
@@ -815,7 +810,7 @@ namespace MainExe
         {
             // The start menu opens at the bottom left, directly above the language menu bar.
             Point xy = new Point(0, this.Height - (Menu_Languages.Height + ContMenu_Start.Height));
-            ContMenu_Start.Show(this, new Point(xy.X, xy.Y));
+            ContMenu_Start.Show(this, xy);
             CheckLogIn();
         }
 

@@ -94,7 +94,7 @@ namespace MainExe
 		private static int CHECKUPDATES = 4320000;
 
 		private static int MINIMUM_TIME_DISK_CHECK = 10000;  //  10 seconds
-		private static int MINIMUM_TIME_LOG_TRASK = 5000;  //  5 seconds
+		private static int MINIMUM_TIME_LOG_TRASH = 5000;  //  5 seconds
 		private static int MINIMUM_TIME_CREATE_AVI = 60000;  //  1 minute
 
 		/// <summary>

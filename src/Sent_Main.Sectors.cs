@@ -125,7 +125,7 @@ namespace MainExe
 		     			int OriSector = getSectorPosition(DisplayMode_, oldSectorPosX, oldSectorPosY);
 		     			// The destination is the sector the chosen camera currently occupies, so
 		     			// the chosen camera and the one under the press swap places.
-		     			int DestSector = (int)Main_Parent.Cameras[lastCamSelected].Sector;
+		     			int DestSector = Main_Parent.Cameras[lastCamSelected].Sector;
 		     			
 		     			UpdateCamPosition(DisplayMode_, OriSector, oldSectorPosX, oldSectorPosY, DestSector, newSectorPosX, newSectorPosY);
 		     		}
@@ -239,8 +239,7 @@ namespace MainExe
         int getSectorX(int auxdisplay, int posX)
         {
         	int sector_X_Size = camPicture.Width / X_Sectors;
-        	int auxSector = (int)posX / sector_X_Size;
-        	return auxSector;
+        	return posX / sector_X_Size;
         }
         
         /// <summary>
@@ -250,8 +249,7 @@ namespace MainExe
         int getSectorY(int auxdisplay, int posY)
         {
         	int sector_Y_Size = camPicture.Height / Y_Sectors;
-        	int auxSector= (int)posY / sector_Y_Size;
-        	return auxSector;
+        	return posY / sector_Y_Size;
         }
         
         /// <summary>
@@ -259,7 +257,7 @@ namespace MainExe
         /// </summary>
         int getSector_X_FromCamera(int auxCamera) {
         	for (int c=0; c < Sector.Length; c++) {
-        		if (auxCamera == Sector[c].camera) return (int)Sector[c].X;
+        		if (auxCamera == Sector[c].camera) return Sector[c].X;
         	}
         	return -1;
         }
@@ -269,7 +267,7 @@ namespace MainExe
         /// </summary>
         int getSector_Y_FromCamera(int auxCamera) {
         	for (int c=0; c < Sector.Length; c++) {
-        		if (auxCamera == Sector[c].camera) return (int)Sector[c].Y;
+        		if (auxCamera == Sector[c].camera) return Sector[c].Y;
         	}
         	return -1;        	
         }

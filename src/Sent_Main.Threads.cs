@@ -326,11 +326,7 @@ public partial class Sent_Main : Form
 	public void Perf_Run()
 	{
 		int nowTime = Environment.TickCount;
-		float currPerformanceIndex = -1;
-		if (currPerformanceIndex < 0)
-		{
-			currPerformanceIndex = (nowTime - ExPerformanceTimer) * 10;
-		}
+		float currPerformanceIndex = (nowTime - ExPerformanceTimer) * 10;
 		ExPerformanceTimer = nowTime;
 		
 		if (currPerformanceIndex < 0)
@@ -414,7 +410,7 @@ public partial class Sent_Main : Form
 
 	public void LogTrashHandler()
 	{
-		if ((Environment.TickCount - exTimeLogTrash) > MINIMUM_TIME_LOG_TRASK)
+		if ((Environment.TickCount - exTimeLogTrash) > MINIMUM_TIME_LOG_TRASH)
 		{
 			exTimeLogTrash = Environment.TickCount;
 			Relations_Form.InstantStatusBuffer.Add("Dummy");

@@ -28,7 +28,6 @@ namespace MainExe
         private const int WM_NCLBUTTONDOWN = 0xA1;
         private const int WM_SYSCOMMAND = 0x112;
         private const int WM_INITMENUPOPUP = 0x117;
-        private const int WM_ACTIVEAPP = 0x117;
         public const uint MSG_BOX_TIME_OUT = 10000u;
 
         #region Properties
@@ -73,15 +72,14 @@ namespace MainExe
                 // Keeps only the first match, but the loop still visits and disposes every object.
                 if (MACAddressStr == string.Empty)
                 {
-                    if ((bool)mo["IPEnabled"] == true)
+                    if ((bool)mo["IPEnabled"])
                     {
                         MACAddressStr = mo["MacAddress"].ToString();
                     }
                 }
                 mo.Dispose(); // To release resources
             }
-            MACAddressStr = MACAddressStr.Replace(":", "");
-            return MACAddressStr;
+            return MACAddressStr.Replace(":", "");
         }
 
         public string MAC_ADDRESS;
@@ -644,8 +642,7 @@ namespace MainExe
         {
             try
             {
-                int n = System.Int32.Parse("0" + inString);
-                return n;
+                return System.Int32.Parse("0" + inString);
             }
             catch
             {
@@ -967,7 +964,7 @@ namespace MainExe
             updateCameraAttributes();
 
             // Packs the colour as 0xRRGGBB. R=25, G=20, B=20 gives 0x191414.
-            int BackColor = ((int)(Main_Parent.MainColor_BackCamScreen.R)) << 16 | ((int)(Main_Parent.MainColor_BackCamScreen.G)) << 8 | Main_Parent.MainColor_BackCamScreen.B;
+            int BackColor = Main_Parent.MainColor_BackCamScreen.R << 16 | Main_Parent.MainColor_BackCamScreen.G << 8 | Main_Parent.MainColor_BackCamScreen.B;
             CaptureCards.SetCameraIconBackground(BackColor);
 
             // The loading screen is hidden and pending messages are pumped before the modal error,

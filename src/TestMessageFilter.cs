@@ -28,11 +28,8 @@ namespace MainExe
 		{
 			if ( m.Msg == WM_KEYDOWN )
 			{
-				IntPtr wParam = m.WParam;
 				// For WM_KEYDOWN and WM_KEYUP, wParam carries the virtual-key code.
-				int ASCII_Value = ( int ) wParam ;
-				IntPtr lParam = m.LParam;
-				int lValue = ( int ) lParam ;
+				int ASCII_Value = ( int ) m.WParam ;
 
 				// 1 marks a key press, -1 a release.
 				parentForm_.performKeyb ( ASCII_Value, 1);
@@ -40,10 +37,7 @@ namespace MainExe
 			}
 			else if ( m.Msg == WM_KEYUP )
 			{
-				IntPtr wParam = m.WParam;
-				int ASCII_Value = ( int ) wParam ;
-				IntPtr lParam = m.LParam;
-				int lValue = ( int ) lParam.ToInt64 () ;	// a release sets bit 31, above int on 64 bits
+				int ASCII_Value = ( int ) m.WParam ;
 
 				parentForm_.performKeyb ( ASCII_Value, -1);
 			}
