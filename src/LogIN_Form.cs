@@ -1,8 +1,5 @@
 using System;
-using System.Collections;
-using System.ComponentModel;
 using System.Windows.Forms;
-using System.Drawing;
 using System.Threading;
 
 namespace MainExe

@@ -1,9 +1,7 @@
 using System;
-using System.Drawing;
 using System.Windows.Forms;
 using System.Collections;
 using System.Threading;
-using System.Management;
 
 
 namespace MainExe

@@ -1,9 +1,6 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using System.Net.Sockets;
-using Microsoft.Win32;
-using System.Management;
 
 
 namespace MainExe

@@ -1,21 +1,8 @@
 namespace MainExe
 {
 	using System;
-	using System.Windows.Forms;
 	using System.Drawing;
-	using System.Drawing.Imaging;
-	using System.Threading;
-	using System.Security;
-	using System.Data.SQLite;
-	using System.Security.Cryptography;
-	using System.Security.Principal;
 	using System.Text.RegularExpressions;
-	using Microsoft.DirectX;
-	using Microsoft.DirectX.AudioVideoPlayback;
-	using System.Management;
-	using System.Drawing.Drawing2D;
-	using System.Reflection.Emit;
-	using MainExe;
 
 
 	public partial class Sent_Main : System.Windows.Forms.Form

@@ -1,11 +1,8 @@
 namespace MainExe
 {
   using System;
-  using System.IO;
-  using System.Net.Sockets;
   using System.Drawing;
   using System.Windows.Forms;
-  using Microsoft.Win32;
 
   /// <summary>
   /// Formulario principal do programa

@@ -1,7 +1,4 @@
-using System;
 using System.Windows.Forms;
-using System.Data.SQLite;
-using System.Management;
 
 namespace MainExe
 {

@@ -3,7 +3,6 @@ using System.IO;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.Collections;
-using System.ComponentModel;
 using System.Diagnostics;
 using System.Runtime.InteropServices;
 using System.Threading;
@@ -11,7 +10,6 @@ using System.Windows.Forms;
 using System.Management;
 using Microsoft.DirectX.AudioVideoPlayback;
 
-using Microsoft.Win32;
 
 
 

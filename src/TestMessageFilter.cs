@@ -1,5 +1,3 @@
-using System;
-using Microsoft.Win32;
 using System.Security.Permissions;
 using System.Windows.Forms;
 
