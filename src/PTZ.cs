@@ -445,7 +445,7 @@ namespace MainExe
             // address 1 with Right at speed 0x20 gives 01 + 00 + 02 + 20 + 20 = 0x43.
             for (int iterSum = 1; iterSum < (toChk.Length-1); iterSum++)  //start from 1 to ignore 0xFF bytes and skip the checksum
             {
-                checkSumPelco = (byte)(checkSumPelco + (byte)(toChk[iterSum]));
+                checkSumPelco = (byte)(checkSumPelco + toChk[iterSum]);
             }
             return checkSumPelco;
         }

@@ -96,7 +96,7 @@ namespace MainExe
 		/// <summary>
 		/// This is read once when the type is first used, and nothing here updates it afterwards.
 		/// </summary>
-		private static int videoFormatFps_ = (Settings_Video_Audio_Form.VideoFormat == 0 ? 25 : 30);
+		private static int videoFormatFps_ = (Settings_Video_Audio_Form.VideoFormat == CaptureCamera.PAL ? 25 : 30);
 
 		private int frameSkip_;
 
@@ -146,7 +146,7 @@ namespace MainExe
       		Main_Parent.Cameras[cameraIndex_].soundDevice.startRecording();
       	
       	if (captureObject_ == null)
-         	captureObject_ = (CaptureCamera)Main_Parent.Cameras[cameraIndex_];
+         	captureObject_ = Main_Parent.Cameras[cameraIndex_];
          
       	// this method is called after the receiving frames
       	// from this camera has been started
@@ -244,7 +244,7 @@ namespace MainExe
 				maximumFramerate = 30;
 			// For example, 30 fps gives 33 ms and 1 fps gives 1000 ms. Input is clamped to the
 			// range 1–30.
-			minimumRecordingPeriod_ = (int)Math.Round((double)1000/(double)maximumFramerate);
+			minimumRecordingPeriod_ = (int)Math.Round((double)1000/maximumFramerate);
 		}
 
 		public void RecordOnFTP(long Now_Tick)
@@ -311,7 +311,7 @@ namespace MainExe
 					{
 						// This logs only when normal recording switches on, not on every tick.
 						if (this.exnormalRec_ != this.normalRec_)
-							Sent_Main.S_LogViewer.AddToLog(LogView_Form.LogStr[41] + this.TokenDesc_); 
+							Sent_Main.S_LogViewer.AddToLog(LogView_Form.LogStr[(int)LogView_Form.LogStrInd.Start_Rec] + this.TokenDesc_); 
 					
 						this.exnormalRec_ = this.normalRec_;
 						if (checkHourChange()) 
@@ -327,7 +327,7 @@ namespace MainExe
 					if (ftpRec_)
 					{ 					
 						if (this.exftpRec_ != this.ftpRec_)
-							Sent_Main.S_LogViewer.AddToLog(LogView_Form.LogStr[42] + this.TokenDesc_); 
+							Sent_Main.S_LogViewer.AddToLog(LogView_Form.LogStr[(int)LogView_Form.LogStrInd.Start_Rec_FTP] + this.TokenDesc_); 
 						
 						this.exftpRec_ = this.ftpRec_;
 
@@ -400,7 +400,7 @@ namespace MainExe
 				// 4 gives 5 × 1000 / 25 = 200 ms. The chunk time is then moved back by the chunk's
 				// length so it marks the chunk's first frame.
 				int frameTimeMs = (frameSkip_ + 1) * 1000 / videoFormatFps_;
-				item.dateTime = DateTime.Now.Subtract(new TimeSpan((long)(nFrames * frameTimeMs * PRE_RECORDING_BUFFER)));
+				item.dateTime = DateTime.Now.Subtract(new TimeSpan(nFrames * frameTimeMs * PRE_RECORDING_BUFFER));
 				// This acts as a ring buffer. Removing the oldest item before Add keeps Count at
 				// or below Capacity, so the list never grows.
 				if (videoPreBuffer_.Count == videoPreBuffer_.Capacity)
@@ -807,7 +807,7 @@ namespace MainExe
 			subtitlesTime_ = 0;
 			String frameSkip = Services.toZeroPrefixString(this.frameSkip_,2);
 			// P marks format 0 (25 fps) and N marks 30 fps, matching findFrameRate.
-			String strVideoFormat = Settings_Video_Audio_Form.VideoFormat == 0 ? "P" : "N";
+			String strVideoFormat = Settings_Video_Audio_Form.VideoFormat == CaptureCamera.PAL ? "P" : "N";
 			String strMPGType = isMPJVCard() ? "M" : "N";
 			String header = "";
 	
@@ -1062,7 +1062,7 @@ namespace MainExe
          
          MemoryStream memoryStream = new MemoryStream();
          
-         foreach (FileInfo file in recordingDayDirectory.GetFiles(Recorder.FILE_PATTERN + ".smi"))
+         foreach (FileInfo file in recordingDayDirectory.GetFiles(Recorder.FILE_PATTERN + SUBTITLES_FILE_EXTENSION))
          {
             byte hour = byte.Parse(file.Name.Substring(0, 2));
             // Base names look like "HH-IIII-CamNN", so the camera number sits at positions 11–12.

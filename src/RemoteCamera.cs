@@ -87,8 +87,7 @@ namespace MainExe
 			Size imageSize					= Main_Parent.Cameras[id_].getSize();
 			videoBuffer_.Width				= imageSize.Width;
 			videoBuffer_.Height				= imageSize.Height;
-			// 3 bytes per pixel, matching CaptureCamera.IMAGE_DEPTH.
-			videoBuffer_.Buffer				= new byte[imageSize.Width*imageSize.Height*3];
+			videoBuffer_.Buffer				= new byte[imageSize.Width*imageSize.Height*CaptureCamera.IMAGE_DEPTH];
 		}
 
 		/// <summary>
@@ -131,7 +130,7 @@ namespace MainExe
 			videoBuffer_.Width		= recordingInfo_.width;      
 			videoBuffer_.Height		= recordingInfo_.height;
 			// Reallocated to the file's frame size, which can differ from the live camera's.
-			videoBuffer_.Buffer		= new byte[videoBuffer_.Width * videoBuffer_.Height * 3];
+			videoBuffer_.Buffer		= new byte[videoBuffer_.Width * videoBuffer_.Height * CaptureCamera.IMAGE_DEPTH];
 
 			int rtaSoma;
 			// Maps playback positions to wall-clock times, which seek looks up.

@@ -555,8 +555,8 @@ namespace MainExe {
             
 
             FormY = Top;
-            BorderWidth = (int)((Width - ClientSize.Width) / 2);
-            TitlebarHeight = (int)(Height - ClientSize.Height - (2 * BorderWidth));
+            BorderWidth = (Width - ClientSize.Width) / 2;
+            TitlebarHeight = Height - ClientSize.Height - (2 * BorderWidth);
         }
 
         private void updateStatus(string InText) {
@@ -908,9 +908,9 @@ namespace MainExe {
             DateEndSMI = "";
             int CurrCam;
             int.TryParse(currDateFN.Substring(11, 2), out CurrCam);
-            FileNameAVI = FileNameSMI.Substring(0, FileNameSMI.Length - 4) + ".avi";
+            FileNameAVI = FileNameSMI.Substring(0, FileNameSMI.Length - 4) + Recorder.VIDEO_FILE_EXTENSION_AVI;
             if (!ValidFile(FileNameAVI)) {
-                FileNameAVI = FileNameSMI.Substring(0, FileNameSMI.Length - 4) + ".m4v";
+                FileNameAVI = FileNameSMI.Substring(0, FileNameSMI.Length - 4) + Recorder.VIDEO_FILE_EXTENSION_M4V;
                 //-----------------------------------------------------------------------
                 if (File.Exists(FileNameAVI) == false) { return; }
                 if (Services.FileSize(FileNameAVI) == 0) { return; }
@@ -1058,11 +1058,11 @@ namespace MainExe {
         }
 
         private int ConvertMillisToGraph(int inTimeMillis) {
-            return (minX - (FirstHour * sizeX) + ((int)((((float)(inTimeMillis))/ 3600000.0f) * sizeX)));
+            return (minX - (FirstHour * sizeX) + ((int)((inTimeMillis / 3600000.0f) * sizeX)));
         }
 
         private int ConvertMillisToGraphOneHour(int inTimeMillis) {
-            return ( minX + (int)((((float)inTimeMillis - (float)(FirstHour * 1000 * 60 * 60)) 
+            return ( minX + (int)((((float)inTimeMillis - FirstHour * 1000 * 60 * 60) 
                    / 3600000.0f) * sizeX));
         }
 
@@ -1078,8 +1078,8 @@ namespace MainExe {
 
                 LocGraph = null;
                 LocGraph = Graphics.FromImage(DestBitMap);
-                LocGraph.FillRectangle(Black_Brush,0, 0, (int)orgDestX, (int)orgDestY);
-				using (Pen pen = new Pen(Gray_100_Brush)) LocGraph.DrawRectangle(pen, 0,0,(int)orgDestX, (int)orgDestY);
+                LocGraph.FillRectangle(Black_Brush,0, 0, orgDestX, orgDestY);
+				using (Pen pen = new Pen(Gray_100_Brush)) LocGraph.DrawRectangle(pen, 0,0,orgDestX, orgDestY);
 			
 				int startMillis = 0, lenDays = 0, startGraphX = 0, endGraphX = 0;
                 int DestSX, DestSY;
@@ -1977,7 +1977,7 @@ namespace MainExe {
             byte[] fileBytes = new byte[Services.FileSize(FileName)];
             int Intero = 0;
 
-            br.Read(fileBytes, 0, (int)(fileBytes.Length - noBytes));
+            br.Read(fileBytes, 0, fileBytes.Length - noBytes);
             byte separator = fileBytes[0];
 
             for (int i = 0; i < Services.FileSize(FileName) - noBytes; i++) {

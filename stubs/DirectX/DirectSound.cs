@@ -166,7 +166,7 @@ namespace Microsoft.DirectX.DirectSound
 			lock (lock_)
 			{
 				if (!playing_ || format_.AverageBytesPerSecond <= 0) return;
-				long due = (Environment.TickCount - playedFrom_) * (long)format_.AverageBytesPerSecond / 1000;
+				long due = (Environment.TickCount - playedFrom_) * format_.AverageBytesPerSecond / 1000;
 				int align = Math.Max(1, (int)format_.BlockAlign);
 				due -= due % align;
 				if (!looping_ && due > data_.Length) due = data_.Length;
@@ -337,7 +337,7 @@ namespace Microsoft.DirectX.DirectSound
 			{
 				if (capturing_)
 				{
-					long due = (Environment.TickCount - startTick_) * (long)format_.AverageBytesPerSecond / 1000;
+					long due = (Environment.TickCount - startTick_) * format_.AverageBytesPerSecond / 1000;
 					int align = Math.Max(1, (int)format_.BlockAlign);
 					due -= due % align;
 					for (long p = produced_; p < due; p++)
