@@ -896,7 +896,7 @@ namespace MainExe
 			if (y1 < 0) y1 = 0;
 			// Clamping one cell short of the far edges keeps every sampled cell inside the image.
 			if (y2 > this.motionBuffer_.Height - gY) y2 = this.motionBuffer_.Height - gY;
-			int persent = (100 - threshold);
+			int percent = (100 - threshold);
 			x1 = currArea.x1;
 			x2 = currArea.x2;
 			if (x1 < 0) x1 = 0;
@@ -917,8 +917,8 @@ namespace MainExe
 					{
 						result = detectAreaMotion(Buffer1, Buffer2,
 						this.motionBuffer_.Width, this.motionBuffer_.Height,
-						xx1, yy1, xx2, yy2, (persent * 255) / 100);
-						if (result > persent)
+						xx1, yy1, xx2, yy2, (percent * 255) / 100);
+						if (result > percent)
 						Motion[x + y * (M + 1)] = 1;
 					}
 				}

@@ -149,7 +149,7 @@ namespace MainExe {
         int exCurrPlayTimeMillis;
         int FirstCamera = 0;
         int FirstHour = 0;
-        int SelectedHou = 12;
+        int SelectedGraphHour = 12;
         bool MouseLeave_Flag;
         int TitlebarHeight;
         int FormY;
@@ -1119,7 +1119,7 @@ namespace MainExe {
                             Color myColor = Color.FromArgb(0xFF, 0xA0, 0xA0, 0xA0);
                             Brush myTmpBrush = new SolidBrush(myColor);
                             LocGraph.FillRectangle(Gray_200_Brush , x+1 , y+1 , sizeX-1, sizeY-1);
-                            if (SelectedHou == hour) {
+                            if (SelectedGraphHour == hour) {
                                 LocGraph.FillRectangle(Green_Brush, x, y, sizeX, sizeY);
                             } else {
                                LocGraph.FillRectangle(myTmpBrush, x, y, sizeX, sizeY);
@@ -1152,11 +1152,11 @@ namespace MainExe {
                             CurrPath = "";
                             Color myColor = Color.FromArgb(0xFF,0x8C, 0x8C, 0x8c);
                             Brush brushes = new SolidBrush(myColor);
-                            if ((SelectedHou == hour) || (SelectedCam == cam)) {
+                            if ((SelectedGraphHour == hour) || (SelectedCam == cam)) {
                               LocGraph.FillRectangle(Aqua_Brush,x,y,sizeX-1,sizeY);
                             }
 
-                            if ((SelectedHou == hour) && (SelectedCam == cam)) {
+                            if ((SelectedGraphHour == hour) && (SelectedCam == cam)) {
                                 LocGraph.FillRectangle(Aqua_Light_Brush, x, y, sizeX - 1, sizeY);
                             }
                             brushes.Dispose();
@@ -1660,7 +1660,7 @@ namespace MainExe {
             // change time to match new camera
             if (tX >= 0 && tY > 0 && tX < 24 && tY < MAX_CAM_SUPPORTED) {
                 if (!tYl) { SelectedCam = tY; }
-                if (!tXl) { SelectedHou = tX; CurrPlayTimeMillis = ConvertGraphToMillis(E.X); }
+                if (!tXl) { SelectedGraphHour = tX; CurrPlayTimeMillis = ConvertGraphToMillis(E.X); }
                 try {
                     if (Main_Parent.Interface_Sent.AuxVideo != null && Main_Parent.Interface_Sent.AuxVideo.State != StateFlags.Stopped && Main_Parent.Interface_Sent.AuxVideo != null) {
                         Main_Parent.Interface_Sent.AuxVideo.Stop();
@@ -2013,7 +2013,7 @@ namespace MainExe {
             string LocSTR = "";
             bool flagend = false;
             int seek = 0;
-            int syneek;
+            int syncStart;
             int index;
             string CurrTime = "";
             string ReturnStr = "";
@@ -2025,12 +2025,12 @@ namespace MainExe {
                 if (LocSTR.StartsWith("<SYNC") && LocSTR.Length - 8 > 0) {
                     seek = LocSTR.IndexOf("=");
                     index = LocSTR.IndexOf(">");
-                    int.TryParse(LocSTR.Substring(seek + 1, index - seek - 1), out syneek);
+                    int.TryParse(LocSTR.Substring(seek + 1, index - seek - 1), out syncStart);
                     ReturnStr = CurrTime;
                     CurrTime = LocSTR.Substring(LocSTR.Length - 27, 27);
                     if (ReturnStr == "") { ReturnStr = CurrTime; }
 
-                    if (syneek >= Position) { flagend = true; }
+                    if (syncStart >= Position) { flagend = true; }
                 }
             }
             tr.Close();
@@ -2102,7 +2102,7 @@ namespace MainExe {
 
             if (lstDays.SelectedIndex == -1) { return; }
             string DayHourRem = lstDays.SelectedItem.ToString();
-            string sDayHourRem = "00" + SelectedHou;
+            string sDayHourRem = "00" + SelectedGraphHour;
             sDayHourRem = sDayHourRem.Substring(sDayHourRem.Length - 2, 2);
      
             for (int i = 0; i < Recorder.recordingFolders_.Count; i++)

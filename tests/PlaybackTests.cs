@@ -136,7 +136,7 @@ namespace MainExe.Tests
 			{
 				ProgramFixture.Wait(() => ProgramFixture.Ui(() => ProgramFixture.Get<ListBox>(player, "lstDays").Items.Contains("2020-02-02")), 5000);
 				choose(player, "2020-02-02", 0);
-				set(player, "SelectedHou", 5);
+				set(player, "SelectedGraphHour", 5);
 				ProgramFixture.Ui(() => ProgramFixture.Call(player, "DelHour_Click", null, EventArgs.Empty));
 				Assert.Equal(new[] { "06-0000-Cam01.avi" }, Directory.GetFiles(day).Select(Path.GetFileName));
 				ProgramFixture.Ui(() => ProgramFixture.Call(player, "DelDay_Click", null, EventArgs.Empty));

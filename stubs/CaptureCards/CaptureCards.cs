@@ -82,7 +82,6 @@ namespace MainExe
 		static Control display_;
 		static System.Windows.Forms.Timer displayTimer_;
 		static int outWidth_, outHeight_, xSectors_ = 1, ySectors_ = 1;
-		static Point outPosition_;
 		static int gridWidth_ = 2;
 		static Color gridColor_ = Color.Silver;
 		static Bitmap[] icons_ = new Bitmap[3];
@@ -92,7 +91,6 @@ namespace MainExe
 		static System.Threading.Timer watchdogTimer_;
 		static Form videoOutForm_;
 		static int videoOutCamera_ = -1;
-		static int videoOutMode_;
 
 		public static string Folder
 		{
@@ -635,9 +633,9 @@ namespace MainExe
 
 		// ------------------------------------------------------------------ display
 
+		/// <summary>The picture is painted into the window handed to SetupSystem, wherever it is.</summary>
 		public static void SetOutputPosition(int x, int y)
 		{
-			outPosition_ = new Point(x, y);
 		}
 
 		public static void SetOutputSize(int width, int height, int xSectors, int ySectors, int e)
