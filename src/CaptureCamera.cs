@@ -1,13 +1,7 @@
 using System;
 using System.Drawing;
-using System.Drawing.Imaging;
-using System.Windows.Forms;
 using System.Runtime.InteropServices;
 using System.Collections;
-using Microsoft.DirectX.DirectSound;
-using Microsoft.DirectX.AudioVideoPlayback;
-using System.IO.Ports;
-using MainExe;
 
 namespace MainExe
 {

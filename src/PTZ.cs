@@ -1,7 +1,5 @@
 using System;
-using System.IO.Ports;
 using System.Threading;
-using MainExe;
 
 namespace MainExe
 {  

@@ -6,8 +6,6 @@ using System.Diagnostics;
 using System.Windows.Forms;
 
 using System.Threading;
-using Microsoft.Win32;
-using Microsoft.Win32.SafeHandles;
 
 namespace MainExe
 {

@@ -1,11 +1,6 @@
 using System;
 using System.Collections;
 using System.Drawing;
-using System.Drawing.Drawing2D;
-using System.Drawing.Imaging;
-using System.Text;
-using Microsoft.Win32;
-using System.IO;
 
 namespace MainExe
 {

@@ -6,7 +6,6 @@ using System.Drawing.Imaging;
 using System.Windows.Forms;
 using System.Threading;
 using System.IO;
-using System.Data.SQLite;
 using System.Runtime.InteropServices;
 using Microsoft.DirectX.AudioVideoPlayback;
 using MainExe.Properties;

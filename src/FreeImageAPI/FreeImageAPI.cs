@@ -1,7 +1,3 @@
-using System.Windows.Forms;
-using System.Drawing;
-using System.Drawing.Imaging;
-using System.Drawing.Printing;
 
 namespace FreeImageAPI
 {
