@@ -270,7 +270,7 @@ namespace MainExe
                 DestBitMap.UnlockBits(bmpData);
                 // LocGraph draws onto this frame, so areas must be drawn again after each
                 // UpdateCam.
-                LocGraph = Graphics.FromImage((Image)DestBitMap);
+                LocGraph = Graphics.FromImage(DestBitMap);
                 BMPLocked = false;
             }
         }
@@ -365,7 +365,7 @@ namespace MainExe
                                 drawRect(sx, sy, ex - sx, ey - sy, iGroup == cGrp , iArea == cArea, (iArea == cArea));
 
                                 // Write description
-                                PointF t = new PointF((float)sx, (float)(ey - FontSize));
+                                PointF t = new PointF(sx, ey - FontSize);
                                 // The label sits inside the bottom-left corner and shows the
                                 // intensity.
                                 LocGraph.DrawString("" + sn + "%", myfont, mybrush, t);

@@ -277,15 +277,14 @@ namespace MainExe
 				int nRowCount = RecordingFolderGrid.RowCount;
 				// Each folder is stored padded into a 256-character field so getRecFolder can read
 				// it back.
-				string html = new string(' ',256);
-				html = Sent_Main.MyFormatString(html, RecordingFolderGrid[1,iRow].Value.ToString().Trim());
-				DataBase.setParameter("Recording_Folders", "RecFolder_" + iRow + "_Pars", html);
+				string parameter = new string(' ',256);
+				parameter = Sent_Main.MyFormatString(parameter, RecordingFolderGrid[1,iRow].Value.ToString().Trim());
+				DataBase.setParameter("Recording_Folders", "RecFolder_" + iRow + "_Pars", parameter);
 				
-				string html4 = "0";
 				// MaxFolders stores the grid row count, trailing blank row included, so a reload
 				// reads keys RecFolder_0 up to one less than that count.
-				html = Sent_Main.MyFormatString("000",nRowCount.ToString()) + "_" + html4;
-				DataBase.setParameter("Recording_Folders", "MaxFolders", html);
+				parameter = Sent_Main.MyFormatString("000",nRowCount.ToString()) + "_0";
+				DataBase.setParameter("Recording_Folders", "MaxFolders", parameter);
 			}
 			else 
 			{
