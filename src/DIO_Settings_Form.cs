@@ -1,12 +1,7 @@
 using System;
-using System.Drawing;
 using System.Collections;
-using System.ComponentModel;
-using System.Drawing.Drawing2D;
 using System.Windows.Forms;
-using System.IO.Ports;
 using System.Threading;
-using System.Diagnostics;
 
 namespace MainExe
 {

@@ -1,10 +1,6 @@
 using System;
-using System.Drawing;
 using System.Collections;
-using System.Collections.Generic;
-using System.ComponentModel;
 using System.Windows.Forms;
-using System.Runtime.InteropServices;
 
 namespace MainExe
 {

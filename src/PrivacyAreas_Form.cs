@@ -1,8 +1,6 @@
 using System;
 using System.Drawing;
 using System.Drawing.Imaging;
-using System.Drawing.Text;
-using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using System.Threading;
 

@@ -1,7 +1,5 @@
 using System;
-using System.Collections;
 using System.IO;
-using System.ComponentModel;
 using System.Windows.Forms;
 
 namespace MainExe
