@@ -432,7 +432,7 @@ namespace MainExe
             try
             {
                 if (EmailGridView[e.ColumnIndex, e.RowIndex].Value != null)
-                    ExValue = (String)(EmailGridView[e.ColumnIndex, e.RowIndex].Value.ToString());
+                    ExValue = EmailGridView[e.ColumnIndex, e.RowIndex].Value.ToString();
             }
             catch
             {};
@@ -444,7 +444,7 @@ namespace MainExe
             try
             {
                 if (SmsGridView[e.ColumnIndex, e.RowIndex].Value != null)
-                    ExValue = (String)(SmsGridView[e.ColumnIndex, e.RowIndex].Value.ToString());
+                    ExValue = SmsGridView[e.ColumnIndex, e.RowIndex].Value.ToString();
             }
             catch
             {};
@@ -892,7 +892,7 @@ namespace MainExe
                             // Three bytes per pixel: a 640x480 camera needs 921,600 bytes.
                             buffer.Buffer = new byte[Main_Parent.Cameras[numb].Width * Main_Parent.Cameras[numb].Height * 3];
                             Main_Parent.Cameras[numb].getFrame(ref buffer);
-                            mailSender.addJpegAttachment(camName, ((Stream)Services.encodeFrame(buffer)));
+                            mailSender.addJpegAttachment(camName, Services.encodeFrame(buffer));
                             numCam++;
                             break;
                         }

@@ -1050,7 +1050,7 @@ namespace MainExe
                         break;
 
                     case Relations_Form.D_OUTPUT:
-                        Sent_Main.S_LogViewer.AddToLog(LogView_Form.LogStr[50] + compResult);
+                        Sent_Main.S_LogViewer.AddToLog(LogView_Form.LogStr[(int)LogView_Form.LogStrInd.Switch_On] + compResult);
                         Sent_Main.InstalledDO[currIndex].SetRelayState(true);
                         break;
 
@@ -1087,7 +1087,7 @@ namespace MainExe
                         Sent_Main.S_Email_SMS.SendEmailToRecipientList(cRel.Elements, true);
                         break;
                     case Relations_Form.EXT_VIDEO:
-                        Sent_Main.S_LogViewer.AddToLog(LogView_Form.LogStr[43] + compResult);
+                        Sent_Main.S_LogViewer.AddToLog(LogView_Form.LogStr[(int)LogView_Form.LogStrInd.Show_Cam] + compResult);
                             Ext_Video_Form.setExtVideo(currIndex);
                         break;
 
@@ -1095,7 +1095,7 @@ namespace MainExe
                         // The log line is written only when playAlarm reports true.
                         if ((Main_Parent.Interface_Sent.AlarmState != 0)&&(Services.playAlarm()))
                             {
-                                Sent_Main.S_LogViewer.AddToLog(LogView_Form.LogStr[44] + compResult);
+                                Sent_Main.S_LogViewer.AddToLog(LogView_Form.LogStr[(int)LogView_Form.LogStrInd.Play_Audio_Alarm_Cam] + compResult);
                             }
                         break;
                     case Relations_Form.CAM_PRESET:
@@ -1107,7 +1107,7 @@ namespace MainExe
                             Main_Parent.Cameras[currIndex].TrackPresetTime = Environment.TickCount;
                             Main_Parent.Cameras[currIndex].LastTrackPreset = currIndex2;
                             Sent_Main.S_Controller.goPreset(currIndex, currIndex2);
-                            Sent_Main.S_LogViewer.AddToLog(LogView_Form.LogStr[45] + compResult);
+                            Sent_Main.S_LogViewer.AddToLog(LogView_Form.LogStr[(int)LogView_Form.LogStrInd.Move_Cam] + compResult);
                         }
                         break;
                 }//Switch
