@@ -1,12 +1,7 @@
 using System;
 using System.IO;
-using System.Drawing;
 using System.Collections;
-using System.ComponentModel;
 using System.Windows.Forms;
-using System.Xml.Serialization;
-using System.Runtime.InteropServices;
-using System.Text.RegularExpressions;
 
 namespace MainExe
 {

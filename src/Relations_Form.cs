@@ -1,8 +1,5 @@
 using System;
-using System.Drawing;
 using System.Collections;
-using System.ComponentModel;
-using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using System.Threading;
 

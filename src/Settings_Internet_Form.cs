@@ -1,13 +1,10 @@
 using System;
 using System.Collections;
 using System.ComponentModel;
-using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using System.Drawing;
 
-using System.Security.Principal;
 
-using System.Net.Sockets;
 
 
 
