@@ -139,6 +139,13 @@ namespace MainExe
 				return;
 			MotionDetector.DetectionTypes type = EnableCheck.Checked ? DetectionType : MotionDetector.DetectionTypes.Off;
 			Main_Parent.Cameras[cCam].setMotionDetection(type);
+			if (type == MotionDetector.DetectionTypes.Off)
+			{
+				// Motion seen at this moment ends, as it does when it stops by itself.
+				Main_Parent.Cameras[cCam].motionDetector_.motionDetected_ = false;
+				Main_Parent.Cameras[cCam].isMotionDet = false;
+				Sent_Main.S_Relations.SetEventState(Relations_Form.EventsIndices.Cam_Motion, cCam, 0, false);
+			}
 			DataBase.setParameter("VideoAudioSettings", "CAMERA#" + cCam + "_Motion", ((int)type).ToString());
 			Sent_Main.ResetMotionType();
 		}

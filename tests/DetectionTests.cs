@@ -70,6 +70,14 @@ namespace MainExe.Tests
 				CaptureCamera.AreaSensStruct area = (CaptureCamera.AreaSensStruct)group.Area[0];
 				Assert.InRange(area.y1, movingBand.Top - 3, movingBand.Top);
 				Assert.Equal(101, area.smax);
+
+				// Switched off while it sees motion, the camera's motion event ends.
+				select(form, 0);
+				ProgramFixture.Wait(() => Main_Parent.Cameras[0].isMotionDet, 8000);
+				enable(form, false);
+				Thread.Sleep(1000);
+				Assert.False(Main_Parent.Cameras[0].isMotionDet);
+				Assert.DoesNotContain("M000#", ProgramFixture.Get<Sent_Main.Relations>(Sent_Main.S_Relations, "StatusRelation").Elements);
 			}
 			finally
 			{
