@@ -868,6 +868,8 @@ namespace MainExe
             initCards(Settings_Video_Audio_Form.VideoFormat);
 
             StartSystem();
+            CaptureCards.SetWatchdog(autoResetCheck ? Main_Parent.WATCH_DOG_TIME_SECS : -1);
+            CaptureCards.UpdateWatchdog();
             Main_Parent.SystemStopping = false;
 
             Main_Parent.Interface_Sent.AutoLogin(auxUser, auxPWD);

@@ -49,11 +49,17 @@ namespace MainExe.Tests
 				Sent_Main.lockInterfaceCheck = false;
 				ProgramFixture.Ui(() => os.LoadDataStructures());
 				Assert.True(Sent_Main.lockInterfaceCheck);
+
+				// Auto reset arms the watchdog again after a restart of the camera service.
+				ProgramFixture.Ui(() => ProgramFixture.Get<CheckBox>(os, "autoResetCheck").Checked = true);
+				ProgramFixture.Ui(() => main.restartService());
+				Assert.Equal(Main_Parent.WATCH_DOG_TIME_SECS, CaptureCards.GetWatchdogSeconds());
 			}
 			finally
 			{
 				ProgramFixture.Ui(() =>
 				{
+					ProgramFixture.Get<CheckBox>(os, "autoResetCheck").Checked = false;
 					ProgramFixture.Get<CheckBox>(os, "lockInterfaceCheck").Checked = false;
 					ProgramFixture.Get<ComboBox>(os, "autoStartCombo").SelectedIndex = 0;
 				});
